@@ -1,0 +1,12 @@
+namespace CytaRex
+{
+    /// <summary>
+    /// Has no state or behavior.
+    /// </summary>
+    public class ScheduleDayViewModel
+    {
+        public ScheduleDayViewModel()
+        {
+        }
+    }
+}

@@ -1,0 +1,74 @@
+using System;
+using System.Globalization;
+using System.Text.RegularExpressions;
+using CytaRex.Models.Common;
+using CytaRex.Services.Academic.Doctor;
+using CytaRex.Services.Academic.Student;
+using CytaRex.Services.Common;
+using CytaRex.Views.Academic;
+using Xamarin.Forms;
+
+namespace CytaRex.ViewModels.Public
+{
+    /// <summary>
+    /// Picks the outgoing cell when a reply's sender matches the signed-in user's ID, and the
+    /// incoming cell otherwise.
+    /// </summary>
+    class MessagesDetailsChatTemplateSelectorViewModel : DataTemplateSelector
+    {
+        private DataTemplate incomingDataTemplate;
+        private DataTemplate outgoingDataTemplate;
+        private String logedin_ID;
+        public MessagesDetailsChatTemplateSelectorViewModel()
+        {
+            try
+            {
+                incomingDataTemplate = new DataTemplate(typeof(MessagesDetailsIncomingCell));
+                outgoingDataTemplate = new DataTemplate(typeof(MessagesDetailsOutgoningCell));
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandler.ExcCatch(ex);
+            }
+        }
+
+        protected override DataTemplate OnSelectTemplate(object item, BindableObject container)
+        {
+            try
+            {
+                var detailItem = item as InboxMsgRepliesModel;
+
+                if (detailItem is null)
+                    return null;
+
+                // Whitespace runs are collapsed and the ends trimmed on both IDs, so padding
+                // differences do not change the match.
+                var _messageDetailsID = Regex.Replace(detailItem.SenderID, @"\s+", " ").Trim();
+
+                // User type 3 compares against the student ID. Every other type uses the doctor
+                // ID.
+                if (UserServices.sharedHelper().userType == 3)
+                {
+                    logedin_ID = Regex.Replace(StudentServ.sharedHelper().stdID.Trim(), @"\s+", " ").Trim();
+                }
+                else
+                {
+                    logedin_ID = Regex.Replace(DoctorServ.sharedHelper().docID.Trim(), @"\s+", " ").Trim();
+                }
+                // This rewrites Sent_Date on the model itself each time a template is chosen. Once
+                // it is in the local "g" format, a later InvariantCulture parse may fail and send
+                // the item to the catch, which returns null.
+                detailItem.Sent_Date = DateTime.Parse(detailItem.Sent_Date, CultureInfo.InvariantCulture).ToString("g");
+
+                var myTemplateType = _messageDetailsID.Equals(logedin_ID) ? outgoingDataTemplate : incomingDataTemplate;
+
+                return myTemplateType;
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandler.ExcCatch(ex);
+                return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace CytaRex.ViewModels
+{
+    /// <summary>
+    /// One titled group of service items.
+    /// </summary>
+    public struct Section
+    {
+        public string title { get; set; }
+        public List<PELDADOR.Models.Service> items { get; set; }
+    }
+
+    
+}

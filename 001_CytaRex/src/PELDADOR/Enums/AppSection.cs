@@ -1,0 +1,58 @@
+namespace PELDADOR.Enums
+{
+    /// <summary>
+    /// Members have implicit values in declaration order, so inserting a member shifts every later
+    /// value.
+    /// </summary>
+    public enum AppSection
+    {
+        Login,
+        Registration,
+        ForgotPassword,
+        MainPage,
+        Profile,
+        EditProfile,
+        Settings,
+        ChangeLanguage,
+        ChangePassword,
+        AboutApplication,
+        PhotoCopyPage,
+        ServicesListPage,
+        ContactUs,
+        RequestStatusDetails,
+        AboutPP,
+        ServiceDetails,
+        PeopleSearchPage,
+        PeopleSearchResult,
+        ProcutionsSearch,
+        ProcutionsResult,
+        ReAppealsSubmitPage,
+        SearchCasePage,
+        SearchCaseResult,
+        SearchCaseDetailsResult,
+        ToWhomItMayConcernPage,
+        PostponeTheExecutionOFPunishmentPage,
+        Registration2,
+        RequestApplyDelaySession,
+        RequestOfExoneratePage,
+        Registration3,
+        MainView,
+        ExpirationOfCriminalCasePage,
+		OpeningOfMemorandumsPage,
+        DirectorySearchResult,
+		WaiverEnclosurePage,
+        PublicServices,
+        VisitPrisonerPage,
+        RenewalOfVisaPage,
+        MeetProsecutionMemberPage,
+        InstallementOfSentencePage,
+        ProsecutionsDirectory,
+        ServiceCardsPage,
+        LocationMapPage,
+        LocationsListPage,
+        SocialNetworksPage,
+        RequestsSummary,
+        RequestCollectingDepositsImpoundmentsPassports,
+        RequestCollectingPassport,
+    }
+}

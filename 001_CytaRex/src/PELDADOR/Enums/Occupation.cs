@@ -1,0 +1,12 @@
+namespace PELDADOR.Enums
+{
+    /// <summary>
+    /// Implicit values follow declaration order, so new members belong at the end.
+    /// </summary>
+    public enum Occupation
+    {
+        Employed,
+        UnEmployed,
+        Others
+    }
+}

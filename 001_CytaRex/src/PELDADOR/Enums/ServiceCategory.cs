@@ -1,0 +1,17 @@
+namespace PELDADOR.Enums
+{
+    /// <summary>
+    /// Implicit values follow declaration order, so new members belong at the end.
+    /// </summary>
+    public enum ServiceCategory
+    {
+        Photocopying,
+        Information,
+        Executing,
+        Finance,
+        Sponsorship,
+        Petitions,
+        ReAppeals,
+        GeneralServices
+    }
+}

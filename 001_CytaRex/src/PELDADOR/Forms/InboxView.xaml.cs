@@ -1,0 +1,173 @@
+using System;
+using System.CodeDom.Compiler;
+using PELDADOR.Models;
+using CytaRex;
+using CytaRex.Forms;
+using CytaRex.Localization;
+using CytaRex.ViewModels;
+using Microsoft.AppCenter.Analytics;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using XLabs.Forms.Controls;
+
+
+using Microsoft.AppCenter.Crashes;
+
+namespace PELDADOR.Forms
+{
+    [XamlFilePath("Forms\\InboxView.xaml")]
+    public class InboxView : ContentPage
+    {
+        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
+        private ExtendedLabel PageTitle;
+
+        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
+        private Xamarin.Forms.Image msgImage;
+
+        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
+        private ExtendedLabel MsgArchive;
+
+        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
+        private TapGestureRecognizer addToCalendarGesture;
+
+        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
+        private ListView inboxList;
+
+        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
+        private Frame NoResultLabel;
+
+        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
+        private Grid LoadingPopUp;
+
+        InboxViewModel inboxViewModel;
+        bool isLoadedBefore;
+        bool isArchive;
+
+        CytaRex.IFormNavigation navigation;
+
+        public InboxView()
+        {
+            InitializeComponent();
+            Analytics.TrackEvent("Inbox-View");
+
+            commonInit();
+        }
+
+        public InboxView(bool _isArchive)
+        {
+            InitializeComponent();
+            Analytics.TrackEvent("Inbox-View");
+
+            commonInit();
+
+            isArchive = _isArchive;
+
+            if(_isArchive || UserHelper.sharedHelper().userType == 5 || UserHelper.sharedHelper().userType == 6)
+            {
+                MsgArchive.IsVisible = false;
+            }
+        
+            if (_isArchive)
+            {
+                PageTitle.Text = LocalInbox.LBLInboxArchive;
+            }
+        }
+
+
+        public InboxView(CytaRex.IFormNavigation navigation)
+        {
+            InitializeComponent();
+            
+            commonInit();
+
+            this.navigation = navigation;
+        }
+        
+        
+        void commonInit()
+        {    
+            inboxViewModel = new InboxViewModel();
+            BindingContext = inboxViewModel;
+            inboxViewModel.fireAlert +=  delegate(string title, string text){
+                
+                DisplayAlert(title,text, Messages1.Accept);
+            };
+            inboxViewModel.dataLoaded += delegate {
+
+                if (inboxViewModel.InboxItems != null && inboxViewModel.InboxItems.Count > 0)
+                {
+                    NoResultLabel.IsVisible = false;
+                }
+                else
+                {
+                    NoResultLabel.IsVisible = true;
+                }
+            };
+        }
+
+
+        protected override async void OnAppearing()
+        {
+            try
+            {
+                inboxViewModel.LoadInboxAndroid(isArchive);
+            }
+
+            catch (Exception ex)
+            {
+                Crashes.TrackError(ex);
+            }
+        }
+
+        void InboxList_OnItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            Table Inbox_message = e.Item as Table;
+            Analytics.TrackEvent("Inbox-View-SelectMessage-Action");
+            CytaRex.XamarinApplication.MDPage.Detail.Navigation.PushAsync(new MessagesDetailsView(Inbox_message, "inbox"));
+
+            if (e.Item == null) { return; }
+
+            ((ListView)sender).SelectedItem = null; //un select the cell
+        }
+
+        void OnBindingContextChanged(object sender, EventArgs e)
+        {
+            base.OnBindingContextChanged();
+            if (BindingContext == null)
+            { return; }
+            
+            var cell = (ViewCell)sender;
+            if (!isArchive)
+            {
+                var archive = new MenuItem { Text = "Archive" };
+                var Msg_items = cell.BindingContext as Table;
+                archive.Clicked += delegate (object s, EventArgs ev)
+                {
+                    string id = Msg_items.Msg_ID.ToString();
+                    inboxViewModel.ArchiveMsgs(id, Msg_items.Msg_Type, isArchive);
+                };
+                cell.ContextActions.Add(archive);
+            }
+        }
+
+        void MsgArchive_Tapped(object sender, EventArgs e)
+        {
+
+            CytaRex.XamarinApplication.MDPage.Detail.Navigation.PushAsync(new InboxView(true));
+        }
+
+        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
+        private void InitializeComponent()
+        {
+            this.LoadFromXaml(typeof(InboxView));
+            PageTitle = this.FindByName<ExtendedLabel>("PageTitle");
+            msgImage = this.FindByName<Xamarin.Forms.Image>("msgImage");
+            MsgArchive = this.FindByName<ExtendedLabel>("MsgArchive");
+            addToCalendarGesture = this.FindByName<TapGestureRecognizer>("addToCalendarGesture");
+            inboxList = this.FindByName<ListView>("inboxList");
+            NoResultLabel = this.FindByName<Frame>("NoResultLabel");
+            LoadingPopUp = this.FindByName<Grid>("LoadingPopUp");
+        }
+
+    }
+}
