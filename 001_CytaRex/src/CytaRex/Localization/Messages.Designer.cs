@@ -335,6 +335,12 @@ namespace CytaRex.Localization {
             }
         }
         
+        public static string NetworkError {
+            get {
+                return ResourceManager.GetString("NetworkError", resourceCulture);
+            }
+        }
+        
         public static string PeldadorMap {
             get {
                 return ResourceManager.GetString("PeldadorMap", resourceCulture);

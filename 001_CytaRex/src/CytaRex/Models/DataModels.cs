@@ -1,12 +1,9 @@
 using HtmlAgilityPack;
 using CytaRex.Localization;
-using CytaRex.Resx;
 using CytaRex.Services;
-using CytaRex.Views.Mada;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 
 namespace CytaRex.Models

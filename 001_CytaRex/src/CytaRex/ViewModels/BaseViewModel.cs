@@ -110,7 +110,7 @@ namespace CytaRex.ViewModels
         }
 
         protected void SetProperty<U>(ref U backingStore, U value,
-            string propertyName,
+            [CallerMemberName] string propertyName = "",
                 Action onChanged = null,
             Action<U> onChanging = null)
         {

@@ -87,7 +87,7 @@ namespace CytaRex.Models.Common
     { 
       get
       {
-        return $"{this.Mobile[3..]}";
+        return $"{this.Mobile.Substring(3)}";
       }
     }
 
