@@ -308,7 +308,7 @@ namespace PELDADOR.Forms
 
             else if (item.ServiceName == CytaRex.Localization.Messages.CircularsAndDecisions)
             {
-                XamarinApplication.MDPage.Detail.Navigation.PushAsync(new CircularsAndDecisionsView());
+                XamarinApplication.MDPage.Detail.Navigation.PushAsync(new CytaRex.Views.Employee.CircularsAndDecisionsView());
                 XamarinApplication.MDPage.IsPresented = false;
             }
             else if (item.ServiceName == CytaRex.Localization.Messages.SalaryStatement)
