@@ -105,7 +105,7 @@ namespace CytaRex.Forms
         {
             // Any tapped item opens the same full circulars and decisions page. The item itself is
             // not passed on.
-            Navigation.PushAsync(new PELDADOR.Forms.CircularsAndDecisionsView());
+            Navigation.PushAsync(new Views.Employee.CircularsAndDecisionsView());
             ((ListView)sender).SelectedItem = null;
         }
         void ToolbarItem_Clicked()
