@@ -1,23 +1,7 @@
-using CytaRex.Helpers;
-using CytaRex.Localization.Employee;
-using CytaRex.Models.Enums;
-using CytaRex.Models.Others;
-using CytaRex.Services.LocalDatabase;
-using CytaRex.Services.Post;
-using Xamarin.Essentials;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
-using Xamarin.CommunityToolkit.Extensions;
-using CytaRex.Models.NoneUniversity;
-using Xamarin.Forms.Shapes;
-using CytaRex.Views.Employee.Popup;
-using CytaRex.Models.Mobile;
-using CytaRex.Models.Subjects;
 
 namespace CytaRex.Views.Employee
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CircularsAndDecisionsView : BaseView
     {
         /// <summary>

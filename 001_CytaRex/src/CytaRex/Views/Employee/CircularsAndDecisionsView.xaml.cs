@@ -1,13 +1,6 @@
-using CytaRex.Models.Employee;
-using CytaRex.Models.Responses.Employee;
-using CytaRex.Localization.Employee;
 using CytaRex.ViewModels.Employee;
-using Newtonsoft.Json;
-using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ZXing.Net.Mobile.Forms;
-using ZXing;
 
 namespace CytaRex.Views.Employee
 
@@ -20,6 +13,9 @@ namespace CytaRex.Views.Employee
             // Must run first: it creates the named lists used below, so touching them earlier
             // would throw.
             InitializeComponent();
+            BindingContext = new CircularsAndDecisionsViewModel();
+            CircularsList.ItemTemplate = CircularsListSearch.ItemTemplate = TopicItemTemplate;
+            deList.ItemTemplate = DecisionsListSearch.ItemTemplate = GeneralItemTemplate;
 
 
 
