@@ -1,5 +1,4 @@
 using System;
-using System.CodeDom.Compiler;
 using Xamarin.Forms;
 using Microsoft.AppCenter.Analytics;
 using Xamarin.Forms.Xaml;
@@ -8,8 +7,7 @@ using CytaRex.ViewModels;
 
 namespace PELDADOR.Forms
 {
-    [XamlFilePath("Forms\\InboxDetailsView.xaml")]
-    public class InboxDetailsView : ContentPage
+    public partial class InboxDetailsView : ContentPage
     {
         public string msgId
         { get; set; }
@@ -21,54 +19,6 @@ namespace PELDADOR.Forms
         private bool _isSent;
 
         private CytaRex.IFormNavigation navigation;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Xamarin.Forms.TapGestureRecognizer replyGesture;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private XLabs.Forms.Controls.ExtendedLabel replyButton;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Xamarin.Forms.TapGestureRecognizer CopyTextMsgGesture;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private XLabs.Forms.Controls.ExtendedLabel titleLbl;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Xamarin.Forms.Image msgImage1;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private CytaRex.CustomViews.AutoDetectedLabel msgLbl;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Xamarin.Forms.StackLayout sender;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private XLabs.Forms.Controls.ExtendedLabel senderLbl;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private XLabs.Forms.Controls.ExtendedLabel LabelSender;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Xamarin.Forms.StackLayout receiver;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private XLabs.Forms.Controls.ExtendedLabel receiverLbl;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private XLabs.Forms.Controls.ExtendedLabel dateLbl;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Xamarin.Forms.StackLayout section;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private XLabs.Forms.Controls.ExtendedLabel sectionLbl;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Xamarin.Forms.StackLayout subj;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private XLabs.Forms.Controls.ExtendedLabel courseLbl;
 
         public InboxDetailsView(Table detailsTable, bool IsArchive, bool IsSent)
         {
@@ -169,28 +119,6 @@ namespace PELDADOR.Forms
         {
             string str = ((Label)sender).Text;
             Xamarin.Forms.DependencyService.Get<CytaRex.Interfaces.ICopyClipBoard>().CopyToClipboard(str);
-        }
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private void InitializeComponent()
-        {
-            this.LoadFromXaml(typeof(InboxDetailsView));
-            titleLbl = this.FindByName<XLabs.Forms.Controls.ExtendedLabel>("titleLbl");
-            msgImage1 = this.FindByName<Xamarin.Forms.Image>("msgImage1");
-            msgLbl = this.FindByName<CytaRex.CustomViews.AutoDetectedLabel>("msgLbl");
-            CopyTextMsgGesture = this.FindByName<Xamarin.Forms.TapGestureRecognizer>("CopyTextMsgGesture");
-            sender = this.FindByName<Xamarin.Forms.StackLayout>("sender");
-            senderLbl = this.FindByName<XLabs.Forms.Controls.ExtendedLabel>("senderLbl");
-            LabelSender = this.FindByName<XLabs.Forms.Controls.ExtendedLabel>("LabelSender");
-            receiver = this.FindByName<Xamarin.Forms.StackLayout>("receiver");
-            receiverLbl = this.FindByName<XLabs.Forms.Controls.ExtendedLabel>("receiverLbl");
-            dateLbl = this.FindByName<XLabs.Forms.Controls.ExtendedLabel>("dateLbl");
-            section = this.FindByName<Xamarin.Forms.StackLayout>("section");
-            sectionLbl = this.FindByName<XLabs.Forms.Controls.ExtendedLabel>("sectionLbl");
-            subj = this.FindByName<Xamarin.Forms.StackLayout>("subj");
-            courseLbl = this.FindByName<XLabs.Forms.Controls.ExtendedLabel>("courseLbl");
-            replyButton = this.FindByName<XLabs.Forms.Controls.ExtendedLabel>("replyButton");
-            replyGesture = this.FindByName<Xamarin.Forms.TapGestureRecognizer>("replyGesture");
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.CodeDom.Compiler;
 using PELDADOR.Models;
 using CytaRex;
 using CytaRex.Forms;
@@ -15,30 +14,8 @@ using Microsoft.AppCenter.Crashes;
 
 namespace PELDADOR.Forms
 {
-    [XamlFilePath("Forms\\InboxView.xaml")]
-    public class InboxView : ContentPage
+    public partial class InboxView : ContentPage
     {
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private ExtendedLabel PageTitle;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Xamarin.Forms.Image msgImage;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private ExtendedLabel MsgArchive;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private TapGestureRecognizer addToCalendarGesture;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private ListView inboxList;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Frame NoResultLabel;
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Grid LoadingPopUp;
-
         InboxViewModel inboxViewModel;
         bool isLoadedBefore;
         bool isArchive;
@@ -154,19 +131,6 @@ namespace PELDADOR.Forms
         {
 
             CytaRex.XamarinApplication.MDPage.Detail.Navigation.PushAsync(new InboxView(true));
-        }
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private void InitializeComponent()
-        {
-            this.LoadFromXaml(typeof(InboxView));
-            PageTitle = this.FindByName<ExtendedLabel>("PageTitle");
-            msgImage = this.FindByName<Xamarin.Forms.Image>("msgImage");
-            MsgArchive = this.FindByName<ExtendedLabel>("MsgArchive");
-            addToCalendarGesture = this.FindByName<TapGestureRecognizer>("addToCalendarGesture");
-            inboxList = this.FindByName<ListView>("inboxList");
-            NoResultLabel = this.FindByName<Frame>("NoResultLabel");
-            LoadingPopUp = this.FindByName<Grid>("LoadingPopUp");
         }
 
     }

@@ -142,7 +142,7 @@ namespace PELDADOR.Forms
 
         private void MsgArchive_Tapped(object sender, EventArgs e)
         {
-            CytaRex.XamarinApplication.MDPage.Detail.Navigation.PushAsync(new InboxView(isArchive:true));
+            CytaRex.XamarinApplication.MDPage.Detail.Navigation.PushAsync(new InboxView(true));
         }
     }
 }
