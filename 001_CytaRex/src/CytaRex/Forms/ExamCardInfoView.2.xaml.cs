@@ -4,9 +4,12 @@ using XLabs.Forms.Controls;
 
 namespace CytaRex.Forms
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ExamCardInfoView : ContentPage
     {
+        private ListView examSchedual;
+        private Grid QRCodeStack;
+        private Grid LoadingPopUp;
+
         private void InitializeComponent()
         {
             var resources = new ResourceDictionary();
@@ -53,7 +56,7 @@ namespace CytaRex.Forms
             var titleLabel = new ExtendedLabel
             {
                 Style = (Style)resources["TabButtonStyle"],
-                Text = Translate("CytaRex.Localization.LocalExamCardInfo", "LBLTitle"),
+                Text = Translate("CytaRex.Localization.Academic.Student.LocalExamCardInfo", "LBLTitle"),
                 HorizontalOptions = LayoutOptions.End,
                 FontName = "DroidKufi-Bold.ttf",
                 FontAttributes = FontAttributes.Bold,
