@@ -1,17 +1,8 @@
-using CytaRex.Models;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-using CytaRex.Helpers;
 using CytaRex.Localization.Employee;
-using CytaRex.Controllers.Employee;
-using CytaRex.Controllers.DynamicLink;
-using CytaRex.Views.Student;
-using Plugin.StoreReview;
-using Xamarin.Essentials;
 
 namespace CytaRex.Views.Employee
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class EmployeeInfoView : BaseView
     {
         private static object CreatePersonalInfoTemplate()
@@ -99,20 +90,6 @@ namespace CytaRex.Views.Employee
             Grid.SetColumn(entry, 1);
             Grid.SetRow(entry, row);
             grid.Children.Add(entry);
-        }
-
-        private static BoxView CreateSeparator(int column, int row)
-        {
-            var separator = new BoxView
-            {
-                HeightRequest = 1,
-                VerticalOptions = LayoutOptions.EndAndExpand,
-                Opacity = 1,
-                Color = Color.Gray
-            };
-            Grid.SetColumn(separator, column);
-            Grid.SetRow(separator, row);
-            return separator;
         }
     }
 }

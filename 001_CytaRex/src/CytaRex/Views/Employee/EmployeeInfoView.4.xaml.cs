@@ -1,19 +1,5 @@
 using Xamarin.Forms;
-using CytaRex.Services;
-using CytaRex.Dependency;
-using CytaRex.Models;
-using CytaRex.Models.Employee;
-using CytaRex.Helpers;
-using Microsoft.AppCenter.Analytics;
 using CytaRex.Localization.Employee;
-using Newtonsoft.Json;
-using CytaRex.Methods;
-using Xamarin.Essentials;
-using CytaRex.ViewModels.Employee;
-using CytaRex.Models.ExcellenceForm;
-using CytaRex.Enums;
-using CytaRex.Views.Employee;
-using CytaRex.Interfaces;
 
 namespace CytaRex.Views.Employee
 {

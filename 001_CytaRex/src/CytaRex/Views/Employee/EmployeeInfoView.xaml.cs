@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 namespace CytaRex.Views.Employee
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Views\\Employee\\EmployeeInfoView.xaml")]
     public partial class EmployeeInfoView : BaseView
     {
         /// <summary>

@@ -1,16 +1,10 @@
-using CytaRex.Helpers;
-using CytaRex.Localization.Employee;
-using CytaRex.Models.BaseModels.Class;
-using CytaRex.ViewModels.EmployeeModule;
 using System;
-
+using CytaRex.Services.Common;
+using CytaRex.ViewModels.Employee;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace CytaRex.Views.Employee
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-
     public partial class EmployeeInfoView : BaseView
     {
         public EmployeeInfoView()
@@ -23,13 +17,17 @@ namespace CytaRex.Views.Employee
                 InitializeComponent();
                 EmployeeInfoViewModel viewModel = new EmployeeInfoViewModel();
                 this.BindingContext = viewModel;
+                BindableLayout.SetItemTemplate((BindableObject)PersonalData.Content, new DataTemplate(LoadContactInfoTemplate));
+                EditPersonalList.Content = (View)CreatePersonalInfoTemplate();
+                BindableLayout.SetItemTemplate((BindableObject)workInfoList.Content, CreateContactInfoTemplate());
+                EditWorkList.Content = (View)LoadDataTemplate(null);
 
 
             }
             catch (Exception ex)
             {
                 // Failures are logged and swallowed, leaving the page without a view model.
-                Helpers.LogHandler.LogException(ex);
+                ExceptionHandler.ExcCatch(ex);
 
             }
 
