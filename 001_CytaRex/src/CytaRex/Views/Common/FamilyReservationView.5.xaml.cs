@@ -1,18 +1,9 @@
 using Xamarin.Forms;
-using Xamarin.Forms.PlatformConfiguration;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
-using Xamarin.Forms.Xaml;
 
 namespace CytaRex.Views.Common
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FamilyReservationView : ContentPage
     {
-        public FamilyReservationView()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds each reservation card in code. Items must expose ReservationCode, QueuDate,
         /// ReservationStartTime, CaseColor, DrNameAr and ServiceNameAr. The Ar-suffixed properties

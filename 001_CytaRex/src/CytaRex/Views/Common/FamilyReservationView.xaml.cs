@@ -2,7 +2,6 @@ using Microsoft.AppCenter.Analytics;
 using CytaRex.Models.Common;
 using CytaRex.Services.Common;
 using CytaRex.ViewModels.Common;
-using CytaRex.Globalization;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -25,6 +24,7 @@ namespace CytaRex.Views.Common
                 Analytics.TrackEvent("FamilyReservationView-View");
                 patientSubQueueVM = new FamilyReservationViewModel();
                 InitializeComponent();
+                QueueList.ItemTemplate = ReservationList.ItemTemplate = CreateReservationTemplate();
                 // Binding is set before the two loads run, so the view model's data reaches the
                 // page through binding rather than being read here.
                 BindingContext = patientSubQueueVM;
