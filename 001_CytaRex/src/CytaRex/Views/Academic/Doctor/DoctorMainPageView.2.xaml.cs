@@ -1,16 +1,13 @@
-using CytaRex.ModelBindings.Academic.Doctor;
-using CytaRex.ViewModels.Academic.Doctor;
-using CytaRex.ViewModels.Common;
-using CytaRex.Views.Common;
-using System;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace CytaRex.Views.Academic.Doctor
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DoctorMainPageView : ContentPage
     {
+        private ToolbarItem NotificationsBarBtn;
+        private Grid StudentListPopup;
+        private CollectionView StudentList;
+
         /// <summary>
         /// Builds the page in code; the popup is added last to the same row as the schedule list,
         /// so it draws on top of it when shown.
@@ -363,7 +360,7 @@ namespace CytaRex.Views.Academic.Doctor
             studentEmptyStack.Children.Add(studentEmptyFrame);
             StudentList.EmptyView = studentEmptyStack;
 
-            StudentList.ItemTemplate = new DataTemplate(new StudentItemTemplate { root = this }.LoadDataTemplate);
+            StudentList.ItemTemplate = LoadDataTemplate();
             popupGrid.Children.Add(StudentList);
 
             var popupButtonsStack = new StackLayout

@@ -1,14 +1,10 @@
-using CytaRex.Models.Academic.Doctor;
 using CytaRex.Services.Common;
 using System;
 using System.Linq;
-using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace CytaRex.Views.Academic.Doctor
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DoctorMainPageView : ContentPage
     {
         /// <summary>

@@ -1,10 +1,11 @@
 #pragma warning disable
 using global::Xamarin.Forms;
-using global::Xamarin.Forms.Internals;
 
 namespace CytaRex.Views.Academic.Doctor {
     public partial class DoctorMainPageView : global::Xamarin.Forms.ContentPage {
-        private sealed partial class dn {
+        private sealed partial class TodayScheduleItemTemplate {
+            internal DoctorMainPageView root;
+
             /// <summary>
             /// Builds one card per schedule entry. Every binding path is relative to the item's
             /// BindingContext, so the entry must expose TITLE, SECTION, COURSE, BUILDINGCODE,
@@ -172,17 +173,12 @@ namespace CytaRex.Views.Academic.Doctor {
             }
 
             /// <summary>
-            /// Looks a key up through the enclosing elements in parentValues order, so the nearest
-            /// dictionary that holds it wins, then falls back to the application dictionary. A
-            /// parent whose resources were never created is skipped, so reading Resources never
-            /// allocates an empty dictionary. A key found nowhere yields null.
+            /// Looks a key up in the page's dictionary, then falls back to the application
+            /// dictionary. A key found nowhere yields null.
             /// </summary>
             private object GetStaticResource(string key) {
-                foreach (object parent in parentValues) {
-                    IResourcesProvider provider = parent as IResourcesProvider;
-                    if (provider != null && provider.IsResourcesCreated && provider.Resources.TryGetValue(key, out object value))
-                        return value;
-                }
+                if (root.Resources.TryGetValue(key, out object value))
+                    return value;
                 if (Application.Current != null && Application.Current.Resources.TryGetValue(key, out object applicationValue))
                     return applicationValue;
                 return null;

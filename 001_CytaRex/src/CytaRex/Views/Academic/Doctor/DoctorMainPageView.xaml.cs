@@ -16,7 +16,7 @@ namespace CytaRex.Views.Academic.Doctor
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DoctorMainPageView : ContentPage
     {
-        ScheduleViewModel SS;
+        ViewModels.Common.ScheduleViewModel SS;
         public Command<object> TapCommand { get; protected set; }
         Command<object> tapCommand;
         DoctorMainPageViewModel doctorMainPageVM;
@@ -125,7 +125,7 @@ namespace CytaRex.Views.Academic.Doctor
                     // The schedule is kept so the popup's send path can still build the query
                     // after the button context is gone.
                     selectedSchedule = schedule;
-                    SS = new ScheduleViewModel();
+                    SS = new ViewModels.Common.ScheduleViewModel();
                     // The list is assigned before the popup is shown, so it opens already filled.
                     doctorMainPageVM.Stu = await SS.getStudentsForSchedule(schedule, true);
                     StudentListPopup.IsVisible = true;
@@ -172,19 +172,6 @@ namespace CytaRex.Views.Academic.Doctor
             }
         }
 
-        private async void StudentList_SelectionChanged(object sender, SelectionChangedEventArgs e)
-        {
-            try
-            {
-                // The route uses StudentID and StudentName as they stand when selection changes;
-                // this handler never sets them, so they may be null here.
-                _ = Xamarin.Forms.Shell.Current.GoToAsync("Common/DoctorSendMsgView?Doctor_ID=" + DoctorServ.sharedHelper().docID + "&CRN=" + schedule.CRN + "&Term=" + schedule.TERM + "&Student_ID=" + StudentID + "&Student_Name=" + StudentName);
-            }
-            catch (Exception ex)
-            {
-                ExceptionHandler.ExcCatch(ex);
-            }
-        }
         private void CancelClicked(object sender, EventArgs e)
         {
             try
