@@ -1,15 +1,14 @@
 using CytaRex.Localization.Employee;
-using CytaRex.ViewModels.Employee;
 using CytaRex.Views.Common;
-using System.Linq;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace CytaRex.Views.Employee
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ElectronicFormsView : BaseView
     {
+        private Picker typePicker;
+        private Frame LoadingIndicatorFrame;
+
         /// <summary>
         /// Builds the page in code; the history list, permission form and loading frame share grid
         /// row 2, visibility comes from bound flags.
@@ -106,12 +105,7 @@ namespace CytaRex.Views.Employee
             {
                 ItemSpacing = 10d
             };
-            var historyItemTemplate = new HistoryItemTemplate
-            {
-                parentValues = new object[] { historyView, historyLayout, grid, mainLayout, scrollView, this },
-                root = this
-            };
-            historyView.ItemTemplate = new DataTemplate(historyItemTemplate.LoadDataTemplate);
+            historyView.ItemTemplate = CreateElectronicFormTemplate();
             historyLayout.Children.Add(historyView);
             grid.Children.Add(historyLayout);
 

@@ -1,11 +1,8 @@
 using CytaRex.Localization.Employee;
-using CytaRex.ViewModels;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace CytaRex.Views.Employee
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ElectronicFormsView : BaseView
     {
         private static DataTemplate CreateElectronicFormTemplate()
