@@ -2,13 +2,13 @@ using System;
 using CytaRex.Localization.Employee;
 using CytaRex.Views.Common;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace CytaRex.Views.Employee
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ETransactionDetailsView : BaseView
     {
+        private CollectionView AttachmentsList;
+
         public ETransactionDetailsView()
         {
             InitializeComponent();
@@ -129,15 +129,12 @@ namespace CytaRex.Views.Employee
             AttachmentsList.SetBinding(SelectableItemsView.SelectedItemProperty, "SelectedFile", BindingMode.TwoWay);
             AttachmentsList.SetBinding(SelectableItemsView.SelectionChangedCommandProperty, "SelectedAttachmentCommand");
 
-            var attachmentTemplateLoader = new AttachmentItemTemplate();
-            var attachmentTemplate = new DataTemplate(attachmentTemplateLoader.LoadDataTemplate);
-            attachmentTemplateLoader.parentValues = new object[]
+            AttachmentsList.ItemTemplate = new DataTemplate(() =>
             {
-                attachmentTemplate, AttachmentsList, attachmentsScroll, attachmentsLayout, attachmentsFrame,
-                contentLayout, rootGrid, pageLayout, pageScroll, this
-            };
-            attachmentTemplateLoader.root = this;
-            AttachmentsList.ItemTemplate = attachmentTemplate;
+                var attachmentName = new Label();
+                attachmentName.SetBinding(Label.TextProperty, "ATTCH_NAME");
+                return attachmentName;
+            });
 
             attachmentsScroll.Content = AttachmentsList;
             attachmentsLayout.Children.Add(attachmentsScroll);
