@@ -1,24 +1,12 @@
-using CytaRex.Models;
-using CytaRex.StudentInfo;
-using CytaRex.ViewModels.Academic.Student;
-using CytaRex.ViewModels.Academic.Student.LibrarySection.Nelc;
 using CytaRex.Views.Common;
-using Plugin.StoreReview;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace CytaRex.Views.Academic.Student
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class StudentMainPageView : ContentPage
     {
-        /// <summary>
-        /// Builds the whole visual tree in code, so the page has no XAML markup to load.
-        /// </summary>
-        public StudentMainPageView()
-        {
-            InitializeComponent();
-        }
+        private ToolbarItem NotificationsBarBtn;
+        private Frame LoadingIndicatorFrame;
 
         /// <summary>
         /// Bindings resolve against a BindingContext assigned elsewhere; until then the name, photo
@@ -335,7 +323,7 @@ namespace CytaRex.Views.Academic.Student
             {
                 ItemSpacing = 10
             };
-            scheduleCollection.ItemTemplate = new DataTemplate(LoadScheduleItemTemplate);
+            scheduleCollection.ItemTemplate = new DataTemplate(LoadScheduleTemplate);
 
             rootGrid.Children.Add(scheduleCollection);
 

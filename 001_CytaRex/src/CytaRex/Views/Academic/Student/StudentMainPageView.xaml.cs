@@ -1,4 +1,5 @@
 using Microsoft.AppCenter.Analytics;
+using PELDADOR.Enums;
 using CytaRex.ViewModels.Academic.Student;
 using CytaRex.ViewModels.Common;
 using CytaRex.Models.Common;
