@@ -1,11 +1,7 @@
-using CytaRex.ViewModels.Academic.Student;
-using Xamarin.Essentials;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 
 namespace CytaRex.Views.Academic.Student
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GpaCalculatorView : BaseView
     {
         private Label term;
@@ -14,15 +10,6 @@ namespace CytaRex.Views.Academic.Student
         private Label currentGPA;
         private Label text2;
         private Label GpaCAl;
-
-        /// <summary>
-        /// The layout is built in code here instead of loaded from XAML, so every binding path
-        /// below must match the view model's property names exactly.
-        /// </summary>
-        public GpaCalculatorView()
-        {
-            InitializeComponent();
-        }
 
         private void InitializeComponent()
         {
@@ -172,6 +159,25 @@ namespace CytaRex.Views.Academic.Student
         /// to fall inside the five star columns, whose 30:20:20:20:20 ratio gives the course name
         /// about 27% of the width.
         /// </summary>
+        private object LoadCourseTemplate()
+        {
+            var row = new StackLayout { Orientation = StackOrientation.Horizontal, Padding = new Thickness(10) };
+            foreach (var path in new[] { "TITLE", "COURSE", "CREDITHOURS" })
+            {
+                var label = new Label { VerticalOptions = LayoutOptions.Center };
+                label.SetBinding(Label.TextProperty, path);
+                label.SetDynamicResource(VisualElement.StyleProperty, "blackLabel");
+                row.Children.Add(label);
+            }
+            var grade = new Entry { Placeholder = "0 -- 100", Keyboard = Keyboard.Numeric };
+            grade.SetBinding(Entry.TextProperty, new Binding("ExpectedGpa", BindingMode.TwoWay));
+            row.Children.Add(grade);
+            var included = new Switch();
+            included.SetBinding(Switch.IsToggledProperty, new Binding("IsCourseIncluded", BindingMode.TwoWay));
+            row.Children.Add(included);
+            return row;
+        }
+
         private static Label CreateHeaderLabel(string text, int column)
         {
             var label = new Label
