@@ -1,18 +1,9 @@
 namespace CytaRex.Views.Common
 {
-	using Microsoft.AppCenter.Crashes;
 	using Xamarin.Forms;
-	using Xamarin.Forms.Xaml;
 	using CytaRex.ViewModels.Common;
-	using CytaRex.Themes;
-	using CytaRex.Helpers;
 	using CytaRex.Localization.Common;
-	using CytaRex.Paging;
-	using CytaRex.ServicesClient.Entities;
-	using CytaRex.Resx;
-	using SettingsAppManger;
 
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class ClinicsView : BaseView
 	{
 		#region Singleton Implementation
@@ -21,6 +12,7 @@ namespace CytaRex.Views.Common
 		public ClinicsView()
 		{
 			InitializeComponent();
+			BindingContext = new ClinicsViewModel();
 		}
 		private DataTemplate LoadDataTemplate()
 		{

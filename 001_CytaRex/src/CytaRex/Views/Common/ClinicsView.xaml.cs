@@ -5,6 +5,10 @@ namespace CytaRex.Views.Common
 {
     public partial class ClinicsView : BaseView
     {
+        private StackLayout fileLayout, fileLayout2, fileLayout3;
+        private CollectionView QueueList;
+        private Button ReservationBtn, VisitsBtn, MyReservBtn, TabeenBtn;
+        private Frame LoadingIndicatorFrame;
 
         /// <summary>
         /// Builds the page in code. Row 1 holds both the no-file note and the queue list, so
@@ -121,10 +125,7 @@ namespace CytaRex.Views.Common
             {
                 ItemSpacing = 10
             };
-            queueList.ItemTemplate = new DataTemplate(() =>
-            {
-                return new CytaRex.Views.Common.MyReservationView();
-            });
+            queueList.ItemTemplate = LoadDataTemplate();
 
             queueFrame.Content = queueList;
             queueLayout.Children.Add(queueFrame);
