@@ -7,8 +7,6 @@ namespace CytaRex.Views.Public
 {
     public partial class PELDADORMapView : BaseView
     {
-        public static Position startPosition = new Position(21.492964, 39.2482371);
-
         private DataTemplate CreatePinTemplate()
         {
             return new DataTemplate(() =>

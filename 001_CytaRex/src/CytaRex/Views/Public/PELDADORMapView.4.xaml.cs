@@ -1,14 +1,10 @@
 using System;
-using CytaRex.Models.BusinessEntities;
-using CytaRex.Models.BusinessEntities.StaticData;
 using CytaRex.Services.Common;
 using Xamarin.Forms;
 using Xamarin.Forms.GoogleMaps;
-using Xamarin.Forms.Xaml;
 
 namespace CytaRex.Views.Public
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class PELDADORMapView : BaseView
 	{
 		private DataTemplate CreatePlacePredictionTemplate()

@@ -12,7 +12,7 @@ namespace CytaRex.Views.Public
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PELDADORMapView : BaseView
     {
-        public static Position startPosition;
+        public static Position startPosition = new Position(21.492964, 39.2482371);
         double draggableViewEndHieght = 44;
         public PELDADORMapView()
         {
@@ -31,6 +31,7 @@ namespace CytaRex.Views.Public
                 {
                     InitializeComponent();
                     BindingContext = new PELDADORMapViewModel(peldador_map);
+                    ((MapItemTemplateSelector)Resources["MapItemTemplateSelector"]).DataTemplate = CreatePinTemplate();
                     // startPosition is static and must be set before the page is built; if unset
                     // it is the default Position, so the map centres there with a 1000 m radius.
                     peldador_map.MoveToRegion(MapSpan.FromCenterAndRadius(
