@@ -11,7 +11,6 @@ using Plugin.Media;
 using Plugin.Media.Abstractions;
 using PELDADOR.Forms;
 using XLabs.Forms.Controls;
-using XamarinApplication = PELDADOR.Forms.XamarinApplication;
 using HtmlAgilityPack;
 
 namespace CytaRex.Forms

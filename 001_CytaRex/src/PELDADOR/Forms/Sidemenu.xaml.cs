@@ -3,6 +3,7 @@ using System.IO;
 using System.Threading.Tasks;
 using PELDADOR.Helpers;
 using PELDADOR.Models;
+using CytaRex.Models.Common;
 using Microsoft.AppCenter.Analytics;
 using CytaRex;
 using CytaRex.Forms;
