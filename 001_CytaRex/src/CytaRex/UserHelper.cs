@@ -318,7 +318,7 @@ namespace CytaRex
             _login.UserPass   = password;
             _login.UserLogin = userLogin;
             _login.Pass = "YOUR_CLOGIN_PASS";
-            var url =  "https://ws.university.example/WS/CMS.asmx/CLogin";
+            var url =  new Uri(new Uri(ServiceUrls.PELDADORLogin), "/WS/CMS.asmx/CLogin").AbsoluteUri;
             var userIspresent = await networkService.LoginJson(url, _login);
             var boolCheck = userIspresent.Contains("true");
             var resultDicitonary = new Dictionary<bool, string>();

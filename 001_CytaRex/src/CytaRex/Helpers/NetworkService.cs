@@ -30,7 +30,7 @@ namespace CytaRex.Helpers
         /// <summary>
         /// Stored cookies are attached to, and read back from, this host only.
         /// </summary>
-        private Uri uri = new Uri("http://ws.portal.example/");
+        private Uri uri = new Uri(new Uri(ServiceUrls.PELDADORLogin), "/");
 
         /// <summary>
         /// The alert task is not awaited, so execution continues immediately.
@@ -244,7 +244,7 @@ namespace CytaRex.Helpers
                     else
                     {
                         // Either login endpoint replaces the stored session cookies.
-                        if (url == ServiceUrls.PELDADORLogin || url == "https://ws.portal.example/WS/CMS.asmx/CLogin")
+                        if (url == ServiceUrls.PELDADORLogin || url == new Uri(uri, "/WS/CMS.asmx/CLogin").AbsoluteUri)
                         {
                             responseCookies = cookies.GetCookies(this.uri).Cast<Cookie>();
                         }

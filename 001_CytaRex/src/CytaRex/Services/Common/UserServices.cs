@@ -203,7 +203,7 @@ namespace CytaRex.Services.Common
                 loginModel.Pass = "CLOGIN_SERVICE_PASSWORD";
 
 
-                var result = await NetworkService.sharedService().LoginJson("https://ws.university.example/WS/CMS.asmx/CLogin", loginModel);
+                var result = await NetworkService.sharedService().LoginJson(new Uri(new Uri(ServiceUrls.PELDADORLogin), "/WS/CMS.asmx/CLogin").AbsoluteUri, loginModel);
                 Dictionary<string, string> returnDic = null;
 
 
