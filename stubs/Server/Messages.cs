@@ -68,6 +68,7 @@ public static partial class Server
         if (m == null || !Party(m, viewer)) return S(new JsonObject { ["Table"] = new JsonArray(), ["Replies"] = new JsonArray() });
         if (!Has(m, "readBy", viewer)) Own(m, "readBy").Add(viewer);
         var head = MsgRow(m, viewer, 1);
+        head["Sent_Date"] = Of(m, "Sent_Date");
         return S(new JsonObject
         {
             ["Table"] = new JsonArray(head),

@@ -79,12 +79,13 @@ public static partial class Server
 
     static IEnumerable<JsonObject> Managers => Users.Select(p => p.Value!.AsObject()).Where(u => u["manager"] is JsonValue v && (bool)v);
 
-    static string CheckManagers(Req r) => Xml("string", U(r.User) is { } u && u["manager"] is JsonValue v && (bool)v ? "true" : "false");
+    static IEnumerable<JsonObject> DeptManagers(Req r) => Managers.Where(m => Of(m, "dept") == r["DEPT_CODE1"] && !Is(EmpId(m), r.User));
 
-    static string ETransManagers(Req r) => S(Arr(Managers.Where(m => Of(m, "dept") != r["DEPT_CODE1"])
-        .Select(m => new JsonObject { ["EMPLOYEE_NO"] = Of(m, "empNo"), ["Employee_Name"] = Of(m, "name"), ["FULLNAME"] = Of(m, "name") })));
+    static string CheckManagers(Req r) => Xml("string", DeptManagers(r).Any() ? "true" : "false");
 
-    static string ManagersColleagues(Req r) => S(Arr(Managers.Where(m => Of(m, "dept") == r["DEPT_CODE1"] && !Is(EmpId(m), r.User))
+    static string ETransManagers(Req r) => S(Arr(DeptManagers(r).Select(m => new JsonObject { ["EMPLOYEE_NO"] = Of(m, "empNo"), ["Employee_Name"] = Of(m, "name"), ["FULLNAME"] = Of(m, "name") })));
+
+    static string ManagersColleagues(Req r) => S(Arr(Managers.Where(m => Managers.Any(me => Is(EmpId(me), r.User)) && Of(m, "dept") != Of(U(r.User), "dept"))
         .Select(m => new JsonObject { ["EMP_NO"] = Of(m, "empNo"), ["FULLNAME"] = Of(m, "name") })));
 
     static string ETransFile(Req r)
@@ -120,7 +121,8 @@ public static partial class Server
         copy["UX_DATE"] = DateTime.Today.ToString("yyyy-MM-dd");
         copy["SENDERNAME"] = Of(me, "name");
         copy["SENDER_DEPT"] = Of(Db["depts"]![Of(me, "dept")], "name");
-        copy["DEPT_CODE"] = copy["DEPT_CODE1"] = Of(U(to), "dept");
+        copy["DEPT_CODE"] = Of(U(to), "dept");
+        copy["DEPT_CODE1"] = Of(U(to), "dept");
         copy["SECT_CODE1"] = Of(U(to), "sect");
         List("etrans").Add(copy);
         return copy;
