@@ -163,7 +163,7 @@ public static partial class Server
     }
 
     static string PatientInfo(Req r) => S(Arr(MainPatient(r) is { } p ? [Pick(p, "PatientID", "NumberID", "Code", "FKGender", "CardID", "FullName", "Mobile", "Password")] : []));
-    static string FamilyList(Req r) => S(Arr(Family(r).Where(p => p["main"] != null)));
+    static string FamilyList(Req r) => S(Arr(Family(r).Where(p => p["main"] != null).Select(p => { var o = p.DeepClone().AsObject(); o.Remove("visits"); return o; })));
 
     static JsonObject QueueRow(JsonObject x)
     {
@@ -200,7 +200,8 @@ public static partial class Server
     static string Visits(Req r) => S(Arr(Patient(r, r["ID"]) is { } p ? Own(p, "visits").Select(v =>
     {
         var o = v!.DeepClone().AsObject();
-        o["PatientID"] = o["FKPatient"] = (int)p["PatientID"]!;
+        o["PatientID"] = (int)p["PatientID"]!;
+        o["FKPatient"] = (int)p["PatientID"]!;
         o["FullName"] = Of(p, "FullName");
         return (JsonNode)o;
     }) : []));

@@ -182,7 +182,8 @@ public static partial class Server
         var s = Staff(r);
         var parts = r["start_Date"].Split('/').Select(x => int.TryParse(x, out var n) ? n : 0).ToArray();
         var balance = s == null ? 0 : (int)s["vacationBalance"]!;
-        if (s == null || parts.Length != 3 || parts[0] < 1300 || !int.TryParse(r["period"], out var days) || days <= 0)
+        if (s == null || parts.Length != 3 || parts[0] is < 1400 or > 1490 || parts[1] is < 1 or > 12 || parts[2] < 1 || parts[2] > Hijri.GetDaysInMonth(parts[0], parts[1])
+            || !int.TryParse(r["period"], out var days) || days <= 0)
             return S(new JsonArray(Of(Db["texts"], "vacationInvalid")));
         if (days > balance) return S(new JsonArray(Of(Db["texts"], "vacationBalance")));
         var start = Hijri.ToDateTime(parts[0], parts[1], parts[2], 0, 0, 0, 0);
