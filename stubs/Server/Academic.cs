@@ -1,3 +1,4 @@
+// Stand-in for the university's web services: student and doctor methods (schedules, transcript, GPA, attendance, finance, exams, requests).
 using System.Globalization;
 using System.Text.Json.Nodes;
 

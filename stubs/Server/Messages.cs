@@ -1,3 +1,4 @@
+// Stand-in for the university's web services: messages and Marsad methods.
 using System.Text.Json.Nodes;
 
 namespace UniversityServices;

@@ -1,3 +1,4 @@
+// Stand-in for the university's web services: public, admission and clinic methods.
 using System.Globalization;
 using System.Security;
 using System.Text.Json.Nodes;

@@ -1,3 +1,4 @@
+// Stand-in for the university's web services: employee methods (circulars, e-transactions, personal info, salary, vacations, e-forms, Marz).
 using System.Globalization;
 using System.Text;
 using System.Text.Json.Nodes;
