@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Provider;
 using Android.Telephony;
 using CytaRex.Interfaces;
-using Xamarin.Essentials;
 
 namespace CytaRex.Droid
 {

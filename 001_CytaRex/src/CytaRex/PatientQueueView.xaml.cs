@@ -6,7 +6,6 @@ using CytaRex.Resources;
 using CytaRex.Utils;
 using CytaRex.Models;
 using XLabs.Forms.Controls;
-using FreshTools.Resources;
 
 namespace CytaRex
 {

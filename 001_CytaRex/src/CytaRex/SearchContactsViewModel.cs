@@ -4,7 +4,6 @@ using PELDADOR.Helpers;
 using PELDADOR.Models;
 using CytaRex.Localization;
 using CytaRex.ViewModels;
-using XLabs.Forms.Mvvm;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using Xamarin.Essentials;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using PELDADOR.Helpers;
 using PELDADOR.Models;
 using CytaRex.ViewModels;
-using XLabs.Forms.Mvvm;
 using Microsoft.AppCenter.Crashes;
 using static CytaRex.ScheduleViewModel;
 

@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using static PELDADOR.Helpers.StudentServicesHelper;
 using PELDADOR.Models;
 using CytaRex.Localization;
-using XLabs.Forms.Mvvm;
 using Xamarin.Essentials;
 
 namespace CytaRex

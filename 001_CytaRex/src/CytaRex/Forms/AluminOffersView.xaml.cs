@@ -6,11 +6,6 @@ using CytaRex.Models;
 using CytaRex.ViewModels;
 using CytaRex.Localization;
 
-using XLabs.Ioc;
-using XLabs.Enums;
-using XLabs.Platform;
-using XLabs.Platform.Device;
-using XLabs.Platform.Services.Email;
 using CytaRex.Forms.Forms;
 
 namespace CytaRex.Forms

@@ -1,4 +1,3 @@
-using Fresh;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

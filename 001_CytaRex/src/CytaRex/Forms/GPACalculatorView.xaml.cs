@@ -1,10 +1,8 @@
 using System;
-using FreshEssentials;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using XLabs.Forms.Controls;
-using XLabs.Forms.Behaviors;
 using PELDADOR.Models;
 using Plugin.Connectivity;
 using CytaRex.Localization;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using FreshEssentials;
 using CytaRex.Localization;
 using CytaRex.ViewModels;
 using Xamarin.Forms;

@@ -3,7 +3,6 @@ using CytaRex.ViewModels;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using XLabs.Forms;
 using XLabs.Forms.Controls;
 
 namespace CytaRex.Forms

@@ -5,7 +5,6 @@ using PELDADOR;
 using PELDADOR.Models;
 using CytaRex.ViewModels;
 using Xamarin.Forms;
-using XLabs.Forms;
 using static CytaRex.ViewModels.TranscriptViewModel;
 using LocalTranscript = CytaRex.Localization.LocalTranscript;
 using Messages = CytaRex.Localization.Messages;

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 using PELDADOR.Core.Services;
 using Microsoft.AppCenter.Analytics;
 using System.Threading.Tasks;
-using FreshEssentials;
 using PELDADOR.Core.ViewModels;
 
 namespace PELDADOR.Forms

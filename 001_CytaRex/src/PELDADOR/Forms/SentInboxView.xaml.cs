@@ -4,8 +4,6 @@ using ZXing.Net.Mobile.Forms;
 using CytaRex.Assets.fonts;
 using XLabs.Forms.Controls;
 using CytaRex.Localization;
-using XLabs.Ioc;
-using XLabs;
 using CytaRex.ViewModels;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;

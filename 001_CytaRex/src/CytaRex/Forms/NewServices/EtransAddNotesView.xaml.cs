@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using CytaRex.ViewModels;
-using XLabs.Forms;
 using PELDADOR.Models;
 using System;
 using CytaRex.Localization;

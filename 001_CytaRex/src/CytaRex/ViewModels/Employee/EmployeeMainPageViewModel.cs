@@ -12,7 +12,6 @@ using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Windows.Input;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 
 namespace CytaRex.ViewModels.Employee

@@ -8,7 +8,6 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
-using Xamarin.CommunityToolkit.Extensions;
 using CytaRex.Models.NoneUniversity;
 using Xamarin.Forms.Shapes;
 using CytaRex.Views.Employee.Popup;

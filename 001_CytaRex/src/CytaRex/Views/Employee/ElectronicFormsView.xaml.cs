@@ -2,7 +2,6 @@ using Microsoft.AppCenter.Analytics;
 using CytaRex.Services.Common;
 using CytaRex.ViewModels.Employee;
 using System;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -29,7 +29,7 @@ namespace CytaRex.Views.Public {
                 var options = new MapLaunchOptions { Name = Address, NavigationMode = NavigationMode.Driving };
                 // If launching the maps app throws, the pop below is skipped and the page stays
                 // open.
-                await Map.OpenAsync(DesiredPostion.Latitude, DesiredPostion.Longitude, options);
+                await Xamarin.Essentials.Map.OpenAsync(DesiredPostion.Latitude, DesiredPostion.Longitude, options);
                 try {
                     await Shell.Current.Navigation.PopAsync(true);
                 } catch (Exception ex) {
