@@ -88,5 +88,17 @@ namespace CytaRex.Localization {
                 return ResourceManager.GetString("LBLYear", resourceCulture);
             }
         }
+        
+        internal static string LBLEmptyViewcCirc {
+            get {
+                return ResourceManager.GetString("LBLEmptyViewcCirc", resourceCulture);
+            }
+        }
+        
+        internal static string LBLEmptyViewcDecision {
+            get {
+                return ResourceManager.GetString("LBLEmptyViewcDecision", resourceCulture);
+            }
+        }
     }
 }

@@ -151,5 +151,11 @@ namespace CytaRex.Localization {
                 return ResourceManager.GetString("PIKTransType", resourceCulture);
             }
         }
+        
+        internal static string Search {
+            get {
+                return ResourceManager.GetString("Search", resourceCulture);
+            }
+        }
     }
 }

@@ -91,5 +91,11 @@ namespace CytaRex.Localization {
                 return ResourceManager.GetString("LBLSort", resourceCulture);
             }
         }
+        
+        internal static string LBLHistory {
+            get {
+                return ResourceManager.GetString("LBLHistory", resourceCulture);
+            }
+        }
     }
 }

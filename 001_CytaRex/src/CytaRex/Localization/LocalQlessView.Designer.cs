@@ -103,5 +103,11 @@ namespace CytaRex.Localization {
                 return ResourceManager.GetString("LBLVisits", resourceCulture);
             }
         }
+        
+        internal static string LBLClin {
+            get {
+                return ResourceManager.GetString("LBLClin", resourceCulture);
+            }
+        }
     }
 }

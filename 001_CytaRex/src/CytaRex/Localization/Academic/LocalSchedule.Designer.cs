@@ -194,5 +194,89 @@ namespace CytaRex.Localization.Academic {
                 return ResourceManager.GetString("PIKSTime", resourceCulture);
             }
         }
+
+        public static string BTNsatopen {
+            get {
+                return ResourceManager.GetString("BTNsatopen", resourceCulture);
+            }
+        }
+
+        public static string BTNsatclose {
+            get {
+                return ResourceManager.GetString("BTNsatclose", resourceCulture);
+            }
+        }
+
+        public static string BTNsunopen {
+            get {
+                return ResourceManager.GetString("BTNsunopen", resourceCulture);
+            }
+        }
+
+        public static string BTNsunclose {
+            get {
+                return ResourceManager.GetString("BTNsunclose", resourceCulture);
+            }
+        }
+
+        public static string BTNmonopen {
+            get {
+                return ResourceManager.GetString("BTNmonopen", resourceCulture);
+            }
+        }
+
+        public static string BTNmonclose {
+            get {
+                return ResourceManager.GetString("BTNmonclose", resourceCulture);
+            }
+        }
+
+        public static string BTNTuesopen {
+            get {
+                return ResourceManager.GetString("BTNTuesopen", resourceCulture);
+            }
+        }
+
+        public static string BTNTuesclose {
+            get {
+                return ResourceManager.GetString("BTNTuesclose", resourceCulture);
+            }
+        }
+
+        public static string BTNwedopen {
+            get {
+                return ResourceManager.GetString("BTNwedopen", resourceCulture);
+            }
+        }
+
+        public static string BTNwedclose {
+            get {
+                return ResourceManager.GetString("BTNwedclose", resourceCulture);
+            }
+        }
+
+        public static string BTNThursopen {
+            get {
+                return ResourceManager.GetString("BTNThursopen", resourceCulture);
+            }
+        }
+
+        public static string BTNThursclose {
+            get {
+                return ResourceManager.GetString("BTNThursclose", resourceCulture);
+            }
+        }
+
+        public static string BTNFriopen {
+            get {
+                return ResourceManager.GetString("BTNFriopen", resourceCulture);
+            }
+        }
+
+        public static string BTNFirclose {
+            get {
+                return ResourceManager.GetString("BTNFirclose", resourceCulture);
+            }
+        }
     }
 }

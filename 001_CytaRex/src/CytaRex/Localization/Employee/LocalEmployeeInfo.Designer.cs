@@ -146,5 +146,11 @@ namespace CytaRex.Localization.Employee {
                 return ResourceManager.GetString("LBLWPhoneNo", resourceCulture);
             }
         }
+        
+        public static string LBLEmployeeWorkData {
+            get {
+                return ResourceManager.GetString("LBLEmployeeWorkData", resourceCulture);
+            }
+        }
     }
 }

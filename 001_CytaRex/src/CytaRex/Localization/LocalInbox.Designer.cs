@@ -1,0 +1,69 @@
+namespace CytaRex.Localization {
+    using System.Reflection;
+    
+    
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "15.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class LocalInbox {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal LocalInbox() {
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("CytaRex.Localization.LocalInbox", typeof(LocalInbox).GetTypeInfo().Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        
+        internal static string LBLInboxArchive {
+            get {
+                return ResourceManager.GetString("LBLInboxArchive", resourceCulture);
+            }
+        }
+        
+        internal static string LBLConfirm {
+            get {
+                return ResourceManager.GetString("LBLConfirm", resourceCulture);
+            }
+        }
+        
+        internal static string LBLMoveToArch {
+            get {
+                return ResourceManager.GetString("LBLMoveToArch", resourceCulture);
+            }
+        }
+        
+        internal static string LBLEmpty {
+            get {
+                return ResourceManager.GetString("LBLEmpty", resourceCulture);
+            }
+        }
+        
+        internal static string LBLRecipientName {
+            get {
+                return ResourceManager.GetString("LBLRecipientName", resourceCulture);
+            }
+        }
+    }
+}
