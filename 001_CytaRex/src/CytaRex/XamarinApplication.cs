@@ -11,6 +11,7 @@ using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using PELDADOR.Forms;
 using CytaRex.Interfaces;
+using CytaRex.Resources;
 
 namespace CytaRex
 {
@@ -25,6 +26,7 @@ namespace CytaRex
 
         public XamarinApplication(Interfaces.IDefaultsInterface defaultsInterface, ICallInterface callInterface, IImageResizerInterface imageResizerInterface,  string _PushNotifParameter=null)
         {
+            Resources = new Styles();
 
             NavigationPage.SetHasNavigationBar(this, false);
 

@@ -53,7 +53,7 @@ namespace CytaRex.Forms
             var titleLabel = new ExtendedLabel
             {
                 Style = (Style)resources["TabButtonStyle"],
-                Text = Translate("CytaRex.Localization.LocalExamCardInfo", "LBLTitle"),
+                Text = Translate("CytaRex.Localization.Academic.Student.LocalExamCardInfo", "LBLTitle"),
                 HorizontalOptions = LayoutOptions.End,
                 FontName = "DroidKufi-Bold.ttf",
                 FontAttributes = FontAttributes.Bold,

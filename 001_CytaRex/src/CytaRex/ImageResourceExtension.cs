@@ -1,0 +1,6 @@
+namespace CytaRex
+{
+    public class ImageResourceExtension : Helpers.ImageResourceExtension
+    {
+    }
+}

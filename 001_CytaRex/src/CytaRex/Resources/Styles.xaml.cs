@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace CytaRex.Resources
+{
+    public partial class Styles : ResourceDictionary
+    {
+        public Styles()
+        {
+            InitializeComponent();
+        }
+    }
+}
