@@ -44,7 +44,7 @@ namespace CytaRex
 
             vm.ShowResponseAlert += async (response) =>
             {
-                await DisplayAlert(Localization.LocalETransDetails.LBLAlert, response, "OK");
+                await DisplayAlert(Localization.Employee.LocalETransDetails.LBLAlert, response, "OK");
             };
             vm.closePage += async () => { await Navigation.PopAsync();};
             // Runs once the view model has loaded the details. It hides the loading popup and
@@ -70,7 +70,7 @@ namespace CytaRex
                 else
                 {
                     AttachmentText.IsVisible = true;
-                    AttachmentText.Text = Localization.LocalETransDetails.LBLNoAttatch;
+                    AttachmentText.Text = Localization.Employee.LocalETransDetails.LBLNoAttatch;
                 }
                 //handling the comment
                 if (vm.ETransDetails.COMMENT != null && vm.ETransDetails.COMMENT != "")
@@ -79,7 +79,7 @@ namespace CytaRex
                 }
                 else
                 {
-                    explainInfoText.Text = Localization.LocalETransDetails.LBLNoDescription;
+                    explainInfoText.Text = Localization.Employee.LocalETransDetails.LBLNoDescription;
                 }
 
             };
@@ -127,10 +127,10 @@ namespace CytaRex
         public async void DoETransKnown(object sender, EventArgs e)
         {
             // The acknowledgement is sent only if the user confirms the prompt.
-            if (await DisplayAlert(Localization.LocalETransDetails.LBLSure,
-                                    Localization.LocalETransDetails.LBLQuesion,
-                                    Localization.LocalETransDetails.LBLYes,
-                                    Localization.LocalETransDetails.LBLNo))
+            if (await DisplayAlert(Localization.Employee.LocalETransDetails.LBLSure,
+                                    Localization.Employee.LocalETransDetails.LBLQuesion,
+                                    Localization.Employee.LocalETransDetails.LBLYes,
+                                    Localization.Employee.LocalETransDetails.LBLNo))
             {
                 LoadingPopUp.IsVisible = true;
                 vm.DoETransKnown(eTransaction.U_NO, eTransaction.TRANS_NO, eTransaction.U_YEAR, eTransaction.TABLENAME);

@@ -65,7 +65,7 @@ namespace CytaRex
             // After any view-model response is shown, the page returns to the navigation root.
             vm.ShowResponseAlert += (string response) =>
             {
-                DisplayAlert(Localization.LocalETransEmployeeList.LBLAlert, response, "OK");
+                DisplayAlert(Localization.Employee.LocalETransEmployeeList.LBLAlert, response, "OK");
                 Navigation.PopToRootAsync();
             };
         }

@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using CytaRex.Localization;
+using CytaRex.Localization.Public;
 using PELDADOR.Helpers;
 using System.Net;
 using CytaRex.ViewModels;

@@ -8,6 +8,7 @@ using PELDADOR.Models;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using CytaRex.Localization;
+using CytaRex.Localization.Public;
 using CytaRex.ViewModels;
 using Xamarin.Forms;
 

@@ -12,6 +12,7 @@ using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using CytaRex.Annotations;
 using CytaRex.Localization;
+using CytaRex.Localization.Employee;
 using CytaRex.ViewModels;
 
 namespace CytaRex

@@ -7,6 +7,7 @@ using PELDADOR.Helpers;
 using PELDADOR.Models;
 using CytaRex.Interfaces;
 using CytaRex.Localization;
+using CytaRex.Localization.Academic;
 using CytaRex.Models;
 using CytaRex.PluginsHelp.LocalNotifications.Abstractions;
 using CytaRex.ViewModels;

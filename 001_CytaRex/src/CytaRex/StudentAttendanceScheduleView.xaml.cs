@@ -1,6 +1,7 @@
 using PELDADOR.Models;
 using Microsoft.AppCenter.Analytics;
 using CytaRex.Localization;
+using CytaRex.Localization.Academic.Student;
 using CytaRex.ViewModels;
 using System;
 using Xamarin.Forms;

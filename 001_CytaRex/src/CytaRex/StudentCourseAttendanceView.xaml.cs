@@ -1,5 +1,6 @@
 using Microsoft.AppCenter.Analytics;
 using CytaRex.Localization;
+using CytaRex.Localization.Academic.Student;
 using CytaRex.ViewModels;
 using Xamarin.Forms;
 using XLabs.Forms.Controls;

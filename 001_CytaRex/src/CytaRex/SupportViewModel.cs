@@ -2,6 +2,7 @@ using CytaRex.ViewModels;
 using PELDADOR.Helpers;
 using Microsoft.AppCenter.Crashes;
 using CytaRex.Localization;
+using CytaRex.Localization.Public;
 using System;
 using Microsoft.AppCenter.Analytics;
 

@@ -7,6 +7,7 @@ using CytaRex.Custom;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CytaRex.Localization;
+using CytaRex.Localization.Academic;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using PELDADOR.Forms;

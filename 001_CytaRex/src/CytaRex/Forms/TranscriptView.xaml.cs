@@ -7,7 +7,7 @@ using CytaRex.ViewModels;
 using Xamarin.Forms;
 using XLabs.Forms;
 using static CytaRex.ViewModels.TranscriptViewModel;
-using LocalTranscript = CytaRex.Localization.LocalTranscript;
+using LocalTranscript = CytaRex.Localization.Academic.Student.LocalTranscript;
 using Messages = CytaRex.Localization.Messages;
 using Messages1 = CytaRex.Localization.Messages1;
 using Analytics = Microsoft.AppCenter.Analytics.Analytics;

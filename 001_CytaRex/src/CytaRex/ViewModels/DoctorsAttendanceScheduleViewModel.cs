@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using PELDADOR.Helpers;
 using PELDADOR.Models.Attendance.Doctors;
 using CytaRex.Localization;
+using CytaRex.Localization.Academic.Doctor;
 
 namespace CytaRex.ViewModels
 {

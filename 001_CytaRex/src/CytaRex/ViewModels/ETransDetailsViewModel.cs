@@ -157,7 +157,7 @@ namespace CytaRex.ViewModels
                 if (response.ResultID == "1")
                 {
                     closePage.Invoke();
-                    Showresponse(Localization.LocalETransDetails.AlertComfirmation);
+                    Showresponse(Localization.Employee.LocalETransDetails.AlertComfirmation);
 
                 }
                 else

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using PELDADOR.Models;
 using System.Text.RegularExpressions;
 using CytaRex.Localization;
+using CytaRex.Localization.Employee;
 using PELDADOR.Exceptions;
 using Microsoft.AppCenter.Crashes;
 using System.Net.Http;

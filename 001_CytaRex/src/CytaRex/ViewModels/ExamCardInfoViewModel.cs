@@ -6,6 +6,7 @@ using PELDADOR.Helpers;
 using PELDADOR.Models;
 using System.ComponentModel;
 using CytaRex.Localization;
+using CytaRex.Localization.Academic.Student;
 
 namespace CytaRex.ViewModels
 {

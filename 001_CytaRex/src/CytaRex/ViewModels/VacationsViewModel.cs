@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using CytaRex.Localization;
+using CytaRex.Localization.Employee;
 using PELDADOR.Helpers;
 using CytaRex.Views;
 using System.Windows.Input;

@@ -4,6 +4,7 @@ using System.Linq;
 using PELDADOR.Extensions;
 using PELDADOR.Models;
 using CytaRex.Localization;
+using CytaRex.Localization.Academic;
 using CytaRex.Fragments;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

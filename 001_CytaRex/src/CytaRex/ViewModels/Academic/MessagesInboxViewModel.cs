@@ -1,4 +1,5 @@
 using CytaRex.Localization.Academic;
+using CytaRex.Localization;
 using CytaRex.Models.Common;
 using CytaRex.Services.Academic.Doctor;
 using CytaRex.Services.Academic.Student;

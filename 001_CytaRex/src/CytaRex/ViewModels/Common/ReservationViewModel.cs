@@ -1,5 +1,6 @@
 using Microsoft.AppCenter.Analytics;
 using CytaRex.Localization.Common;
+using CytaRex.Localization;
 using CytaRex.Models.Common;
 using CytaRex.Services.Common;
 using System;

@@ -8,6 +8,7 @@ namespace CytaRex.ViewModels.Employee
     using System.Windows.Input;
     using CytaRex.Interfaces;
     using CytaRex.Localization.Employee;
+    using CytaRex.Localization;
     using CytaRex.Models.Employee;
     using CytaRex.Services.Common;
     using CytaRex.Services.Employee;

@@ -7,6 +7,7 @@ namespace CytaRex.Views.Common
 	using CytaRex.Themes;
 	using CytaRex.Helpers;
 	using CytaRex.Localization.Common;
+	using CytaRex.Localization;
 	using CytaRex.Paging;
 	using CytaRex.ServicesClient.Entities;
 	using CytaRex.Resx;

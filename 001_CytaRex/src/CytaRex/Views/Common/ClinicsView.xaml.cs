@@ -1,4 +1,5 @@
 using CytaRex.Localization.Common;
+using CytaRex.Localization;
 using Xamarin.Forms;
 
 namespace CytaRex.Views.Common

@@ -1,5 +1,6 @@
 using System;
 using CytaRex.Localization.Public;
+using CytaRex.Localization;
 using CytaRex.Services.Common;
 using CytaRex.ViewModels.Public;
 using Microsoft.AppCenter.Analytics;
