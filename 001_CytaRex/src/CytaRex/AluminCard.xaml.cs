@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using FreshEssentials;
 using Microsoft.AppCenter.Analytics;
 using CytaRex.Forms;
 

@@ -1,4 +1,3 @@
-using FreshEssentials;
 using PELDADOR.Models;
 using Plugin.Media;
 using System;
