@@ -148,7 +148,7 @@ namespace CytaRex.ViewModels
         }
         public async void DoConfirm()
         {
-            DoConfirmResponse = await UserHelper.sharedHelper().AdmissionCanConfirm();
+            DoConfirmResponse = await UserHelper.sharedHelper().AdmissionDoConfirm();
 
             // A first element of "0" shows the not-confirmed alert. Any other value shows the
             // confirmed alert.
