@@ -1,4 +1,3 @@
-using Fresh;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -7,6 +6,7 @@ using CytaRex.Custom;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CytaRex.Localization;
+using CytaRex.Localization.Academic;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using PELDADOR.Forms;

@@ -3,6 +3,7 @@ namespace CytaRex.Views.Common
 	using Xamarin.Forms;
 	using CytaRex.ViewModels.Common;
 	using CytaRex.Localization.Common;
+	using CytaRex.Localization;
 
 	public partial class ClinicsView : BaseView
 	{
