@@ -4,17 +4,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using PELDADOR.Core.Interfaces.Services;
+using CytaRex.Interfaces;
 using PELDADOR.Models;
-using PELDADOR.Core.Services;
+using CytaRex.Helpers;
 using PELDADOR.Core.Helpers;
 using CytaRex.Models;
 using Plugin.Geolocator;
-using Plugin.Geolocator.Abstractions;
-using Plugin.Connectivity;
 using Plugin.DeviceInfo;
-using Plugin.Media.Abstractions;
-using Plugin.Media;
 using PELDADOR.Helpers;
 
 namespace CytaRex
@@ -934,7 +930,7 @@ namespace CytaRex
 
             }
 
-            MarsadSaveDataModel parameter = new MarsadSaveDataModel();
+            CytaRex.Models.Common.MarsadSaveDataModel parameter = new CytaRex.Models.Common.MarsadSaveDataModel();
             parameter.pass = MARSAD_PASS;
             parameter.AimBranch = branch_ID;
             parameter.MainCriterion = mainKPI_ID;

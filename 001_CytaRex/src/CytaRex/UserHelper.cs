@@ -1,13 +1,11 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
 using PELDADOR.Core.Helpers;
-using PELDADOR.Core.Interfaces.Services;
-using PELDADOR.Core.Services;
+using CytaRex.Helpers;
 using PELDADOR.Models;
 using PELDADOR.Helpers;
 using Microsoft.AppCenter.Crashes;
@@ -35,7 +33,7 @@ namespace CytaRex
         private int _userType = -1;
 
         private static readonly UserHelper sharedUserHelper     = new UserHelper();
-        private INetworkService            networkService;
+        private NetworkService              networkService;
 
         public UserHelper()
         {
@@ -122,7 +120,7 @@ namespace CytaRex
             return Queue;
         }
 
-        public async Task<List<CDepartment>> GetClinicDept(bool IsArabic)
+        public async Task<List<CDepartment>> GetClinicDept(bool IsArabic = true)
         {
             var FUrl    = ServiceUrls.PELDADORClinicDept;
             var Arguemt = "WSPass=YOUR_SERVICE_PASS&IsArabic=" + IsArabic + "";
@@ -131,7 +129,7 @@ namespace CytaRex
             return Fleets;
         }
 
-        public async Task<List<CDoctors>> GetClinicDoctors(int DepID, Boolean IsArabic)
+        public async Task<List<CDoctors>> GetClinicDoctors(int DepID, Boolean IsArabic = true)
         {
             var FUrl    = ServiceUrls.PELDADORGetServiceProviders;
             var Arguemt = "WSPass=YOUR_SERVICE_PASS&DepID=" + DepID + "&IsArabic=" + IsArabic + "";
@@ -149,7 +147,7 @@ namespace CytaRex
             return Fleets;
         }
 
-        public async Task<List<AllowedPatient>> GetAllowedPatient(int DrID, string InDate, bool IsArabic)
+        public async Task<List<AllowedPatient>> GetAllowedPatient(int DrID, string InDate, bool IsArabic = true)
         {
             var FUrl    = ServiceUrls.PELDADORAllowedPatient;
             var Arguemt = "WSPass=YOUR_SERVICE_PASS&DrID=" + DrID + "&InDate=" + InDate + "&IsArabic=" + IsArabic + "";
@@ -158,7 +156,7 @@ namespace CytaRex
             return Fleets;
         }
 
-        public async Task<string> GetQueueType(int DrID, int DepID, string InDate, bool IsArabic)
+        public async Task<string> GetQueueType(int DrID, int DepID, string InDate, bool IsArabic = true)
         {
             var FUrl    = ServiceUrls.PELDADORQueueType;
             var Arguemt = "WSPass=YOUR_SERVICE_PASS&DrID=" + DrID + "&DepID=" + DepID + "&InDate=" + InDate + "&IsArabic=" + IsArabic + "";
@@ -166,7 +164,7 @@ namespace CytaRex
             return getJSON(json);
         }
 
-        public async Task<List<Walkin>> GetWalkinTime(int DrID, string InDate, int DepID, bool IsArabic)
+        public async Task<List<Walkin>> GetWalkinTime(int DrID, string InDate, int DepID, bool IsArabic = true)
         {
             var FUrl    = ServiceUrls.PELDADORWalkinAvailability;
             var Arguemt = "WSPass=YOUR_SERVICE_PASS&DrID=" + DrID + "&InDate=" + InDate + "&DepID=" + DepID + "&IsArabic=" + IsArabic + "";
@@ -184,14 +182,14 @@ namespace CytaRex
             return Fleets;
         }
 
-        public async Task<List<SlotTime>> GetSlotTime(int DrID, string InDate, int DepID, bool IsArabic)
+        public async Task<List<CytaRex.Models.Common.SlotTime>> GetSlotTime(int DrID, string InDate, int DepID, bool IsArabic = true)
         {
             var FUrl    = ServiceUrls.PELDADORSlotAvailability;
             var Arguemt = "WSPass=YOUR_SERVICE_PASS&DrID=" + DrID + "&InDate=" + InDate + "&DepID=" + DepID + "&IsArabic=" + IsArabic + "";
             var json    = await networkService.POST2(FUrl, Arguemt);
             json = json.Replace("[[", "[");
             json = json.Replace("]]", "]");
-            var Fleets = JsonConvert.DeserializeObject<List<SlotTime>>(getJSON(json));
+            var Fleets = JsonConvert.DeserializeObject<List<CytaRex.Models.Common.SlotTime>>(getJSON(json));
             return Fleets;
         }
 
@@ -243,7 +241,7 @@ namespace CytaRex
         public async Task<Dictionary<bool, string>> Login(string username, string password, string deviceId,
             string deviceName, bool remember, IDefaultsInterface defaultsInterface)
         {
-            var _login = new LoginModel();
+            var _login = new CytaRex.Models.Common.Login();
             _login.pass       = PASS;
             _login.user       = username;
             _login.DeviceID   = deviceId;
@@ -313,7 +311,7 @@ namespace CytaRex
         
         public async Task<Dictionary<bool, string>> Login(string username, string password, string userLogin, bool remember, IDefaultsInterface defaultsInterface)
         {
-            var _login = new CLoginModel();
+            var _login = new CytaRex.Models.Common.CLoginModel();
             _login.UserID = username;
             _login.UserPass   = password;
             _login.UserLogin = userLogin;

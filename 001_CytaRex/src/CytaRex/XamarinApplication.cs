@@ -11,6 +11,7 @@ using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using PELDADOR.Forms;
 using CytaRex.Interfaces;
+using Xamarin.Essentials;
 
 namespace CytaRex
 {
@@ -22,6 +23,8 @@ namespace CytaRex
         public static CustomeMasterDetail MDPage;
         public static Sidemenu s;
         public static string PushNotifParameter; 
+        public static string AppVersion => AppInfo.VersionString;
+        public static bool IsArabic => Preferences.Get("AppLang", "ar") == "ar";
 
         public XamarinApplication(Interfaces.IDefaultsInterface defaultsInterface, ICallInterface callInterface, IImageResizerInterface imageResizerInterface,  string _PushNotifParameter=null)
         {

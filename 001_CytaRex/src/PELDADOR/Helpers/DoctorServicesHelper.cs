@@ -1,15 +1,14 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using PELDADOR.Core.Interfaces.Services;
+using CytaRex.Interfaces;
 using PELDADOR.Models.Attendance.Doctors;
 using System.Globalization;
 using Newtonsoft.Json;
 using CytaRex;
 using Microsoft.AppCenter.Crashes;
-using PELDADOR.Core.Services;
+using CytaRex.Helpers;
 using System;
 using System.Net;
-using PELDADOR.Interfaces.Helpers;
 
 namespace PELDADOR.Helpers
 {
@@ -63,7 +62,7 @@ namespace PELDADOR.Helpers
 
 
                 var parms = "Pass=" + PublicServicesHelper.PASS;
-                var result = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.PELDADORDocAttendSch, parms);
+                var result = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORDocAttendSch, parms);
                 var res = getJSON(result);
                 model = JsonConvert.DeserializeObject<List<AttendanceSections>>(res);
 
@@ -106,7 +105,7 @@ namespace PELDADOR.Helpers
                 // The float is concatenated with the current culture, so a fractional value may
                 // render with a comma.
                 var parms = "Pass=" + PublicServicesHelper.PASS + "&TermCode=" + WebUtility.UrlEncode(TERM_CODE) + "&ItemCode=" + WebUtility.UrlEncode(ITEM_CODE) + "&SessionSequence=" + SESSION_SEQUENCE;
-                var result = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.PELDADORDocGetSectionStudents, parms);
+                var result = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORDocGetSectionStudents, parms);
                 var res = getJSON(result);
                 model = JsonConvert.DeserializeObject<List<AttendanceSectionStudents>>(res);
                 foreach (AttendanceSectionStudents ls in model)
@@ -130,7 +129,7 @@ namespace PELDADOR.Helpers
 
 
                 var parms = "Pass=" + PublicServicesHelper.PASS;
-                var result = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.PELDADORDocGetDefaultAttendStatus, parms);
+                var result = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORDocGetDefaultAttendStatus, parms);
                 var res = getJSON(result);
                 // An empty array makes [0] throw. The catch then returns a new object with a null
                 // code.
@@ -153,7 +152,7 @@ namespace PELDADOR.Helpers
 
 
                 var parms = "Pass=" + PublicServicesHelper.PASS;
-                var result = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.PELDADORDocgetAttendStatus, parms);
+                var result = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORDocgetAttendStatus, parms);
                 var res = getJSON(result);
                 model = JsonConvert.DeserializeObject<List<AttendStatus>>(res);
                 return model;
@@ -170,7 +169,7 @@ namespace PELDADOR.Helpers
         {
             // Sends the id and type joined by a dash, for example "15" and "I" give "15-I".
             var parms = "Msgs="+ WebUtility.UrlEncode(msgId + "-"+msgType)+"&ArchiverType=D&" + "Pass=" + PublicServicesHelper.PASS;
-            var result = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.PELDADORArchiveMsgs, parms);
+            var result = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORArchiveMsgs, parms);
             var res = getJSON(result);
             // getJSON only cuts at </string>, so a boolean reply can keep its closing tag, and
             // that tag is removed here.
@@ -188,7 +187,7 @@ namespace PELDADOR.Helpers
             {
                 // ActualTime and Notes are always sent empty.
                 var parms = "TermCode=" + WebUtility.UrlEncode(TERM_CODE) + "&ItemCode=" + WebUtility.UrlEncode(ITEM_CODE) + "&StudentPIDM=" + WebUtility.UrlEncode(StudentPIDM) + "&SessionSequence=" + WebUtility.UrlEncode(SESSION_SEQUENCE) +"&StatusCode=" + WebUtility.UrlEncode(StatusCode) + "&ActualTime=&Notes=&"  + "Pass=" + PublicServicesHelper.PASS;
-                var result = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.PELDADORDocDoAttend, parms);
+                var result = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORDocDoAttend, parms);
                 var res = getJSON(result);
                 // Returns null on any failure, including an unparsable reply.
                 return JsonConvert.DeserializeObject<string[]>(res);
@@ -205,7 +204,7 @@ namespace PELDADOR.Helpers
             try
             {
                 var parms = "TermCode=" + WebUtility.UrlEncode(TERM_CODE) + "&ItemCode=" + WebUtility.UrlEncode(ITEM_CODE) + "&SessionSequence=" + WebUtility.UrlEncode(SESSION_SEQUENCE) +"&BulkData=" + WebUtility.UrlEncode(BulkData) + "&Pass=" + PublicServicesHelper.PASS;
-                var result = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.PELDADORDocBulkAttend, parms);
+                var result = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORDocBulkAttend, parms);
                 // Returns the unwrapped text as is, which is "No Result" when the reply cannot be
                 // unwrapped.
                 return getJSON(result);

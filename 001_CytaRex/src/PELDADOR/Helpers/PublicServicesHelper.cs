@@ -5,9 +5,8 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using System.Net;
 using System.Text.RegularExpressions;
-using PELDADOR.Core.Helpers;
-using PELDADOR.Core.Interfaces.Services;
-using PELDADOR.Core.Services;
+using CytaRex.Interfaces;
+using CytaRex.Helpers;
 using CytaRex;
 
 namespace PELDADOR.Helpers
@@ -40,7 +39,7 @@ namespace PELDADOR.Helpers
         /// </summary>
         public async Task<Rss> GetNews()
         {
-            var rssResult = await PELDADOR.Core.Services.NetworkService.sharedService().Get(ServiceUrls.PELDADORNews);
+            var rssResult = await NetworkService.sharedService().Get(ServiceUrls.PELDADORNews);
             if (rssResult != null)
             {
                 Rss rssData = await Rss.FromXmlString(rssResult);
@@ -52,7 +51,7 @@ namespace PELDADOR.Helpers
         public async Task<List<Table>> GetSiteMap(bool allSites, string allSitesValue)
         {
             var parms = "lang=AR&parent_id=&pass="+PASS;
-            var data = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.PELDADORGetSiteMap, parms);
+            var data = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORGetSiteMap, parms);
             
             data = getJSON(data);
             // The service returns a bare array, so it is wrapped to fit RootObject.Table.
@@ -77,7 +76,7 @@ namespace PELDADOR.Helpers
         public async Task<List<Table>> SearchContacts(string name, string ext, Table siteMap)
         {
             string parms = "Site_ID=" + WebUtility.UrlEncode(siteMap.Site_ID) + "&LANG_ID=AR&Name=" + WebUtility.UrlEncode(name) + "&Ext=" + WebUtility.UrlEncode(ext) + "&Pass=" + PASS;
-            var data = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.PELDADORSearchContacts, parms);
+            var data = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORSearchContacts, parms);
             // Returns null for an empty response and for zero rows, never an empty list.
             if (data == "")
                 return null;
@@ -102,7 +101,7 @@ namespace PELDADOR.Helpers
         public async Task<bool> contactUS(string name, string email, string message)
         {
             var parms = "Name=" + WebUtility.UrlEncode(name) + "&Email=" + WebUtility.UrlEncode(email) + "&Msg=" + WebUtility.UrlEncode(message) + "&pass=" + PASS;
-            var result = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.PELDADORContactUS, parms);
+            var result = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORContactUS, parms);
             // Any response containing "true" anywhere counts as success.
             if (result.Contains("true"))
                 return true;
@@ -112,7 +111,7 @@ namespace PELDADOR.Helpers
         public async Task<List<Table>> ViewFAQSite()
         {
             var parms = "LangID=" + LANG_ID;
-            var data = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.PELDADORViewFAQSite, parms);
+            var data = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORViewFAQSite, parms);
             data = getJSON(data);
             return JsonConvert.DeserializeObject<RootObject>(data).Table;
         }
@@ -120,7 +119,7 @@ namespace PELDADOR.Helpers
         public async Task<List<Table>> ViewSiteQuestions(string siteID)
         {
             var parms = "SiteID=" + WebUtility.UrlEncode(siteID);
-            var data = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.PELDADORViewSiteQuest, parms);
+            var data = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORViewSiteQuest, parms);
             data = getJSON(data);
             return JsonConvert.DeserializeObject<RootObject>(data).Table;
         }
@@ -128,7 +127,7 @@ namespace PELDADOR.Helpers
         public async Task<Table> ViewQuestion(string questionID)
         {
             var parms = "QuestID=" + WebUtility.UrlEncode(questionID);
-            var data = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.PELDADORViewQuestion, parms);
+            var data = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORViewQuestion, parms);
             data = getJSON(data);
             // An empty Table makes indexing throw. This does not return null.
             return JsonConvert.DeserializeObject<RootObject>(data).Table[0];
@@ -137,7 +136,7 @@ namespace PELDADOR.Helpers
         public async Task<bool> addQuestion(string site_ID, string name, string mail, string cat_ID, string emp_No, string question, string mobile_no)
         {
             var parms = "SiteID=" + WebUtility.UrlEncode(site_ID) + "&Name=" + WebUtility.UrlEncode(name) + "&Email=" + WebUtility.UrlEncode(mail) + "&CatID=" + WebUtility.UrlEncode(cat_ID) + "&EmpNo=" + WebUtility.UrlEncode(emp_No) + "&Quest=" + WebUtility.UrlEncode(question) + "&MobileNo=" + WebUtility.UrlEncode(mobile_no);
-            var result = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.PELDADORAddQuestion, parms);
+            var result = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORAddQuestion, parms);
             if (result.Contains("true"))
                 return true;
             return false;
@@ -152,7 +151,7 @@ namespace PELDADOR.Helpers
         public async Task<Table> SearchMoamlaIn(string uno, string uyear) {
 
             var parms = "uno=" + WebUtility.UrlEncode(uno) + "&uyear=" + WebUtility.UrlEncode(uyear);
-            var result = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.PELDADORMoamlaIN, parms);
+            var result = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORMoamlaIN, parms);
             result = getJSON(result);
             RootObject json = JsonConvert.DeserializeObject<RootObject>(result);
             Table moamlain = null;
@@ -170,7 +169,7 @@ namespace PELDADOR.Helpers
         public async Task<Table> SearchMoamlaOut(string uno, string uyear)
         {
             var parms = "uno=" + WebUtility.UrlEncode(uno) + "&uyear=" + WebUtility.UrlEncode(uyear);
-            var result = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.PELDADORMoamlaOut, parms);
+            var result = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORMoamlaOut, parms);
             result = getJSON(result);
             RootObject json = JsonConvert.DeserializeObject<RootObject>(result);
             Table moamlaout = null;
@@ -187,7 +186,7 @@ namespace PELDADOR.Helpers
         public async Task<Table> SearchE7alaIn(string uno, string uyear)
         {
             var parms = "uno=" + WebUtility.UrlEncode(uno) + "&uyear=" + WebUtility.UrlEncode(uyear);
-            var result = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.KAUE7alaIN, parms);
+            var result = await NetworkService.sharedService().POST2(ServiceUrls.KAUE7alaIN, parms);
             result = getJSON(result);
             RootObject json = JsonConvert.DeserializeObject<RootObject>(result);
             Table e7alain = null;
@@ -204,7 +203,7 @@ namespace PELDADOR.Helpers
         public async Task<Table> SearchE7alaOut(string uno, string uyear)
         {
             var parms = "uno=" + WebUtility.UrlEncode(uno) + "&uyear=" + WebUtility.UrlEncode(uyear);
-            var result = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.KAUE7alaOut, parms);
+            var result = await NetworkService.sharedService().POST2(ServiceUrls.KAUE7alaOut, parms);
             result = getJSON(result);
             RootObject json = JsonConvert.DeserializeObject<RootObject>(result);
             Table e7alaout = null;
@@ -224,7 +223,7 @@ namespace PELDADOR.Helpers
             "&ResSiteDDL=" + WebUtility.UrlEncode(selectedSiteID) +
             "&ResTypeCBL=" + WebUtility.UrlEncode(type) +
             "&ResYearTB=" + WebUtility.UrlEncode(year) + "&Pass=" + PASS;
-            var result = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.PELDADORGetReseach, parms);
+            var result = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORGetReseach, parms);
             result = getJSON(result);
             return JsonConvert.DeserializeObject<RootObject>(result).Table;
         }
@@ -233,7 +232,7 @@ namespace PELDADOR.Helpers
         public async Task<Table> GetNewsDetails(string site_ID, string Content_ID, string LANG_ID)
 		{
 			var parms = "Content_ID=" + WebUtility.UrlEncode(Content_ID) + "&Site_ID=" + WebUtility.UrlEncode(site_ID) + "&LANG_ID=" + WebUtility.UrlEncode(LANG_ID) + "&pass=" + PASS;
-			var data = await PELDADOR.Core.Services.NetworkService.sharedService().POST2(ServiceUrls.PELDADORNewsDetails, parms);
+			var data = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORNewsDetails, parms);
 			// An empty response returns null before unwrapping.
 			if (data == null || data.Length <= 0) 
 			return null;

@@ -12,11 +12,10 @@ using CytaRex.Localization;
 using CytaRex.Services.Employee;
 using CytaRex.Services.Academic.Doctor;
 using CytaRex.Services.Academic.Student;
-using CytaRex.Services.Public;
 
 namespace CytaRex.Services.Common
 {
-    class UserServices : BaseServices
+    class UserServices : PELDADOR.Core.Helpers.BaseHelper
     {
         private static readonly UserServices sharedUserHelper = new UserServices();
         public delegate void UserIDChangedDelegate(int userType);
@@ -113,7 +112,7 @@ namespace CytaRex.Services.Common
             }
         }
 
-        public async Task<Dictionary<bool, string>> Login(string userName, string password, string deviceId, string deviceName, bool remember)
+        public async Task<Dictionary<bool, string>> Login(string userName, string password, string deviceId, string deviceName, bool remember = false)
         {
             try
             {
@@ -191,7 +190,7 @@ namespace CytaRex.Services.Common
             }
         }
 
-        public async Task<Dictionary<bool, string>> CLogin(string userName, string password, string userLogin, bool remember)
+        public async Task<Dictionary<bool, string>> CLogin(string userName, string password, string userLogin, bool remember = false)
         {
             try
             {

@@ -439,7 +439,7 @@ namespace CytaRex.Services.Employee
         /// uses the undated endpoint. Otherwise the date string is prefixed as-is, so it must
         /// already be in key=value form.
         /// </summary>
-        public async Task<List<DecisionsModel>> GetDescisions(string date)
+        public async Task<List<DecisionsModel>> GetDescisions(string date = null)
         {
             try
             {
@@ -511,7 +511,7 @@ namespace CytaRex.Services.Employee
         /// Same flow as GetDescisions with tamemGararType=1. Emptiness is judged by t_Serial on the
         /// first row.
         /// </summary>
-        public async Task<List<CircularsModel>> GetCirculars(string date)
+        public async Task<List<CircularsModel>> GetCirculars(string date = null)
         {
             try
             {

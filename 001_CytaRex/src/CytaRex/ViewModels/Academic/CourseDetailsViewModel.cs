@@ -354,7 +354,7 @@ namespace CytaRex.ViewModels.Academic
                 // popup open.
                 if (StuName == null)
                 {
-                    await App.Current.MainPage.DisplayAlert(" ", "  الرجاء اختيار طالب  ", "OK");
+                    await XamarinApplication.Current.MainPage.DisplayAlert(" ", "  الرجاء اختيار طالب  ", "OK");
 
                 }
                 else
@@ -412,7 +412,7 @@ namespace CytaRex.ViewModels.Academic
                     }
                     else
                     {
-                        await App.Current.MainPage.DisplayAlert(" ", " لا يوجد طلاب بالشعبة ", "OK");
+                        await XamarinApplication.Current.MainPage.DisplayAlert(" ", " لا يوجد طلاب بالشعبة ", "OK");
 
                     }
                 }
@@ -437,7 +437,7 @@ namespace CytaRex.ViewModels.Academic
                 String specificStudnet = LocalSchedule.LBLOneStu;
                 // Cancel or dismissing the sheet returns a value that matches neither option, so
                 // nothing happens.
-                string action = await App.Current.MainPage.
+                string action = await XamarinApplication.Current.MainPage.
                 DisplayActionSheet(LocalSchedule.LBLSendMsg, Localization.Messages.Cancel, null, allStudnets, specificStudnet);
                 if (action == allStudnets)
                 {

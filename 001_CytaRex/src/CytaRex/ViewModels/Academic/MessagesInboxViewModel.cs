@@ -172,8 +172,8 @@ namespace CytaRex.ViewModels.Academic
         {
             try
             {
-                messagesBtnStyle = (Style)App.Current.Resources["PrimaryButton"];
-                sentMessagesBtnStyle = (Style)App.Current.Resources["WhiteButton"];
+                messagesBtnStyle = (Style)XamarinApplication.Current.Resources["PrimaryButton"];
+                sentMessagesBtnStyle = (Style)XamarinApplication.Current.Resources["WhiteButton"];
 
                 refreshCommand = new Command(RefreshComand);
                 SendToArch = new Command<InboxModel>(sendToArchBtn);
@@ -466,8 +466,8 @@ namespace CytaRex.ViewModels.Academic
                 if (InboxType == "Sent" || InboxType == "arch")
                 {
                     InboxType = "Inbox";
-                    messagesBtnStyle = (Style)App.Current.Resources["PrimaryButton"];
-                    sentMessagesBtnStyle = (Style)App.Current.Resources["WhiteButton"];
+                    messagesBtnStyle = (Style)XamarinApplication.Current.Resources["PrimaryButton"];
+                    sentMessagesBtnStyle = (Style)XamarinApplication.Current.Resources["WhiteButton"];
                     await GetMessages(InboxType);
                 }
             }
@@ -483,8 +483,8 @@ namespace CytaRex.ViewModels.Academic
                 if (InboxType == "Inbox" || InboxType == "arch")
                 {
                     InboxType = "Sent";
-                    messagesBtnStyle = (Style)App.Current.Resources["WhiteButton"];
-                    sentMessagesBtnStyle = (Style)App.Current.Resources["PrimaryButton"];
+                    messagesBtnStyle = (Style)XamarinApplication.Current.Resources["WhiteButton"];
+                    sentMessagesBtnStyle = (Style)XamarinApplication.Current.Resources["PrimaryButton"];
                     await GetMessages(InboxType);
                 }
             }
@@ -500,8 +500,8 @@ namespace CytaRex.ViewModels.Academic
                 if (InboxType == "Sent" || InboxType == "Inbox")
                 {
                     InboxType = "arch";
-                    messagesBtnStyle = (Style)App.Current.Resources["WhiteButton"];
-                    sentMessagesBtnStyle = (Style)App.Current.Resources["WhiteButton"];
+                    messagesBtnStyle = (Style)XamarinApplication.Current.Resources["WhiteButton"];
+                    sentMessagesBtnStyle = (Style)XamarinApplication.Current.Resources["WhiteButton"];
                     await GetMessages(InboxType);
                 }
             }

@@ -46,7 +46,7 @@ namespace CytaRex.ViewModels.Common
 
         public string AppVersion
         {
-            get { return "CytaRex " + App.AppVersion; }
+            get { return "CytaRex " + XamarinApplication.AppVersion; }
             set {  }
         }
 

@@ -22,7 +22,7 @@ namespace CytaRex.ViewModels.Public
 
         #region Properties
         public ObservableCollection<PublicService> ServiceList { get; set; }
-        public String AppVersion { get => App.AppVersion; set => _ = value; }
+        public String AppVersion { get => XamarinApplication.AppVersion; set => _ = value; }
         public List<CytaRex_Version> CytarexVersion
         {
             get => _cytarexVersion;
@@ -182,7 +182,7 @@ namespace CytaRex.ViewModels.Public
                         string message = CytarexVersion[0].Message;
                         string priority = CytarexVersion[0].priority;
 
-                        string localVersion = App.AppVersion;
+                        string localVersion = XamarinApplication.AppVersion;
 
                         versionCompare(serverVersion, localVersion, priority, message);
                     }
@@ -233,7 +233,7 @@ namespace CytaRex.ViewModels.Public
 
 
 
-                        bool procced = await App.Current.MainPage.DisplayAlert("تحديث جديد", _Message, "التحديث الان", "اغلاق التطبيق");
+                        bool procced = await XamarinApplication.Current.MainPage.DisplayAlert("تحديث جديد", _Message, "التحديث الان", "اغلاق التطبيق");
 
                         if (procced)
                         {
@@ -280,7 +280,7 @@ namespace CytaRex.ViewModels.Public
                             }
 
 
-                            bool procced = await App.Current.MainPage.DisplayAlert("تحديث جديد", _Message, "التحديث الان", "لاحقا");
+                            bool procced = await XamarinApplication.Current.MainPage.DisplayAlert("تحديث جديد", _Message, "التحديث الان", "لاحقا");
 
                             if (procced)
                             {

@@ -296,7 +296,7 @@ namespace CytaRex.Views.Employee
         private void SetupAlignment()
         {
             // Start and End are read against the page's RightToLeft FlowDirection.
-            if (App.IsArabic)
+            if (XamarinApplication.IsArabic)
             {
                 explainLabel.HorizontalTextAlignment = TextAlignment.End;
                 return;

@@ -7,16 +7,15 @@ using Microsoft.AppCenter.Crashes;
 using CytaRex.Helpers;
 using CytaRex.Models.Academic;
 using CytaRex.Models.Academic.Student;
-using CytaRex.Models.Academic.Student.CalculateGpaModel;
+using static CytaRex.Models.Academic.Student.CalculateGpaModel;
 using CytaRex.Models.Common;
 using CytaRex.Services.Common;
-using CytaRex.Services.Public;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
 
 namespace CytaRex.Services.Academic.Student
 {
-    class StudentServ : BaseServices
+    class StudentServ : PELDADOR.Core.Helpers.BaseHelper
     {
         private static readonly StudentServ sharedStudentHelper = new StudentServ();
         private string _stdID;
