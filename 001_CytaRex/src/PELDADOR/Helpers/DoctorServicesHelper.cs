@@ -42,7 +42,7 @@ namespace PELDADOR.Helpers
         /// <summary>
         /// The shared instance is built eagerly, and its constructor grabs the network service.
         /// </summary>
-        private static readonly DoctorServicesHelper sharedStudentHelper = new DoctorServicesHelper();
+        private static readonly DoctorServicesHelper sharedStudentHelper = new CytaRex.Services.Academic.Doctor.DoctorServ();
 
         public static DoctorServicesHelper sharedHelper()
         {

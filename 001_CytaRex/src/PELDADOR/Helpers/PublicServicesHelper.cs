@@ -11,7 +11,7 @@ using CytaRex;
 
 namespace PELDADOR.Helpers
 {
-    public class PublicServicesHelper
+    public class PublicServicesHelper : PELDADOR.Core.Helpers.BaseHelper
     {
 
         public const string PASS = "YOUR_SERVICE_PASSWORD";
@@ -23,7 +23,7 @@ namespace PELDADOR.Helpers
         /// <summary>
         /// One shared instance, created when the type is first used.
         /// </summary>
-        private static readonly PublicServicesHelper sharedServiceHelper = new PublicServicesHelper();
+        private static readonly PublicServicesHelper sharedServiceHelper = new CytaRex.Services.Public.PublicServ();
 
         public static PublicServicesHelper sharedHelper()
         {

@@ -25,7 +25,7 @@ namespace CytaRex.Services.Employee
         private static readonly EmployeeServ sharedEmployeeHelper = new EmployeeServ();
         public const string PASS = "<SERVICE_PASSWORD>";
         private string _employeeID;
-        public string employeeName { get; set; }
+        public string employeeName { get => EmployeeServiceHelper.sharedHelper().employeeName; set => EmployeeServiceHelper.sharedHelper().employeeName = value; }
         public List<DoctorSchedule> doctorSchedule { get; set; }
         public List<InboxModel> doctorInbox { get; set; }
         public List<CircularsModel> circularss { get; set; }

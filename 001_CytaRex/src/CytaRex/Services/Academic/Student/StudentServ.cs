@@ -17,7 +17,7 @@ namespace CytaRex.Services.Academic.Student
 {
     class StudentServ : PELDADOR.Core.Helpers.BaseHelper
     {
-        private static readonly StudentServ sharedStudentHelper = new StudentServ();
+        private static readonly StudentServ sharedStudentHelper = new PELDADOR.Helpers.StudentServicesHelper();
         private string _stdID;
 
         #region delegates
