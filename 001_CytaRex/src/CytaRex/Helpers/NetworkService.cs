@@ -4,7 +4,6 @@ using CytaRex.Localization;
 using CytaRex.Models.Common;
 using CytaRex.Services.Common;
 using Newtonsoft.Json;
-using Plugin.DeviceInfo;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -12,7 +12,6 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
-using Xamarin.Essentials;
 
 namespace CytaRex.Services.Employee
 {

@@ -11,7 +11,7 @@ namespace CytaRex.Models.Academic.Student
   {
     public List<Service> ServicesList { get; set; }
     public List<StudentSchedule> studentSchedule { get; set; }
-    public List<DoctorSchedule> doctorSchedule { get; set; }
+    public List<Doctor.DoctorSchedule> doctorSchedule { get; set; }
     public List<DoctorInfo> DoctorInfo { get; set; }
     public List<StudentTransTerm> StudentTransTerms { get; set; }
     public List<StudentInfoModel> StudentInfo { get; set; }

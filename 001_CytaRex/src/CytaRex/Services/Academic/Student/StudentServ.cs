@@ -11,7 +11,6 @@ using static CytaRex.Models.Academic.Student.CalculateGpaModel;
 using CytaRex.Models.Common;
 using CytaRex.Services.Common;
 using Newtonsoft.Json;
-using Xamarin.Essentials;
 
 namespace CytaRex.Services.Academic.Student
 {
