@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using PELDADOR.Core.Services;
+using CytaRex.Helpers;
 using PELDADOR.Helpers;
 using PELDADOR.Models;
 using CytaRex.Interfaces;

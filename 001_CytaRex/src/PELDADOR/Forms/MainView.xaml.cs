@@ -2,7 +2,6 @@ using System;
 using CytaRex;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using PELDADOR.Core.Services;
 using Microsoft.AppCenter.Analytics;
 using System.Threading.Tasks;
 using FreshEssentials;
@@ -26,9 +25,6 @@ namespace PELDADOR.Forms
             // Records the anonymous home view once per page construction, so each new MainView
             // counts again.
             Analytics.TrackEvent("Annoymous-Home-view");
-            // The alert handler is added on every construction and never removed, so each MainView
-            // instance stays subscribed to the shared service.
-            NetworkService.sharedService().fireAlert += (title, text) => { DisplayAlert(title, text, Localization.Messages.Cancel); };
 
             // Top padding is 10 on iOS only, keeping content clear of the status bar; other
             // platforms get 0.
