@@ -21,11 +21,11 @@ namespace CytaRex.Services.Common
         public delegate void UserIDChangedDelegate(int userType);
         public event UserIDChangedDelegate userTypeChanged;
         public List<Devices> UserDevicesList { get; set; }
-        public string userID { get; set; }
+        public string userID { get => UserHelper.sharedHelper().userID; set => UserHelper.sharedHelper().userID = value; }
 
         public List<SlotTime> SlotList { get; set; }
 
-        private int _userType;
+        private int _userType { get => UserHelper.sharedHelper().userType; set => UserHelper.sharedHelper().userType = value; }
         public int userType
         {
             get { return _userType; }

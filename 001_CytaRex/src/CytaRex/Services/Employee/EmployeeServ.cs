@@ -23,7 +23,7 @@ namespace CytaRex.Services.Employee
         /// </summary>
         private static readonly EmployeeServ sharedEmployeeHelper = new EmployeeServ();
         public const string PASS = "<SERVICE_PASSWORD>";
-        private string _employeeID;
+        private string _employeeID { get => EmployeeServiceHelper.sharedHelper().employeeID; set => EmployeeServiceHelper.sharedHelper().employeeID = value; }
         public string employeeName { get => EmployeeServiceHelper.sharedHelper().employeeName; set => EmployeeServiceHelper.sharedHelper().employeeName = value; }
         public List<DoctorSchedule> doctorSchedule { get; set; }
         public List<InboxModel> doctorInbox { get; set; }
