@@ -112,7 +112,7 @@ namespace CytaRex.Services.Common
             }
         }
 
-        public async Task<Dictionary<bool, string>> Login(string userName, string password, string deviceId, string deviceName, bool remember = false)
+        public async Task<Dictionary<bool, string>> Login(string userName, string password, string deviceId, string deviceName, bool remember)
         {
             try
             {
@@ -190,7 +190,7 @@ namespace CytaRex.Services.Common
             }
         }
 
-        public async Task<Dictionary<bool, string>> CLogin(string userName, string password, string userLogin, bool remember = false)
+        public async Task<Dictionary<bool, string>> CLogin(string userName, string password, string userLogin, bool remember)
         {
             try
             {

@@ -438,7 +438,7 @@ namespace CytaRex.Services.Employee
         /// uses the undated endpoint. Otherwise the date string is prefixed as-is, so it must
         /// already be in key=value form.
         /// </summary>
-        public async Task<List<DecisionsModel>> GetDescisions(string date = null)
+        public async Task<List<DecisionsModel>> GetDescisions(string date)
         {
             try
             {
@@ -510,7 +510,7 @@ namespace CytaRex.Services.Employee
         /// Same flow as GetDescisions with tamemGararType=1. Emptiness is judged by t_Serial on the
         /// first row.
         /// </summary>
-        public async Task<List<CircularsModel>> GetCirculars(string date = null)
+        public async Task<List<CircularsModel>> GetCirculars(string date)
         {
             try
             {

@@ -11,6 +11,8 @@ using static CytaRex.Models.Academic.Student.CalculateGpaModel;
 using CytaRex.Models.Common;
 using CytaRex.Services.Common;
 using Newtonsoft.Json;
+using DataSet = PELDADOR.Models.DataSet;
+using NewDataSetTable = PELDADOR.Models.NewDataSetTable;
 
 namespace CytaRex.Services.Academic.Student
 {
