@@ -174,6 +174,11 @@ namespace PELDADOR.Helpers
             return JsonConvert.DeserializeObject<List<Table>>(await Post(ServiceUrls.PELDADORStdTransactionInquiry, "StdID=" + stdID + "&RequestID=" + WebUtility.UrlEncode(requestID) + "&Pass=" + PASS));
         }
 
+        public async Task<List<FinalExamSchedual>> GetFinalExamsSchedule()
+        {
+            return JsonConvert.DeserializeObject<List<FinalExamSchedual>>(await Post(ServiceUrls.KAUSTDFinalExamSchedule, "StdID=" + stdID + "&Pass=" + PASS));
+        }
+
         public async Task<List<ExamCodeInfo>> GetExamCardInfo(string crn, string examCode)
         {
             return JsonConvert.DeserializeObject<List<ExamCodeInfo>>(await Post(ServiceUrls.PELDADORGetExamCardInfo, "StdID=" + stdID + "&Crn=" + WebUtility.UrlEncode(crn) + "&ExamCode=" + WebUtility.UrlEncode(examCode) + "&Pass=" + PASS));
