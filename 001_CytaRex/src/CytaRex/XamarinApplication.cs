@@ -12,6 +12,7 @@ using Microsoft.AppCenter.Crashes;
 using PELDADOR.Forms;
 using CytaRex.Interfaces;
 using Xamarin.Essentials;
+using CytaRex.Resources;
 
 namespace CytaRex
 {
@@ -28,6 +29,7 @@ namespace CytaRex
 
         public XamarinApplication(Interfaces.IDefaultsInterface defaultsInterface, ICallInterface callInterface, IImageResizerInterface imageResizerInterface,  string _PushNotifParameter=null)
         {
+            Resources = new Styles();
 
             NavigationPage.SetHasNavigationBar(this, false);
 
