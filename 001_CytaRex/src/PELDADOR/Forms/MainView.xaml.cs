@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Microsoft.AppCenter.Analytics;
 using System.Threading.Tasks;
-using FreshEssentials;
 using PELDADOR.Core.ViewModels;
 
 namespace PELDADOR.Forms
