@@ -12,21 +12,20 @@ using CytaRex.Localization;
 using CytaRex.Services.Employee;
 using CytaRex.Services.Academic.Doctor;
 using CytaRex.Services.Academic.Student;
-using CytaRex.Services.Public;
 
 namespace CytaRex.Services.Common
 {
-    class UserServices : BaseServices
+    class UserServices : PELDADOR.Core.Helpers.BaseHelper
     {
         private static readonly UserServices sharedUserHelper = new UserServices();
         public delegate void UserIDChangedDelegate(int userType);
         public event UserIDChangedDelegate userTypeChanged;
         public List<Devices> UserDevicesList { get; set; }
-        public string userID { get; set; }
+        public string userID { get => UserHelper.sharedHelper().userID; set => UserHelper.sharedHelper().userID = value; }
 
         public List<SlotTime> SlotList { get; set; }
 
-        private int _userType;
+        private int _userType { get => UserHelper.sharedHelper().userType; set => UserHelper.sharedHelper().userType = value; }
         public int userType
         {
             get { return _userType; }

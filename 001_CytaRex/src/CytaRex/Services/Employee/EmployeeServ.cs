@@ -12,7 +12,6 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
-using Xamarin.Essentials;
 
 namespace CytaRex.Services.Employee
 {
@@ -24,8 +23,8 @@ namespace CytaRex.Services.Employee
         /// </summary>
         private static readonly EmployeeServ sharedEmployeeHelper = new EmployeeServ();
         public const string PASS = "<SERVICE_PASSWORD>";
-        private string _employeeID;
-        public string employeeName { get; set; }
+        private string _employeeID { get => EmployeeServiceHelper.sharedHelper().employeeID; set => EmployeeServiceHelper.sharedHelper().employeeID = value; }
+        public string employeeName { get => EmployeeServiceHelper.sharedHelper().employeeName; set => EmployeeServiceHelper.sharedHelper().employeeName = value; }
         public List<DoctorSchedule> doctorSchedule { get; set; }
         public List<InboxModel> doctorInbox { get; set; }
         public List<CircularsModel> circularss { get; set; }

@@ -7,18 +7,18 @@ using Microsoft.AppCenter.Crashes;
 using CytaRex.Helpers;
 using CytaRex.Models.Academic;
 using CytaRex.Models.Academic.Student;
-using CytaRex.Models.Academic.Student.CalculateGpaModel;
+using static CytaRex.Models.Academic.Student.CalculateGpaModel;
 using CytaRex.Models.Common;
 using CytaRex.Services.Common;
-using CytaRex.Services.Public;
 using Newtonsoft.Json;
-using Xamarin.Essentials;
+using DataSet = PELDADOR.Models.DataSet;
+using NewDataSetTable = PELDADOR.Models.NewDataSetTable;
 
 namespace CytaRex.Services.Academic.Student
 {
-    class StudentServ : BaseServices
+    class StudentServ : PELDADOR.Core.Helpers.BaseHelper
     {
-        private static readonly StudentServ sharedStudentHelper = new StudentServ();
+        private static readonly StudentServ sharedStudentHelper = new PELDADOR.Helpers.StudentServicesHelper();
         private string _stdID;
 
         #region delegates
