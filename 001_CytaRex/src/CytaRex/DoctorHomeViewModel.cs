@@ -1,12 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using PELDADOR.Helpers;
 using PELDADOR.Models;
 using Microsoft.AppCenter.Crashes;
 using CytaRex.Helpers;
 using CytaRex.Models;
+using CytaRex.Services.Employee;
 using CytaRex.ViewModels;
 using Xamarin.Forms;
 
@@ -44,6 +47,34 @@ namespace CytaRex {
 
 		public DoctorHomeViewModel ()
 		{
+		}
+
+		string _inboxCounter;
+		public string inboxCounter {
+			get { return _inboxCounter; }
+			set { SetProperty (ref _inboxCounter, value); }
+		}
+
+		ObservableCollection<CytaRex.Models.Academic.Student.SectionStudent> _Stu;
+		public ObservableCollection<CytaRex.Models.Academic.Student.SectionStudent> Stu {
+			get { return _Stu; }
+			set { SetProperty (ref _Stu, value); }
+		}
+
+		public DoctorInfo doctorInfo {
+			get { return new DoctorInfo { DOCTOR_ID = DoctorServicesHelper.sharedHelper ().docID, DOCTOR_NAME = DoctorServicesHelper.sharedHelper ().docName }; }
+		}
+
+		public ImageSource userImage {
+			get { return Application.Current.Properties.TryGetValue ("UserImage", out object image) ? (ImageSource)image : null; }
+		}
+
+		public async Task getDoctorIboxCounter ()
+		{
+			string response = await EmployeeServ.sharedHelper ().GetInboxCounter ();
+			string counterVal = Regex.Match (response ?? "", @"\d+").Value;
+			if (counterVal != "0")
+				inboxCounter = counterVal;
 		}
 
 		/// <summary>

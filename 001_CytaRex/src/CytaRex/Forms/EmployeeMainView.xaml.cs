@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using CytaRex.Custom;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CytaRex.Localization;
 using PELDADOR.Models;
-using XLabs.Forms.Controls;
 using PELDADOR.Forms;
 
 namespace CytaRex.Forms
@@ -13,13 +11,13 @@ namespace CytaRex.Forms
     public partial class EmployeeMainView : ContentPage
     {
 
-        EmployeeHomeViewModel employeeHomeViewModel;
+        ViewModels.Employee.EmployeeMainPageViewModel employeeHomeViewModel;
         bool newsOpened = false;
        
         public EmployeeMainView()
         {
             InitializeComponent();
-            employeeHomeViewModel = new EmployeeHomeViewModel();
+            employeeHomeViewModel = new ViewModels.Employee.EmployeeMainPageViewModel();
             BindingContext = employeeHomeViewModel;
             var notificationIndicator = new ToolbarItem
             {
@@ -105,7 +103,7 @@ namespace CytaRex.Forms
         {
             // Any tapped item opens the same full circulars and decisions page. The item itself is
             // not passed on.
-            Navigation.PushAsync(new PELDADOR.Forms.CircularsAndDecisionsView());
+            Navigation.PushAsync(new Views.Employee.CircularsAndDecisionsView());
             ((ListView)sender).SelectedItem = null;
         }
         void ToolbarItem_Clicked()

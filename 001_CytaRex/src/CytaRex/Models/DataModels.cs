@@ -416,4 +416,21 @@ namespace CytaRex.Models
         public string m_DepName { get; set; }
     }
 	#endregion Reservation
+
+    public class AluminOffer
+    {
+        public string CompanyName { get; set; }
+        public string productName { get; set; }
+        public string CategoryName { get; set; }
+        public string StatusName { get; set; }
+        public string ProductImg { get; set; }
+        public ImageSource ProductImgfile { get; set; }
+        public DateTime StartDate { get; set; }
+        public DateTime EndDate { get; set; }
+        public string DateRange { get; set; }
+        public int DiscountType { get; set; }
+        public string Discount { get; set; }
+        public double OrigenalPrice { get; set; }
+        public int priceAfterDiscount { get; set; }
+    }
 }

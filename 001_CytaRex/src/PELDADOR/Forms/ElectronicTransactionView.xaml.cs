@@ -3,13 +3,12 @@ using System;
 using CytaRex;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using XLabs.Forms.Controls;
 
 namespace Peldador.Forms
 {
     public partial class ElectronicTransactionView : ContentPage
     {
-        private ElectronicTransactionViewModel viewModel = new ElectronicTransactionViewModel();
+        private CytaRex.ViewModels.Employee.ETransactionViewModel viewModel = new CytaRex.ViewModels.Employee.ETransactionViewModel();
 
         public ElectronicTransactionView()
         {

@@ -123,4 +123,26 @@ namespace CytaRex.Models.Employee
             ResultID = ResultMessage = "";
         }
     }
+
+    public class ETransEmployee
+    {
+        public string EMP_NO { get; set; }
+        public string FULLNAME { get; set; }
+        public string DEPT_NAME_A { get; set; }
+        public bool isSelected { get; set; }
+    }
+
+    public class ETransManager
+    {
+        public string EMPLOYEE_NO { get; set; }
+        public string Employee_Name { get; set; }
+        public bool isSelected { get; set; }
+    }
+
+    public class Mangers_AllEmployee
+    {
+        public string EMP_NO { get; set; }
+        public string FULLNAME { get; set; }
+        public bool isSelected { get; set; }
+    }
 }

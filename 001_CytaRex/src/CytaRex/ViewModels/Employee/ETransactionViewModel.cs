@@ -46,13 +46,23 @@ namespace CytaRex.ViewModels.Employee
 
         public ICommand SelectedTransactionCommand { get; set; }
 
+        public delegate void FireAlert(string title, string alert);
+        public event FireAlert fireAlert;
+        public event Action dataLoaded;
+
+        List<ElectronicTransactionsModel> transIn, transOut, _bindingList;
+        public List<ElectronicTransactionsModel> bindingList
+        {
+            get { return _bindingList; }
+            set { _bindingList = value; OnPropertyChanged(nameof(bindingList)); }
+        }
 
         public ETransactionViewModel()
         {
             try
             {
                 SelectedTransactionCommand = new Command(Navigation);
-
+                GetTransInOut();
             }
             catch (Exception ex)
             {
@@ -87,6 +97,35 @@ namespace CytaRex.ViewModels.Employee
             }
         }
 
+
+        async void GetTransInOut()
+        {
+            try
+            {
+                IsLoading = true;
+                transIn = await EmployeeServ.sharedHelper().GetTransactionIn();
+                transOut = await EmployeeServ.sharedHelper().GetTransactionOut();
+                bindingList = transIn;
+                IsLoading = false;
+                dataLoaded?.Invoke();
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandler.ExcCatch(ex);
+                IsLoading = false;
+                fireAlert?.Invoke("", Localization.Messages.NetworkError);
+            }
+        }
+
+        public void selectTransInTab()
+        {
+            bindingList = transIn;
+        }
+
+        public void selectTransOutTab()
+        {
+            bindingList = transOut;
+        }
 
         public async void GetTrans()
         {

@@ -1,18 +1,14 @@
-using CytaRex.Helper.Employee;
 using CytaRex.Models.Employee;
-using CytaRex.Models.Employee.EmployeeHome;
 using CytaRex.Services.Common;
 using CytaRex.Services.Employee;
-using CytaRex.View.StudentsAffairs;
-using CytaRex.View.StudentsAffairs.ESDAView;
-using CytaRex.AppComman;
 using CytaRex.Localization;
 using CytaRex.Views.Employee;
+using PELDADOR.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using System.Windows.Input;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 
 namespace CytaRex.ViewModels.Employee
@@ -38,6 +34,26 @@ namespace CytaRex.ViewModels.Employee
         }
         
         public ICommand SelectedTransactionCommand { get; set; }
+
+        public delegate void ShowNotificationIndicator(int unReadMsgs);
+        public event ShowNotificationIndicator showNotificationIndicator;
+        public delegate void FireAlert(string title, string alert);
+        public event FireAlert fireAlert;
+        public event Action reload;
+
+        private List<CircularsModel> _circulars;
+        public List<CircularsModel> circulars
+        {
+            get { return _circulars; }
+            set { _circulars = value; OnPropertyChanged("circulars"); }
+        }
+
+        private List<DecisionsModel> _decisions;
+        public List<DecisionsModel> decisions
+        {
+            get { return _decisions; }
+            set { _decisions = value; OnPropertyChanged("decisions"); }
+        }
 
         /// <summary>
         /// The name is read from the service every time the getter runs. The backing field only
@@ -156,13 +172,53 @@ namespace CytaRex.ViewModels.Employee
                     ETransInbox = Etransaction;
                 }
 
+                circulars = await EmployeeServ.sharedHelper().GetCirculars(null);
+                decisions = await EmployeeServ.sharedHelper().GetDescisions(null);
+                reload?.Invoke();
                 IsLoading = false;
             }
             catch (Exception ex)
             {
                 ExceptionHandler.ExcCatch(ex);
                 IsLoading = false;
+                fireAlert?.Invoke("", Messages.NetworkError);
 
+            }
+        }
+
+        public async Task<List<CytaRex.News>> GetNews()
+        {
+            List<CytaRex.News> news = new List<CytaRex.News>();
+            try
+            {
+                PELDADOR.Models.Rss rssFeed = await PublicServicesHelper.sharedHelper().GetNews();
+                if (rssFeed != null)
+                {
+                    foreach (var item in rssFeed.channels[0].items)
+                    {
+                        news.Add(new CytaRex.News { title = item.title, description = item.description, image = item.imageLink, link = item.link });
+                        if (news.Count == 3)
+                            break;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandler.ExcCatch(ex);
+            }
+            return news;
+        }
+
+        public async void getUnReadCount()
+        {
+            try
+            {
+                var unread = await UserServices.sharedHelper().GetUnReadcount("count");
+                showNotificationIndicator?.Invoke(unread[0].UnReadCount);
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandler.ExcCatch(ex);
             }
         }
     }

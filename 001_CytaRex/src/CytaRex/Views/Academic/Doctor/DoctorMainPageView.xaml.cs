@@ -16,10 +16,10 @@ namespace CytaRex.Views.Academic.Doctor
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DoctorMainPageView : ContentPage
     {
-        ScheduleViewModel SS;
+        ViewModels.Common.ScheduleViewModel SS;
         public Command<object> TapCommand { get; protected set; }
         Command<object> tapCommand;
-        DoctorMainPageViewModel doctorMainPageVM;
+        DoctorHomeViewModel doctorMainPageVM;
         StudentMainPageViewModel studentMainPageVM;
         SectionStudent student;
         Schedule selectedSchedule { get; set; }
@@ -35,7 +35,7 @@ namespace CytaRex.Views.Academic.Doctor
                 Analytics.TrackEvent("DoctorMainPageView-View");
                 InitializeComponent();
                 Microsoft.AppCenter.Analytics.Analytics.TrackEvent("Doctor-Home");
-                doctorMainPageVM = new DoctorMainPageViewModel();
+                doctorMainPageVM = new DoctorHomeViewModel();
                 studentMainPageVM = new StudentMainPageViewModel();
 
                 BindingContext = doctorMainPageVM;
@@ -125,7 +125,7 @@ namespace CytaRex.Views.Academic.Doctor
                     // The schedule is kept so the popup's send path can still build the query
                     // after the button context is gone.
                     selectedSchedule = schedule;
-                    SS = new ScheduleViewModel();
+                    SS = new ViewModels.Common.ScheduleViewModel();
                     // The list is assigned before the popup is shown, so it opens already filled.
                     doctorMainPageVM.Stu = await SS.getStudentsForSchedule(schedule, true);
                     StudentListPopup.IsVisible = true;

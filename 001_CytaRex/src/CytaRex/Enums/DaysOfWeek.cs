@@ -1,0 +1,13 @@
+namespace CytaRex.Enums
+{
+    public enum DaysOfWeek
+    {
+        Saturday,
+        Sunday,
+        Monday,
+        Tuesday,
+        Wednesday,
+        Thursday,
+        Friday
+    }
+}

@@ -1,0 +1,12 @@
+using PELDADOR.Enums;
+
+namespace CytaRex
+{
+    public enum peldadorUserTypes
+    {
+        adminUser = UserType.Doctor,
+        studentUser = UserType.Student,
+        nonAcademicUser = UserType.Employee,
+        visitor = UserType.CompanyEmployee
+    }
+}
