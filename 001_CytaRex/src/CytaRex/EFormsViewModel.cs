@@ -8,6 +8,7 @@ using CytaRex.Models;
 using Newtonsoft.Json.Linq;
 using Xamarin.Forms;
 using CytaRex.Localization;
+using CytaRex.ViewModels;
 using PELDADOR.Models;
 
 namespace CytaRex {

@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CytaRex.Services;
-using CytaRex.Services.con;
 using CytaRex.Localization;
 using Newtonsoft.Json;
 using CytaRex.Models;
@@ -32,9 +31,9 @@ namespace CytaRex
             // Children[1] is the column-1 grid, whose children 1 and 2 are the TemplateID and
             // UserBlockStatus labels. Reordering those labels or nesting the switch differently
             // breaks these casts.
-            int NewsId = System.Convert.ToInt32(((Label)(((Grid)(((Grid)toggle.ParentView).Parent).Children[1])).Children[1]).Text);
+            int NewsId = System.Convert.ToInt32(((Label)(((Grid)((Grid)((Grid)toggle.ParentView).Parent).Children[1])).Children[1]).Text);
             // Status is read from the bound label, which may not yet reflect the new toggle value.
-            bool status = System.Convert.ToBoolean(((Label)(((Grid)(((Grid)toggle.ParentView).Parent).Children[1])).Children[2]).Text);
+            bool status = System.Convert.ToBoolean(((Label)(((Grid)((Grid)((Grid)toggle.ParentView).Parent).Children[1])).Children[2]).Text);
 
             NotificationsVM.GetStatusON(NewsId,status);
         }

@@ -1,9 +1,7 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using CytaRex.Models.Service;
 using CytaRex.ViewModels;
 using CytaRex.Resources;
-using CytaRex.Utils;
 using CytaRex.Models;
 using XLabs.Forms.Controls;
 using FreshTools.Resources;

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using CytaRex.Helper;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static CytaRex.Models.QlessReservationModel;
 using CytaRex.ViewModels;
 using CytaRex.Models;
 using CytaRex.Localization;
@@ -298,7 +296,7 @@ namespace CytaRex
             // Slot
             if (_qlessreserViewModel._queueType == 1)
             {
-                var Slot = (SlotTime)ReservationSlTimePicker.SelectedItem;
+                var Slot = (Models.Common.SlotTime)ReservationSlTimePicker.SelectedItem;
                 if (Slot != null)
                 {
                     QueuID_picker = Slot.QueuID;

@@ -3,7 +3,6 @@ using CytaRex.Services;
 using CytaRex.ViewModels;
 using Plugin.Connectivity;
 using Xamarin.Forms;
-using static CytaRex.Enums.Enums;
 using static CytaRex.Helpers.Settings;
 
 namespace CytaRex

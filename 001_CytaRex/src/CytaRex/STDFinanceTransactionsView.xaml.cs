@@ -1,5 +1,4 @@
 using Microsoft.AppCenter.Analytics;
-using CytaRex.Code;
 using CytaRex.Localization;
 using CytaRex.Models;
 using CytaRex.Services;

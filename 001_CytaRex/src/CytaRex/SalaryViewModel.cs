@@ -10,7 +10,6 @@ using PELDADOR.Helpers;
 using PELDADOR.Models;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
-using CytaRex.Annotations;
 using CytaRex.Localization;
 using CytaRex.ViewModels;
 

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using CytaRex.Services.CacheAndBackup.HomePageCardsServices;
 
 namespace CytaRex
 {

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using CytaRex.Controls;
 using CytaRex.Models;
 using CytaRex.ViewModels;
 using CytaRex.Localization;
@@ -11,7 +10,6 @@ using XLabs.Enums;
 using XLabs.Platform;
 using XLabs.Platform.Device;
 using XLabs.Platform.Services.Email;
-using CytaRex.Forms.Forms;
 
 namespace CytaRex.Forms
 {

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using PELDADOR.Models;
-using CytaRex.Custom;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CytaRex.Localization;
@@ -11,7 +10,6 @@ using Plugin.Media;
 using Plugin.Media.Abstractions;
 using PELDADOR.Forms;
 using XLabs.Forms.Controls;
-using XamarinApplication = PELDADOR.Forms.XamarinApplication;
 using HtmlAgilityPack;
 
 namespace CytaRex.Forms

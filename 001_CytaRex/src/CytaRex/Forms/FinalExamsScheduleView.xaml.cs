@@ -1,11 +1,9 @@
 using PELDADOR.Models;
-using CytaRex.Resx;
 using XLabs.Forms.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.Internals;
 using System.Net.Http;
-using CytaRex.Backend;
 
 namespace CytaRex.Forms
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using PELDADOR.DataService;
 using PELDADOR.Forms;
 using CytaRex.Interfaces;
 using CytaRex.Models;

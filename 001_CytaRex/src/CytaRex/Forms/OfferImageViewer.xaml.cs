@@ -1,5 +1,4 @@
 using CytaRex.CustomViews;
-using CytaRex.PageModels;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -6,7 +6,6 @@ using PELDADOR.Models;
 using CytaRex.ViewModels;
 using Xamarin.Forms;
 using XLabs.Forms;
-using static CytaRex.ViewModels.TranscriptViewModel;
 using LocalTranscript = CytaRex.Localization.LocalTranscript;
 using Messages = CytaRex.Localization.Messages;
 using Messages1 = CytaRex.Localization.Messages1;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
-using PELDADOR.Classes;
 using PELDADOR.Models;
 using Xamarin.Essentials;
 using CytaRex.Helpers;

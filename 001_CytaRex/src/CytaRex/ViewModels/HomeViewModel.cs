@@ -5,6 +5,7 @@ using PELDADOR.Core.Services;
 using PELDADOR.Helpers;
 using PELDADOR.Models;
 using CytaRex.Interfaces;
+using CytaRex.Models.Common;
 using CytaRex.Localization;
 using Plugin.Connectivity;
 using Plugin.DeviceInfo;
@@ -662,7 +663,7 @@ namespace CytaRex.ViewModels
             try
             {
 
-                string switchValue = defaultsInterface.GetValueForKey("ScheduleSwitch");
+                string switchValue = (string)defaultsInterface.GetValueForKey("ScheduleSwitch");
                 if (switchValue != null && (switchValue.Equals("true") || switchValue.Equals("1")))
                 {
                     string currentTerm = "";

@@ -5,7 +5,6 @@ using CytaRex;
 using PELDADOR.Helpers;
 using PELDADOR.Models;
 using System.Text.RegularExpressions;
-using PELDADOR.Connectivity;
 using System.Web;
 using CytaRex.Localization;
 using Microsoft.AppCenter.Crashes;

@@ -32,7 +32,7 @@ namespace CytaRex.ViewModels
         public List<AllowedPatient> GetPatient { get; set; }
         public ObservableCollection<CAvailableDates> GetDoctorScheduleF { get; set; }
         public List<Walkin> GetWalkinAvailability { get; set; }
-        public List<SlotTime> GetSlotAvailability { get; set; }
+        public List<Models.Common.SlotTime> GetSlotAvailability { get; set; }
 
         public int _queueType { get; private set; }
         string currentDate;
@@ -59,7 +59,7 @@ namespace CytaRex.ViewModels
             {
                 IsLoading = true;
                 this.GetCDepartment = new List<CDepartment>();
-                this.GetCDepartment = await UserHelper.sharedHelper().GetClinicDept();
+                this.GetCDepartment = await UserHelper.sharedHelper().GetClinicDept(true);
                 DataIsFilled();
                 IsLoading = false;
             }
@@ -76,7 +76,7 @@ namespace CytaRex.ViewModels
             {
                 IsLoading = true;
                 this.GetCDoctors = new List<CDoctors>();
-                this.GetCDoctors = await UserHelper.sharedHelper().GetClinicDoctors(_deptID);
+                this.GetCDoctors = await UserHelper.sharedHelper().GetClinicDoctors(_deptID, true);
                 DataIsFilled_2();
                 IsLoading = false;
             }
@@ -100,7 +100,7 @@ namespace CytaRex.ViewModels
             try
             {
 
-                GetPatient = await UserHelper.sharedHelper().GetAllowedPatient(_drID, _inDate);
+                GetPatient = await UserHelper.sharedHelper().GetAllowedPatient(_drID, _inDate, true);
                 if (GetPatient.Count > 0)
                 {
                     DataIsFilled_3();
@@ -187,7 +187,7 @@ namespace CytaRex.ViewModels
             {
                 IsLoading = true;
                 _queueType = 0;
-                _queueType = Int16.Parse(await UserHelper.sharedHelper().GetQueueType(drID, deptID, inDate));
+                _queueType = Int16.Parse(await UserHelper.sharedHelper().GetQueueType(drID, deptID, inDate, true));
                 IsLoading = false;
             }
             catch (Exception ex)
@@ -204,7 +204,7 @@ namespace CytaRex.ViewModels
             {
                 IsLoading = true;
                 this.GetWalkinAvailability = new List<Walkin>();
-                this.GetWalkinAvailability = await UserHelper.sharedHelper().GetWalkinTime(drID, inDate, deptID);
+                this.GetWalkinAvailability = await UserHelper.sharedHelper().GetWalkinTime(drID, inDate, deptID, true);
                 DataIsFilled_5();
                 IsLoading = false;
             }
@@ -220,20 +220,20 @@ namespace CytaRex.ViewModels
             try
             {
                 IsLoading = true;
-                this.GetSlotAvailability = new List<SlotTime>();
+                this.GetSlotAvailability = new List<Models.Common.SlotTime>();
                 // Builds HH:mm:ss, e.g. 09:05:07, so it compares as a string against slot start
                 // times in the same format.
                 String currentTime = DateTime.Now.Hour.ToString("00:", CultureInfo.InvariantCulture) + DateTime.Now.Minute.ToString("00:", CultureInfo.InvariantCulture) + DateTime.Now.Second.ToString("00", CultureInfo.InvariantCulture);
-                List<SlotTime> tempslot = await UserHelper.sharedHelper().GetSlotTime(drID, inDate, deptID);
+                List<Models.Common.SlotTime> tempslot = await UserHelper.sharedHelper().GetSlotTime(drID, inDate, deptID, true);
 
                 // Past slots are dropped only when the chosen day is tomorrow, the earliest
                 // bookable day, by comparing against today's clock time.
                 if (currentDate == inDate)
                 {
-                    this.GetSlotAvailability = new List<SlotTime>(tempslot.Where(x => x.From.CompareTo(currentTime) > 0 && x.Status == true));
+                    this.GetSlotAvailability = new List<Models.Common.SlotTime>(tempslot.Where(x => x.From.CompareTo(currentTime) > 0 && x.Status == true));
                 }
                 else {
-                    this.GetSlotAvailability = new List<SlotTime>(tempslot.Where(x =>  x.Status == true));
+                    this.GetSlotAvailability = new List<Models.Common.SlotTime>(tempslot.Where(x =>  x.Status == true));
                 }
                 DataIsFilled_6();
                 IsLoading = false;

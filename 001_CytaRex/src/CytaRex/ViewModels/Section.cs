@@ -8,7 +8,7 @@ namespace CytaRex.ViewModels
     public struct Section
     {
         public string title { get; set; }
-        public List<PELDADOR.Models.Service> items { get; set; }
+        public List<Models.Common.Service> items { get; set; }
     }
 
     

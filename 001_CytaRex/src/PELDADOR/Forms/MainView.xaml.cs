@@ -6,7 +6,6 @@ using PELDADOR.Core.Services;
 using Microsoft.AppCenter.Analytics;
 using System.Threading.Tasks;
 using FreshEssentials;
-using PELDADOR.Core.ViewModels;
 
 namespace PELDADOR.Forms
 {

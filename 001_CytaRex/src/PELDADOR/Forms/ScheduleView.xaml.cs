@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PELDADOR.Extensions;
 using PELDADOR.Models;
 using CytaRex.Localization;
-using CytaRex.Fragments;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using ZXing.Net.Mobile.Forms;
-using CytaRex.Assets.fonts;
 using XLabs.Forms.Controls;
 using CytaRex.Localization;
 using XLabs.Ioc;
@@ -142,7 +141,7 @@ namespace PELDADOR.Forms
 
         private void MsgArchive_Tapped(object sender, EventArgs e)
         {
-            CytaRex.XamarinApplication.MDPage.Detail.Navigation.PushAsync(new InboxView(isArchive:true));
+            CytaRex.XamarinApplication.MDPage.Detail.Navigation.PushAsync(new InboxView(true));
         }
     }
 }

@@ -7,6 +7,7 @@ using Microsoft.AppCenter.Analytics;
 using CytaRex;
 using CytaRex.Forms;
 using CytaRex.Interfaces;
+using CytaRex.Models.Common;
 using CytaRex.Localization;
 using CytaRex.ViewModels;
 using Xamarin.Essentials;
@@ -112,7 +113,7 @@ namespace PELDADOR.Forms
                     // FormatException if the text is not valid base64.
                     if (info != null && info.STDImage != null)
                     {
-                        byte[] ImageFotoBase64 = Convert.FromBase64String(info.STDImage);
+                        byte[] ImageFotoBase64 = Convert.FromBase64String((string)info.STDImage);
                         // The factory builds a new MemoryStream on each call, because the image
                         // source may ask for the stream more than once and a consumed stream
                         // cannot be re-read.
@@ -308,7 +309,7 @@ namespace PELDADOR.Forms
 
             else if (item.ServiceName == CytaRex.Localization.Messages.CircularsAndDecisions)
             {
-                XamarinApplication.MDPage.Detail.Navigation.PushAsync(new CircularsAndDecisionsView());
+                XamarinApplication.MDPage.Detail.Navigation.PushAsync(new CytaRex.Views.Employee.CircularsAndDecisionsView());
                 XamarinApplication.MDPage.IsPresented = false;
             }
             else if (item.ServiceName == CytaRex.Localization.Messages.SalaryStatement)

@@ -41,7 +41,7 @@ namespace PELDADOR.Models {
 		public uint tBRACCD_TERM_CODEField;
 		public short tBRACCD_AMOUNTField;
 		public short tBRACCD_BALANCEField;
-		public DateTime tBRACCD_ENTRY_DATEField;
+		public string tBRACCD_ENTRY_DATEField;
 		public string idField;
 		public byte rowOrderField;
 
@@ -99,7 +99,7 @@ namespace PELDADOR.Models {
 			}
 		}
 
-		public DateTime TBRACCD_ENTRY_DATE {
+		public string TBRACCD_ENTRY_DATE {
 			get {
 				return tBRACCD_ENTRY_DATEField;
 			}

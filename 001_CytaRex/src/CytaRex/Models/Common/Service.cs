@@ -20,6 +20,10 @@ namespace CytaRex.Models.Common
 
     public string APP_ID { get; set; }
 
+    public bool Isinboxservice { get; set; }
+
+    public string msgcount { get; set; }
+
     FontImageSource FontProp;
 
     /// <summary>
@@ -36,7 +40,7 @@ namespace CytaRex.Models.Common
           Color = Color.Gray,
           Glyph = AppShellViewModel
                         .dicFonts
-                        .GetValueOrDefault(ServiceName, "\uF2C2"),
+                        .TryGetValue(ServiceName, out string glyph) ? glyph : "\uF2C2",
         };
 
         // The custom font family is set only on Android and iOS. Other platforms keep the default

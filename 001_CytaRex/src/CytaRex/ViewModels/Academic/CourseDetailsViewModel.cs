@@ -23,7 +23,7 @@ namespace CytaRex.ViewModels.Academic
     {
         Schedule schedule;
         Schedule selectedSchedule { get; set; }
-        ScheduleViewModel Schedulevm;
+        ViewModels.Common.ScheduleViewModel Schedulevm;
         string StuName;
         string StuId;
 
@@ -450,7 +450,7 @@ namespace CytaRex.ViewModels.Academic
                 }
                 else if (action == specificStudnet)
                 {
-                    Schedulevm = new ScheduleViewModel();
+                    Schedulevm = new ViewModels.Common.ScheduleViewModel();
                     Stu = await Schedulevm.getStudentsForSchedule(schedule, true);
                     // A null list hides the popup's buttons, but the popup is still shown.
                     if (Stu == null )
@@ -500,7 +500,7 @@ namespace CytaRex.ViewModels.Academic
         {
             try
             {
-                Schedulevm = new ScheduleViewModel();
+                Schedulevm = new ViewModels.Common.ScheduleViewModel();
                 Stu = await Schedulevm.getStudentsForSchedule(schedule, true);
                 if (Stu != null)
                 {

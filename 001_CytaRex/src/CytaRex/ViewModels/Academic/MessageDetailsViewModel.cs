@@ -10,7 +10,6 @@ using CytaRex.Services.Employee;
 using CytaRex.ViewModels.Common;
 using CytaRex.Views;
 using CytaRex.Views.Employee;
-using CytaRex.Views.Student;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,8 +1,7 @@
-using CytaRex.Data;
 using CytaRex.Models.Academic.Doctor;
 using CytaRex.Models.Academic.Student;
 using CytaRex.Models.Common;
-using static PELDADOR.Enums;
+using PELDADOR.Enums;
 using CytaRex.Localization;
 using CytaRex.Services.Academic.Doctor;
 using CytaRex.Services.Academic.Student;
@@ -72,7 +71,7 @@ namespace CytaRex.ViewModels.Common
                             break;
                         case (int)UserType.Employee:
                         case (int)UserType.CompanyEmployee:
-                            template = new DataTemplate(typeof(EmployeeMainPageView));
+                            template = new DataTemplate(typeof(Forms.EmployeeMainView));
                             break;
                         default:
                             template = new DataTemplate(typeof(MainPageView));
@@ -225,21 +224,21 @@ namespace CytaRex.ViewModels.Common
 
 
 
-                Routing.RegisterRoute("Doctors/Attendance", typeof(DoctorAttendanceScheduleView));
-                Routing.RegisterRoute("Academic/Schedule", typeof(ScheduleView));
+                Routing.RegisterRoute("Doctors/Attendance", typeof(Views.Academic.Doctor.DoctorAttendanceScheduleView));
+                Routing.RegisterRoute("Academic/Schedule", typeof(PELDADOR.Forms.ScheduleView));
 
-                Routing.RegisterRoute("Academic/Attendance/DoctorAttendanceStudentsView", typeof(DoctorAttendanceStudentsView));
+                Routing.RegisterRoute("Academic/Attendance/DoctorAttendanceStudentsView", typeof(Views.Academic.Doctor.DoctorAttendanceStudentsView));
                 Routing.RegisterRoute("Common/DoctorSendMsgView", typeof(SendMessageView));
 
-                Routing.RegisterRoute("Students/StudentSchedule", typeof(ScheduleView));
+                Routing.RegisterRoute("Students/StudentSchedule", typeof(PELDADOR.Forms.ScheduleView));
                 Routing.RegisterRoute("Students/Transcript", typeof(TranscriptView));
-                Routing.RegisterRoute("Students/SchedulePageCarouselview", typeof(ScheduleCarouselView));
+                Routing.RegisterRoute("Students/SchedulePageCarouselview", typeof(PELDADOR.Forms.ScheduleView));
                 Routing.RegisterRoute("Academic/CourseDetails", typeof(CourseDetailsView));
                 Routing.RegisterRoute("Students/StudentCard", typeof(StudentCardView));
-                Routing.RegisterRoute("Students/AluminCard", typeof(AluminCardView));
+                Routing.RegisterRoute("Students/AluminCard", typeof(Views.Academic.Student.AluminCardView));
                 Routing.RegisterRoute("Students/AluminOffers", typeof(AluminOffersView));
-                Routing.RegisterRoute("Students/StudentCourseAttendance", typeof(StudentAttendanceScheduleView));
-                Routing.RegisterRoute("Academic/Attendance/StudentCourseAttendanceView", typeof(StudentCourseAttendanceView));
+                Routing.RegisterRoute("Students/StudentCourseAttendance", typeof(Views.Academic.Student.StudentAttendanceScheduleView));
+                Routing.RegisterRoute("Academic/Attendance/StudentCourseAttendanceView", typeof(Views.Academic.Student.StudentCourseAttendanceView));
 
                 Routing.RegisterRoute("Common/SendMsgView", typeof(SendMessageView));
 
@@ -248,7 +247,7 @@ namespace CytaRex.ViewModels.Common
                 Routing.RegisterRoute("Students/StudentInfo", typeof(StudentInfoView));
                 Routing.RegisterRoute("Students/GpaCalculator", typeof(GpaCalculatorView));
                 Routing.RegisterRoute("Students/FinalExamsSchedule", typeof(FinalExamsScheduleView));
-                Routing.RegisterRoute("Students/MessegesInboxView", typeof(MessegesInboxView));
+                Routing.RegisterRoute("Students/MessegesInboxView", typeof(Forms.MessagesTabLayout));
 
                 Routing.RegisterRoute("Employee/Salary", typeof(SalaryStatmentView));
                 Routing.RegisterRoute("Employee/CircularsAndDecisions", typeof(CircularsAndDecisionsView));
@@ -260,11 +259,11 @@ namespace CytaRex.ViewModels.Common
                 Routing.RegisterRoute("Employee/SalaryStatment", typeof(SalaryStatmentView));
                 Routing.RegisterRoute("Employee/EmployeeInfo", typeof(EmployeeInfoView));
                Routing.RegisterRoute("Employee/ElectronicForms", typeof(ElectronicFormsView));
-                Routing.RegisterRoute("Messages", typeof(MessegesInboxView));
-                Routing.RegisterRoute("Notifications", typeof(NotificationCenterView));
+                Routing.RegisterRoute("Messages", typeof(Forms.MessagesTabLayout));
+                Routing.RegisterRoute("Notifications", typeof(Views.Common.NotificationCenterView));
                 Routing.RegisterRoute("SettingsCenter", typeof(SettingsCenterView));
                 Routing.RegisterRoute("Clinics", typeof(ClinicsView));
-                Routing.RegisterRoute("Clinics/Visits", typeof(VisitsView));
+                Routing.RegisterRoute("Clinics/Visits", typeof(Views.Common.VisitsView));
                 Routing.RegisterRoute("Clinics/Family", typeof(FamilyPatientView));
                 Routing.RegisterRoute("Clinics/MyReservation", typeof(MyReservationView));
                 Routing.RegisterRoute("Clinics/Reservation", typeof(ReservationView));

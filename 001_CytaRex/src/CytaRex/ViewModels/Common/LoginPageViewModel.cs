@@ -74,7 +74,7 @@ namespace CytaRex.ViewModels.Common
                 if (UserName.Contains("/"))
                     {
                         string[] SplitUserName = UserName.Split('/');
-                        userLoginObj = await UserServices.sharedHelper().CLogin(SplitUserName[0], Password, SplitUserName[1]);
+                        userLoginObj = await UserServices.sharedHelper().CLogin(SplitUserName[0], Password, SplitUserName[1], true);
                         if ((bool)userLoginObj?.ContainsKey(true))
                             LoginResult = userLoginObj?[true];
                         else
@@ -83,7 +83,7 @@ namespace CytaRex.ViewModels.Common
                     else
                     {
                         UserServices.sharedHelper().revokeDevice(_deviceID);
-                        userLoginObj = await UserServices.sharedHelper().Login(UserName, Password, _deviceID, _deviceName);
+                        userLoginObj = await UserServices.sharedHelper().Login(UserName, Password, _deviceID, _deviceName, true);
                         if (userLoginObj != null)
                         {
                             if (userLoginObj.ContainsKey(true))
@@ -303,7 +303,7 @@ namespace CytaRex.ViewModels.Common
                         return null;
                     }
                     //login
-                    Dictionary<bool, string> userLoginObj = await UserServices.sharedHelper().Login(UserName, Password, _deviceID, _deviceName);
+                    Dictionary<bool, string> userLoginObj = await UserServices.sharedHelper().Login(UserName, Password, _deviceID, _deviceName, true);
                     Application.Current.MainPage = new AppShellView();
                     return userLoginObj[true];
                 }

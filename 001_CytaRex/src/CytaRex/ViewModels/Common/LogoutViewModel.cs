@@ -1,5 +1,6 @@
 using CytaRex.Helpers;
 using CytaRex.Interfaces;
+using CytaRex.PluginsHelp.LocalNotifications.Abstractions;
 using CytaRex.Models.Common;
 using CytaRex.Services.Academic.Doctor;
 using CytaRex.Services.Academic.Student;

@@ -1,5 +1,6 @@
 using CytaRex.Enums;
 using CytaRex.Interfaces;
+using CytaRex.PluginsHelp.LocalNotifications.Abstractions;
 using CytaRex.Localization.Academic;
 using CytaRex.Models.Common;
 using CytaRex.Services.Academic.Student;

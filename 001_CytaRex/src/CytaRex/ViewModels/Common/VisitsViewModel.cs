@@ -1,11 +1,9 @@
 using CytaRex.ViewModels;
 using CytaRex.Models.Common;
-using CytaRex.Services.BaseService;
 using CytaRex.Services.Common;
 using CytaRex.Views;
 using System;
 using System.Collections.Generic;
-using CytaRex.Services.GPS;
 using Xamarin.Forms;
 using System.Timers;
 using CytaRex.Views.Common;

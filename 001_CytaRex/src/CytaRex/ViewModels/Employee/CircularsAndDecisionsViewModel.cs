@@ -320,7 +320,7 @@ namespace CytaRex.ViewModels.Employee
             try
             {
                 this.IsLoading = true;
-                this.Decisions = await EmployeeServ.sharedHelper().GetDescisions();
+                this.Decisions = await EmployeeServ.sharedHelper().GetDescisions(null);
                 this.IsLoading = false;
                 return true;
             }
@@ -337,7 +337,7 @@ namespace CytaRex.ViewModels.Employee
             try
             {
                 this.IsLoading = true;
-                this.Circulars = await EmployeeServ.sharedHelper().GetCirculars();
+                this.Circulars = await EmployeeServ.sharedHelper().GetCirculars(null);
                 this.IsLoading = false;
                 return true;
             }

@@ -249,7 +249,7 @@ namespace CytaRex.ViewModels.Employee
             try
             {
                 //للرد
-                await Shell.Current.Navigation.PushAsync(new ETransactionAddNotesView(ETransDetails, SelectedProcedure.Procedure_ID));
+                await Shell.Current.Navigation.PushAsync(new ETransactionAddNotesView(ETransDetails, SelectedProcedure.Procedure_ID, null));
             }
             catch (Exception ex)
             {

@@ -8,7 +8,6 @@ namespace CytaRex.ViewModels.Employee
     using CytaRex.Models.Employee;
     using CytaRex.Services.Common;
     using CytaRex.Services.Employee;
-    using CytaRex.Services.Student;
     using CytaRex.Views.Employee;
     using Microsoft.AppCenter.Analytics;
     using Xamarin.Forms;

@@ -1,11 +1,7 @@
-using CytaRex.AppComman;
-using CytaRex.Helper.Employee;
 using CytaRex.Localization;
 using CytaRex.Models.Employee;
-using CytaRex.Models.Employee.EmployeeHome;
 using CytaRex.Services.Common;
 using CytaRex.Services.Employee;
-using CytaRex.View.Employee;
 using CytaRex.Views.Employee;
 using Newtonsoft.Json;
 using System;

@@ -72,7 +72,7 @@ namespace CytaRex.ViewModels.Public
 
                 openLogin = new Command(execute: async () =>
                 {
-                    await Shell.Current.GoToAsync(nameof(Views.LoginPage));
+                    await Shell.Current.GoToAsync("LoginPage");
                 }, canExecute: () =>
                 {
                     return true;
@@ -130,13 +130,13 @@ namespace CytaRex.ViewModels.Public
                         switch (serv.serviceName)
                         {
                             case "استعلام عن معاملة":
-                                await Shell.Current.GoToAsync(nameof(Views.EnquiryTransactionPage));
+                                await Shell.Current.GoToAsync("EnquiryTransactionPage");
                                 break;
                             case "خريطة الجامعة":
-                                await Shell.Current.GoToAsync(nameof(Views.PELDADORMap));
+                                await Shell.Current.GoToAsync("PELDADORMap");
                                 break;
                             case "الأبحاث العلمية":
-                                await Shell.Current.GoToAsync(nameof(Views.ResearchPage));
+                                await Shell.Current.GoToAsync("ResearchPage");
                                 break;
                             case "نبذة عن الجامعة":
                                 // This page opens in the external browser rather than through
@@ -144,13 +144,13 @@ namespace CytaRex.ViewModels.Public
                                 await Browser.OpenAsync("https://www.university.example/Pages-تاريخنا.aspx", BrowserLaunchMode.External);
                                 break;
                             case "الاتصال":
-                                await Shell.Current.GoToAsync(nameof(Views.SupportPage));
+                                await Shell.Current.GoToAsync("SupportPage");
                                 break;
                             case "الاخبار":
-                                await Shell.Current.GoToAsync(nameof(Views.NewsPage));
+                                await Shell.Current.GoToAsync("NewsPage");
                                 break;
                             case "الأسئلة المتكررة":
-                                await Shell.Current.GoToAsync(nameof(Views.FAQsPage));
+                                await Shell.Current.GoToAsync("FAQsPage");
 
                                 break;
                         }

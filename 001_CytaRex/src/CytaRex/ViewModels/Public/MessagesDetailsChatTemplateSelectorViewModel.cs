@@ -23,8 +23,8 @@ namespace CytaRex.ViewModels.Public
         {
             try
             {
-                incomingDataTemplate = new DataTemplate(typeof(MessagesDetailsIncomingCell));
-                outgoingDataTemplate = new DataTemplate(typeof(MessagesDetailsOutgoningCell));
+                incomingDataTemplate = new DataTemplate(typeof(Forms.MessagesDetailsIncomingCell));
+                outgoingDataTemplate = new DataTemplate(typeof(Forms.MessagesDetailsOutgoningCell));
             }
             catch (Exception ex)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using CytaRex.Services.Common;
 using CytaRex.Services.Public;
 
@@ -52,7 +53,7 @@ namespace CytaRex.ViewModels.Public
         /// Copies every item of the first feed channel into News models. A null result publishes an
         /// empty list rather than null.
         /// </summary>
-        public async void configureNews()
+        public async Task configureNews()
         {
             try
             {

@@ -2,7 +2,6 @@ using Microsoft.AppCenter.Analytics;
 using CytaRex.Models.Common;
 using CytaRex.Services.Common;
 using CytaRex.ViewModels.Common;
-using CytaRex.Globalization;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

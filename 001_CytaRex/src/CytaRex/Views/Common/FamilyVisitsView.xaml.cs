@@ -2,8 +2,6 @@ using System;
 using CytaRex.Helpers;
 using CytaRex.Models.Common;
 using CytaRex.Services.Common;
-using CytaRex.Services.Common.Base;
-using CytaRex.Services.Common.Interfaces;
 using CytaRex.ViewModels.Common;
 using Microsoft.AppCenter.Analytics;
 using Xamarin.Forms;

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using CytaRex.Views.Events;
 using CytaRex.ViewModels.Common;
 using Microsoft.AppCenter.Analytics;
 

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using Microsoft.AppCenter.Analytics;
 using CytaRex.Services.Common;
 using Xamarin.Essentials;

@@ -1,5 +1,4 @@
 using CytaRex.Models.Employee;
-using CytaRex.Models.Responses.Employee;
 using CytaRex.Localization.Employee;
 using CytaRex.ViewModels.Employee;
 using Newtonsoft.Json;

@@ -9,14 +9,14 @@ namespace CytaRex.Views.Employee
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SalaryStatmentView : BaseView
     {
-        SalaryViewModel salaryVM;
+        ViewModels.Employee.SalaryViewModel salaryVM;
         public SalaryStatmentView()
         {
             try
             {
                 // The view model is created before InitializeComponent so SendSalary never sees it
                 // null; any failure here goes to ExceptionHandler and leaves the page half built.
-                salaryVM = new SalaryViewModel();
+                salaryVM = new ViewModels.Employee.SalaryViewModel();
                 InitializeComponent();
 
                 Microsoft.AppCenter.Analytics.Analytics.TrackEvent("SalaryStatmentView-View");

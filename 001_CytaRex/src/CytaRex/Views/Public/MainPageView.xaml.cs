@@ -1,4 +1,3 @@
-using CytaRex.Helpers.Private;
 using CytaRex.Localization.Public;
 using CytaRex.Models.Public;
 using CytaRex.Services.Common;

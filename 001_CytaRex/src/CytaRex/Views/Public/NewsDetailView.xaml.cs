@@ -10,12 +10,12 @@ namespace CytaRex.Views.Public
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class NewsDetailView : ContentPage
     {
-        public NewsDetailView(News NewsModel)
+        public NewsDetailView(Models.Public.News NewsModel)
         {
             try
             {
                 InitializeComponent();
-                BindingContext = new NewsDetailsViewModel(NewsModel);
+                BindingContext = new ViewModels.Public.NewsDetailsViewModel(NewsModel);
 
                 // Recorded only after the page and its bindings are built, so failed openings are
                 // not counted as views.

@@ -53,7 +53,7 @@ namespace CytaRex.Views.Public
             try
             {
                 // A tapped item that is not a News reaches the detail page as null.
-                News currentSelectedNews = e.Item as News;
+                Models.Public.News currentSelectedNews = e.Item as Models.Public.News;
                 await Shell.Current.Navigation.PushAsync(new NewsDetailView(currentSelectedNews));
             }
             catch (Exception ex)

@@ -12,7 +12,7 @@ namespace CytaRex.Views.Public
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ReasearchResultCView : ContentView
     {
-        ResearchViewModel researchVM;
+        ViewModels.Public.ResearchViewModel researchVM;
 
         public ReasearchResultCView()
         {
@@ -20,7 +20,7 @@ namespace CytaRex.Views.Public
             {
                 InitializeComponent();
 
-                this.researchVM = new ResearchViewModel("");
+                this.researchVM = new ViewModels.Public.ResearchViewModel("");
 
                 // The XAML list takes its items from searchResult on this view model, so the
                 // binding context must be set before results can appear.

@@ -13,13 +13,13 @@ namespace CytaRex.Views.Public
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ResearchView : BaseView
     {
-        private ResearchViewModel researchVM;
+        private ViewModels.Public.ResearchViewModel researchVM;
         public ResearchView()
         {
             try
             {
                 InitializeComponent();
-                researchVM = new ResearchViewModel();
+                researchVM = new ViewModels.Public.ResearchViewModel();
                 // Setting BindingContext after the XAML loads makes its bindings resolve against
                 // this view model.
                 BindingContext = researchVM;

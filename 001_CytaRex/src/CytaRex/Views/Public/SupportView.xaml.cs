@@ -18,14 +18,14 @@ namespace CytaRex.Views.Public
         /// Created once in the constructor and set as BindingContext; the XAML bindings for name,
         /// mail, message, send and indicatorVisibility all resolve against this instance.
         /// </summary>
-        SupportViewModel supportVM;
+        ViewModels.Public.SupportViewModel supportVM;
 
         public SupportView()
         {
             try
             {
                 InitializeComponent();
-                supportVM = new SupportViewModel();
+                supportVM = new ViewModels.Public.SupportViewModel();
                 this.BindingContext = supportVM;
                 // Recorded only when construction succeeds, so a failed InitializeComponent logs
                 // no visit.

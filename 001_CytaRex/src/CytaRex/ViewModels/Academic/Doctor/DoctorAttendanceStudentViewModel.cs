@@ -1,4 +1,3 @@
-using CytaRex.DataServices;
 using CytaRex.Localization;
 using CytaRex.Models.Academic.Student;
 using CytaRex.Models.Academic.Doctor;

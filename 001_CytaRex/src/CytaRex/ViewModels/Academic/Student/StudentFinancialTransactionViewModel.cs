@@ -11,8 +11,8 @@ namespace CytaRex.ViewModels.Academic.Student
 {
     class StudentFinancialTransactionViewModel : BaseViewModel
     {
-        private ObservableCollection<NewDataSetTable> _sTudentFinancialList { get; set; }
-        public ObservableCollection<NewDataSetTable> sTudentFinancialList
+        private ObservableCollection<PELDADOR.Models.NewDataSetTable> _sTudentFinancialList { get; set; }
+        public ObservableCollection<PELDADOR.Models.NewDataSetTable> sTudentFinancialList
         {
             get { return _sTudentFinancialList; }
             set { _sTudentFinancialList = value; OnPropertyChanged("sTudentFinancialList"); }
@@ -35,7 +35,7 @@ namespace CytaRex.ViewModels.Academic.Student
         /// Loads the student's financial transactions and rewrites each entry date in place, so the
         /// bound list shows dates in the device's short date format.
         /// </summary>
-        public async Task<ObservableCollection<NewDataSetTable>> GetFinanceTransactions()
+        public async Task<ObservableCollection<PELDADOR.Models.NewDataSetTable>> GetFinanceTransactions()
         {
             try
             {

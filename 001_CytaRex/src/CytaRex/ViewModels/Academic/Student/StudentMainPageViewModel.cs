@@ -3,7 +3,6 @@ using CytaRex.Models.Common;
 using CytaRex.Services.Academic.Student;
 using CytaRex.Services.Common;
 using CytaRex.Services.Employee;
-using CytaRex.Utils;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -9,7 +9,7 @@ namespace CytaRex.Views.Academic.Doctor
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DoctorAttendanceScheduleView : BaseView
     {
-        DoctorsAttendanceScheduleViewModel attendanceScheduleVM;
+        ViewModels.DoctorsAttendanceScheduleViewModel attendanceScheduleVM;
         public DoctorAttendanceScheduleView()
         {
             try
@@ -18,7 +18,7 @@ namespace CytaRex.Views.Academic.Doctor
                 // construction then throws.
                 Analytics.TrackEvent($"DoctorAttendanceScheduleView-View");
                 InitializeComponent();
-                attendanceScheduleVM = new DoctorsAttendanceScheduleViewModel();
+                attendanceScheduleVM = new ViewModels.DoctorsAttendanceScheduleViewModel();
                 BindingContext = attendanceScheduleVM;
             }
             catch (Exception e)

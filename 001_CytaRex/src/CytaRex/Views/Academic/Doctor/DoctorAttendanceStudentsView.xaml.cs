@@ -1,6 +1,5 @@
 using Microsoft.AppCenter.Analytics;
 using CytaRex.Helpers;
-using CytaRex.Models.Academic.Common;
 using CytaRex.Services.Common;
 using CytaRex.ViewModels.Academic.Doctor;
 using System;

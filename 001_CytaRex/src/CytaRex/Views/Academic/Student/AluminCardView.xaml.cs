@@ -25,7 +25,7 @@ namespace CytaRex.Views.Academic.Student {
             try {
                 // A new view model is built on every tap, so the status is read at click time
                 // rather than when the page was created.
-                StudentInfoViewModel studentInfoViewModel = new StudentInfoViewModel();
+                ViewModels.Academic.Student.StudentInfoViewModel studentInfoViewModel = new ViewModels.Academic.Student.StudentInfoViewModel();
                 // Only an exact match with the graduate status text passes; any other value,
                 // including null or a different spelling, shows the alert and stops before the
                 // site opens.

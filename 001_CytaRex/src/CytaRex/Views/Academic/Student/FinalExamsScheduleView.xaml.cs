@@ -1,6 +1,5 @@
 using CytaRex.Models;
 using CytaRex.Services.Common;
-using CytaRex.Views.Main;
 using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,5 +1,5 @@
 using Microsoft.AppCenter.Analytics;
-using CytaRex.Models.Academic.Student.CalculateGpaModel;
+using static CytaRex.Models.Academic.Student.CalculateGpaModel;
 using CytaRex.Services.Common;
 using CytaRex.ViewModels.Academic.Student;
 using System;
@@ -15,7 +15,7 @@ namespace CytaRex.Views.Academic.Student
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GpaCalculatorView : BaseView
     {
-        GpaCalculatorViewModel gpaCalculatorVM;
+        ViewModels.Academic.Student.GpaCalculatorViewModel gpaCalculatorVM;
         List<CalculateGPAInputModel> calculateGPAInputlist;
         string CtotalGpa { get; set; }
         string totalGpa;
@@ -32,7 +32,7 @@ namespace CytaRex.Views.Academic.Student
             {
                 Analytics.TrackEvent("GpaCalculatorView-View");
                 InitializeComponent();
-                gpaCalculatorVM = new GpaCalculatorViewModel();
+                gpaCalculatorVM = new ViewModels.Academic.Student.GpaCalculatorViewModel();
                 this.BindingContext = gpaCalculatorVM;
                 // This is async void and is not awaited, so the constructor returns before the
                 // term and current average are filled in.

@@ -19,7 +19,7 @@ namespace CytaRex.Views.Academic.Student
                 // Logged first, so the visit still counts even if InitializeComponent throws.
                 Microsoft.AppCenter.Analytics.Analytics.TrackEvent("StudentInfoView-View");
                 InitializeComponent();
-                StudentInfoViewModel vm = new StudentInfoViewModel();
+                ViewModels.Academic.Student.StudentInfoViewModel vm = new ViewModels.Academic.Student.StudentInfoViewModel();
                 BindingContext = vm;
             }
             catch (Exception e)

@@ -15,7 +15,7 @@ namespace CytaRex.Views.Academic.Student
     public partial class StudentMainPageView : ContentPage
     {
         StudentMainPageViewModel studentMainPageVM;
-        ScheduleViewModel scheduleViewModel;
+        ViewModels.Common.ScheduleViewModel scheduleViewModel;
         private Schedule selectedSchedule { get; set; }
         Schedule schedule = new Schedule();
         public StudentMainPageView()

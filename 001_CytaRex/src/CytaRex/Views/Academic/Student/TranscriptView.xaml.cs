@@ -17,7 +17,7 @@ namespace CytaRex.Views.Academic.Student
         /// Created once in the constructor; both the term list and the per-term transcript load go
         /// through this same instance, which is also the page's BindingContext.
         /// </summary>
-        TranscriptViewModel transcriptVM;
+        ViewModels.Academic.Student.TranscriptViewModel transcriptVM;
 
         public TranscriptView()
         {
@@ -25,7 +25,7 @@ namespace CytaRex.Views.Academic.Student
             {
                 Analytics.TrackEvent("TranscriptView-View");
                 InitializeComponent();
-                transcriptVM = new TranscriptViewModel();
+                transcriptVM = new ViewModels.Academic.Student.TranscriptViewModel();
                 // Set before ConfigurePicker so the picker's ItemsSource binding sees the terms
                 // once they load.
                 BindingContext = transcriptVM;
