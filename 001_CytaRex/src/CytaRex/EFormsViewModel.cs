@@ -9,6 +9,7 @@ using Newtonsoft.Json.Linq;
 using Xamarin.Forms;
 using CytaRex.Localization;
 using CytaRex.ViewModels;
+using CytaRex.Localization.Employee;
 using PELDADOR.Models;
 
 namespace CytaRex {

@@ -11,6 +11,7 @@ using PELDADOR.Models;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
 using CytaRex.Localization;
+using CytaRex.Localization.Employee;
 using CytaRex.ViewModels;
 
 namespace CytaRex

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using PELDADOR.Models;
 using CytaRex.Localization;
+using CytaRex.Localization.Academic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
