@@ -59,7 +59,7 @@ namespace CytaRex.ViewModels
             {
                 IsLoading = true;
                 this.GetCDepartment = new List<CDepartment>();
-                this.GetCDepartment = await UserHelper.sharedHelper().GetClinicDept(true);
+                this.GetCDepartment = await UserHelper.sharedHelper().GetClinicDept();
                 DataIsFilled();
                 IsLoading = false;
             }
@@ -76,7 +76,7 @@ namespace CytaRex.ViewModels
             {
                 IsLoading = true;
                 this.GetCDoctors = new List<CDoctors>();
-                this.GetCDoctors = await UserHelper.sharedHelper().GetClinicDoctors(_deptID, true);
+                this.GetCDoctors = await UserHelper.sharedHelper().GetClinicDoctors(_deptID);
                 DataIsFilled_2();
                 IsLoading = false;
             }
@@ -100,7 +100,7 @@ namespace CytaRex.ViewModels
             try
             {
 
-                GetPatient = await UserHelper.sharedHelper().GetAllowedPatient(_drID, _inDate, true);
+                GetPatient = await UserHelper.sharedHelper().GetAllowedPatient(_drID, _inDate);
                 if (GetPatient.Count > 0)
                 {
                     DataIsFilled_3();
@@ -187,7 +187,7 @@ namespace CytaRex.ViewModels
             {
                 IsLoading = true;
                 _queueType = 0;
-                _queueType = Int16.Parse(await UserHelper.sharedHelper().GetQueueType(drID, deptID, inDate, true));
+                _queueType = Int16.Parse(await UserHelper.sharedHelper().GetQueueType(drID, deptID, inDate));
                 IsLoading = false;
             }
             catch (Exception ex)
@@ -204,7 +204,7 @@ namespace CytaRex.ViewModels
             {
                 IsLoading = true;
                 this.GetWalkinAvailability = new List<Walkin>();
-                this.GetWalkinAvailability = await UserHelper.sharedHelper().GetWalkinTime(drID, inDate, deptID, true);
+                this.GetWalkinAvailability = await UserHelper.sharedHelper().GetWalkinTime(drID, inDate, deptID);
                 DataIsFilled_5();
                 IsLoading = false;
             }
@@ -224,7 +224,7 @@ namespace CytaRex.ViewModels
                 // Builds HH:mm:ss, e.g. 09:05:07, so it compares as a string against slot start
                 // times in the same format.
                 String currentTime = DateTime.Now.Hour.ToString("00:", CultureInfo.InvariantCulture) + DateTime.Now.Minute.ToString("00:", CultureInfo.InvariantCulture) + DateTime.Now.Second.ToString("00", CultureInfo.InvariantCulture);
-                List<Models.Common.SlotTime> tempslot = await UserHelper.sharedHelper().GetSlotTime(drID, inDate, deptID, true);
+                List<Models.Common.SlotTime> tempslot = await UserHelper.sharedHelper().GetSlotTime(drID, inDate, deptID);
 
                 // Past slots are dropped only when the chosen day is tomorrow, the earliest
                 // bookable day, by comparing against today's clock time.

@@ -17,7 +17,7 @@ namespace PELDADOR.Forms
             // answer.
             viewModel.fireAlert += (title, text) =>
             {
-                DisplayAlert(title, text, Localization.Messages1.Accept);
+                DisplayAlert(title, text, CytaRex.Localization.Messages1.Accept);
             };
 
         }

@@ -40,7 +40,7 @@ namespace PELDADOR.Forms
             // Alerts on this page show only a Cancel button, and nothing waits for it.
             ViewModel.fireAlert += (title, alert) =>
             {
-                DisplayAlert(title, alert, Localization.Messages.Cancel);
+                DisplayAlert(title, alert, CytaRex.Localization.Messages.Cancel);
             };
 
         }

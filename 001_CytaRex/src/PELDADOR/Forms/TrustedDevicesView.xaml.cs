@@ -25,7 +25,7 @@ namespace PELDADOR.Forms
             BindingContext = viewModel;
             viewModel.fireAlert += (title, text) =>
             {
-                DisplayAlert(title, text, Localization.Messages1.Accept);
+                DisplayAlert(title, text, CytaRex.Localization.Messages1.Accept);
             };
             viewModel.dataLoaded += () =>
             {

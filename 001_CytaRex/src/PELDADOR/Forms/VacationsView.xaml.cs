@@ -32,7 +32,7 @@ namespace PELDADOR.Forms
 
             viewModel.fireAlert += (title, text) =>
             {
-                DisplayAlert(title, text, Localization.Messages1.Accept);
+                DisplayAlert(title, text, CytaRex.Localization.Messages1.Accept);
             };
         }
 

@@ -80,7 +80,7 @@ namespace CytaRex.Views.Academic.Student
                 // Schedule.
                 var schedule = (sender as Button).BindingContext as Schedule;
                 // Only the student user type navigates; other types ignore the tap.
-                if (UserServices.sharedHelper().userType == (int)UserType.student)
+                if (UserServices.sharedHelper().userType == (int)UserType.Student)
                 {
                     var viewModel = new SendMessageViewModel(schedule);
                     // Instructor, CRN and term of the tapped schedule travel as query parameters
