@@ -1,4 +1,5 @@
 using CytaRex.Models.Employee;
+using CytaRex.Models.Responses.Employee;
 using CytaRex.Localization.Employee;
 using CytaRex.ViewModels.Employee;
 using Newtonsoft.Json;
