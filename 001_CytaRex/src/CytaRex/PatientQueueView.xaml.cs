@@ -4,7 +4,6 @@ using CytaRex.ViewModels;
 using CytaRex.Resources;
 using CytaRex.Models;
 using XLabs.Forms.Controls;
-using FreshTools.Resources;
 
 namespace CytaRex
 {

@@ -3,8 +3,6 @@ using Xamarin.Forms;
 using ZXing.Net.Mobile.Forms;
 using XLabs.Forms.Controls;
 using CytaRex.Localization;
-using XLabs.Ioc;
-using XLabs;
 using CytaRex.ViewModels;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
