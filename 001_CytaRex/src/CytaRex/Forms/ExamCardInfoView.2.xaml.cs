@@ -4,9 +4,12 @@ using XLabs.Forms.Controls;
 
 namespace CytaRex.Forms
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ExamCardInfoView : ContentPage
     {
+        private ListView examSchedual;
+        private Grid QRCodeStack;
+        private Grid LoadingPopUp;
+
         private void InitializeComponent()
         {
             var resources = new ResourceDictionary();

@@ -172,19 +172,6 @@ namespace CytaRex.Views.Academic.Doctor
             }
         }
 
-        private async void StudentList_SelectionChanged(object sender, SelectionChangedEventArgs e)
-        {
-            try
-            {
-                // The route uses StudentID and StudentName as they stand when selection changes;
-                // this handler never sets them, so they may be null here.
-                _ = Xamarin.Forms.Shell.Current.GoToAsync("Common/DoctorSendMsgView?Doctor_ID=" + DoctorServ.sharedHelper().docID + "&CRN=" + schedule.CRN + "&Term=" + schedule.TERM + "&Student_ID=" + StudentID + "&Student_Name=" + StudentName);
-            }
-            catch (Exception ex)
-            {
-                ExceptionHandler.ExcCatch(ex);
-            }
-        }
         private void CancelClicked(object sender, EventArgs e)
         {
             try
