@@ -8,7 +8,6 @@ using Microsoft.AppCenter.Analytics;
 using CytaRex;
 using CytaRex.Forms;
 using CytaRex.Interfaces;
-using CytaRex.Models.Common;
 using CytaRex.Localization;
 using CytaRex.ViewModels;
 using Xamarin.Essentials;

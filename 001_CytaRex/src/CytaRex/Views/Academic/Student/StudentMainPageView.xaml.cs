@@ -4,7 +4,6 @@ using CytaRex.ViewModels.Academic.Student;
 using CytaRex.ViewModels.Common;
 using CytaRex.Models.Common;
 using CytaRex.Services.Common;
-using PELDADOR.Enums;
 using System;
 using System.Linq;
 using Xamarin.Forms;
