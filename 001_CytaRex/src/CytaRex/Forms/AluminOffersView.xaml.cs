@@ -1,12 +1,10 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using CytaRex.Controls;
 using CytaRex.Models;
 using CytaRex.ViewModels;
 using CytaRex.Localization;
 
-using CytaRex.Forms.Forms;
 
 namespace CytaRex.Forms
 {

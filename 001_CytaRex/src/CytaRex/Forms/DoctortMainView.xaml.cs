@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using PELDADOR.Models;
-using CytaRex.Custom;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CytaRex.Localization;

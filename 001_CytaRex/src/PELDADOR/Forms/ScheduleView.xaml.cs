@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PELDADOR.Extensions;
 using PELDADOR.Models;
 using CytaRex.Localization;
 using CytaRex.Localization.Academic;
-using CytaRex.Fragments;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

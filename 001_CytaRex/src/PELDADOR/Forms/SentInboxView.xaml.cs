@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using ZXing.Net.Mobile.Forms;
-using CytaRex.Assets.fonts;
 using XLabs.Forms.Controls;
 using CytaRex.Localization;
 using CytaRex.ViewModels;

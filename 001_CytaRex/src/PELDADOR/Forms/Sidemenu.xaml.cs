@@ -113,7 +113,7 @@ namespace PELDADOR.Forms
                     // FormatException if the text is not valid base64.
                     if (info != null && info.STDImage != null)
                     {
-                        byte[] ImageFotoBase64 = Convert.FromBase64String(info.STDImage);
+                        byte[] ImageFotoBase64 = Convert.FromBase64String((string)info.STDImage);
                         // The factory builds a new MemoryStream on each call, because the image
                         // source may ask for the stream more than once and a consumed stream
                         // cannot be re-read.

@@ -321,7 +321,7 @@ namespace CytaRex.ViewModels.Employee
             try
             {
                 this.IsLoading = true;
-                this.Decisions = await EmployeeServ.sharedHelper().GetDescisions();
+                this.Decisions = await EmployeeServ.sharedHelper().GetDescisions(null);
                 this.IsLoading = false;
                 return true;
             }
@@ -338,7 +338,7 @@ namespace CytaRex.ViewModels.Employee
             try
             {
                 this.IsLoading = true;
-                this.Circulars = await EmployeeServ.sharedHelper().GetCirculars();
+                this.Circulars = await EmployeeServ.sharedHelper().GetCirculars(null);
                 this.IsLoading = false;
                 return true;
             }

@@ -19,7 +19,7 @@ namespace CytaRex.Views.Academic.Doctor
         ViewModels.Common.ScheduleViewModel SS;
         public Command<object> TapCommand { get; protected set; }
         Command<object> tapCommand;
-        DoctorMainPageViewModel doctorMainPageVM;
+        DoctorHomeViewModel doctorMainPageVM;
         StudentMainPageViewModel studentMainPageVM;
         SectionStudent student;
         Schedule selectedSchedule { get; set; }
@@ -35,7 +35,7 @@ namespace CytaRex.Views.Academic.Doctor
                 Analytics.TrackEvent("DoctorMainPageView-View");
                 InitializeComponent();
                 Microsoft.AppCenter.Analytics.Analytics.TrackEvent("Doctor-Home");
-                doctorMainPageVM = new DoctorMainPageViewModel();
+                doctorMainPageVM = new DoctorHomeViewModel();
                 studentMainPageVM = new StudentMainPageViewModel();
 
                 BindingContext = doctorMainPageVM;
