@@ -1,8 +1,5 @@
 using Android.App;
 using Android.Content;
-using Android.Gms.Common;
-using Android.Gms.Tasks;
-using Android.Media;
 using Android.OS;
 using Android.Util;
 using Firebase.Messaging;

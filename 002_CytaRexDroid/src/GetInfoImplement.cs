@@ -3,9 +3,7 @@ using Android.Content;
 using Android.Net;
 using Android.OS;
 using Android.Provider;
-using Android.Telephony;
 using CytaRex.Interfaces;
-using Xamarin.Essentials;
 
 namespace CytaRex.Droid
 {

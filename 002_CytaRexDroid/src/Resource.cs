@@ -8,6 +8,11 @@ namespace CytaRex.Droid {
 			global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 		}
 
+		public partial class Drawable {
+
+			public const int Icon1 = 2131165271;
+		}
+
 
 	}
 }

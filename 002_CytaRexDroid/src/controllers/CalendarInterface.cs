@@ -5,7 +5,6 @@ using PELDADOR.Models;
 using Java.Util;
 using Android.Content;
 using Android.Provider;
-using Android.Database;
 using Android.Net;
 
 namespace CytaRex.Droid.controllers

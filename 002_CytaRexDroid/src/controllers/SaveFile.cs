@@ -118,7 +118,7 @@ namespace CytaRex.Droid.controllers
         /// </summary>
         public void GetStoragePermisson()
         {
-        var  mainActivity = Xamarin.Forms.Forms.Context as PELDADOR.Droid.MainActivity;
+        var  mainActivity = Xamarin.Forms.Forms.Context as CytaRex.Droid.MainActivity;
             try
 
             { 
