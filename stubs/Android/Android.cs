@@ -37,7 +37,11 @@ namespace Android.App
         public Intent Intent { get; set; } = new Intent();
         protected virtual void OnCreate(Android.OS.Bundle savedInstanceState) { }
         protected virtual void OnPause() { }
-        public void Create(Android.OS.Bundle savedInstanceState = null) => OnCreate(savedInstanceState);
+        public void Create(Android.OS.Bundle savedInstanceState = null)
+        {
+            System.Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Directory.CreateDirectory(Path.Combine(Phone.Dir, "files")).FullName);
+            OnCreate(savedInstanceState);
+        }
         public void Pause() => OnPause();
     }
 
