@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android (Android.*, Java.*): keeps the phone's data under ~/.cytarex-phone and prints "[phone] ..." for what a user would see.
+// Stand-in for Mono.Android (Android.*, Java.*): keeps the phone's data under ~/.cytarex and prints "[phone] ..." for what a user would see.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,7 +10,7 @@ namespace Android
 {
     static class Phone
     {
-        public static string Dir => Directory.CreateDirectory(Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile), ".cytarex-phone")).FullName;
+        public static string Dir => Directory.CreateDirectory(Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.UserProfile), ".cytarex")).FullName;
         public static void Say(string text) => Console.WriteLine("[phone] " + text);
     }
 
