@@ -15,6 +15,7 @@ namespace CytaRex.Droid
             // ClearTop reuses an existing MainActivity instead of stacking a new copy on the back
             // stack.
             resultIntent.AddFlags(ActivityFlags.ClearTop);
+            resultIntent.PutExtra("PushNotifParameter", message.Body);
 
 
             // OneShot lets this pending intent fire once; request code 0 is shared by every

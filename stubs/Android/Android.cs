@@ -121,10 +121,26 @@ namespace Android.App
 
     public class NotificationManager
     {
+        static readonly SortedDictionary<int, Notification> active = new SortedDictionary<int, Notification>();
         public static NotificationManager FromContext(Context context) => new NotificationManager();
-        public void Notify(int id, Notification notification) => Phone.Say($"notify {id} {notification.Title}: {notification.Text}");
-        public void Cancel(int id) => Phone.Say($"notification {id} removed");
-        public void CancelAll() => Phone.Say("notifications cleared");
+        public Notification[] GetActiveNotifications() => new List<Notification>(active.Values).ToArray();
+
+        public void Notify(int id, Notification notification)
+        {
+            active[id] = notification;
+            Phone.Say($"notify {id} {notification.Title}: {notification.Text}");
+        }
+
+        public void Cancel(int id)
+        {
+            if (active.Remove(id)) Phone.Say($"notification {id} removed");
+        }
+
+        public void CancelAll()
+        {
+            active.Clear();
+            Phone.Say("notifications cleared");
+        }
     }
 }
 
