@@ -1,4 +1,4 @@
-// Stand-in for AndroidX (Core, fingerprint), Firebase messaging and Azure Notification Hubs: permissions kept in a file, registrations printed as "[phone] ...".
+// Stand-in for AndroidX (Core, fingerprint: the phone has no sensor), Firebase messaging and Azure Notification Hubs: permissions kept in a file, registrations printed as "[phone] ...".
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -49,8 +49,8 @@ namespace AndroidX.Core.Hardware.Fingerprint
     public class FingerprintManagerCompat
     {
         public static FingerprintManagerCompat From(Context context) => new FingerprintManagerCompat();
-        public bool IsHardwareDetected => true;
-        public bool HasEnrolledFingerprints => true;
+        public bool IsHardwareDetected => false;
+        public bool HasEnrolledFingerprints => false;
     }
 }
 
