@@ -109,7 +109,7 @@ class Screen
     {
         if (e == null || e is VisualElement { IsVisible: false }) return;
         var tap = (e as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
-        if (tap != null && !(e is Label)) Line(d++, $"[{Act(_ => tap.SendTapped((View)e))}] (tap)");
+        if (tap != null && !(e is Label)) Line(d++, $"[{Act(_ => tap.SendTapped((View)e))}] (tap{((e as Image)?.Source is FileImageSource file ? " image " + file.File : "")})");
         switch (e)
         {
             case Label l:
