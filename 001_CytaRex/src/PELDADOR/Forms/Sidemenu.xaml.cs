@@ -3,6 +3,7 @@ using System.IO;
 using System.Threading.Tasks;
 using PELDADOR.Helpers;
 using PELDADOR.Models;
+using CytaRex.Models.Common;
 using Microsoft.AppCenter.Analytics;
 using CytaRex;
 using CytaRex.Forms;
@@ -308,7 +309,7 @@ namespace PELDADOR.Forms
 
             else if (item.ServiceName == CytaRex.Localization.Messages.CircularsAndDecisions)
             {
-                XamarinApplication.MDPage.Detail.Navigation.PushAsync(new CircularsAndDecisionsView());
+                XamarinApplication.MDPage.Detail.Navigation.PushAsync(new CytaRex.Views.Employee.CircularsAndDecisionsView());
                 XamarinApplication.MDPage.IsPresented = false;
             }
             else if (item.ServiceName == CytaRex.Localization.Messages.SalaryStatement)
