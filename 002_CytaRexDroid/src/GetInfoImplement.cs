@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Net;
 using Android.OS;
 using Android.Provider;
-using Android.Telephony;
 using CytaRex.Interfaces;
 
 namespace CytaRex.Droid
