@@ -94,6 +94,7 @@ namespace Xamarin.Essentials
     public static class AppInfo
     {
         public static AppTheme RequestedTheme => AppTheme.Light;
+        public static string VersionString => "6.1.10";
     }
 
     public static class VersionTracking
