@@ -27,6 +27,12 @@ namespace CytaRex.Views.Common
                 ExceptionHandler.ExcCatch(ex);
             }
         }
+        private void Switch_BindingContextChanged(object sender, EventArgs e)
+        {
+            var notificationSwitch = (Switch)sender;
+            notificationSwitch.Toggled -= NotificationSwitch_Toggled;
+            notificationSwitch.Toggled += NotificationSwitch_Toggled;
+        }
         public void NotificationSwitch_Toggled(object sender, ToggledEventArgs e)
         {
             try
