@@ -78,7 +78,7 @@ namespace Xamarin.Forms
             size == NamedSize.Micro ? 10 : size == NamedSize.Small ? 12 : size == NamedSize.Large ? 22 : size == NamedSize.Title ? 24 : size == NamedSize.Header ? 96 : 14;
         public Color GetNamedColor(string name) => Color.Default;
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => new HttpClient().GetStreamAsync(uri, cancellationToken);
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("no isolated storage on this phone");
+        public IIsolatedStorageFile GetUserStoreForApplication() => new PhoneStore();
         public void OpenUriAction(Uri uri) => global::Android.Phone.Say("open " + uri);
         public void QuitApplication() => global::Android.Phone.Say("the app quits");
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(100, 20));
@@ -124,6 +124,20 @@ namespace Xamarin.Forms
             using (var stream = File.Create(FileName)) serializer.WriteObject(stream, new Dictionary<string, object>(properties));
             return Task.CompletedTask;
         }
+    }
+}
+
+namespace Xamarin.Forms
+{
+    class PhoneStore : IIsolatedStorageFile
+    {
+        static string At(string path) => Path.Combine(global::Android.Phone.Dir, "cache", path);
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(At(path)));
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(At(path)));
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(At(path)));
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult<DateTimeOffset>(File.GetLastWriteTimeUtc(At(path)));
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(At(path), mode, access, share));
     }
 }
 

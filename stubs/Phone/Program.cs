@@ -46,7 +46,7 @@ static class Program
     }
 }
 
-class Screen
+public class Screen
 {
     public readonly List<Action<string>> Actions = new List<Action<string>>();
     static readonly ConditionalWeakTable<object, View> itemViews = new ConditionalWeakTable<object, View>();

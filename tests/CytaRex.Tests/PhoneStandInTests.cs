@@ -7,6 +7,7 @@ using ZXing.Net.Mobile.Forms;
 
 namespace CytaRex.Tests
 {
+    [Collection("phone")]
     public class PhoneStandInTests
     {
         [Fact]
