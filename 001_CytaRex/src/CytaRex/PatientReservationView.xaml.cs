@@ -395,7 +395,7 @@ namespace CytaRex
                     if (confirm_reserv)
                     {
                         await _qlessreserViewModel.ResevSlot(PatientID_picker, Slot_Number, QueuID_picker);
-                        switch (SlotData.Result)
+                        switch (_qlessreserViewModel._resevSlot.Result)
                         {
                             case (int)BookResulte.Success:
                                 await DisplayAlert(LocalPatientReservation.LBLBookStatus, LocalPatientReservation.LBLBookedSuccess, Messages1.Accept);
@@ -447,7 +447,7 @@ namespace CytaRex
                         await _qlessreserViewModel.ResevWalkin(PatientID_picker, QueuID_picker);
                         
 
-                        switch (WalkinData.Result)
+                        switch (_qlessreserViewModel._resevWalkin.Result)
                         {
                             case (int)BookResulte.Success:
                                 await DisplayAlert(LocalPatientReservation.LBLBookStatus, LocalPatientReservation.LBLBookedSuccess, Messages1.Accept);
