@@ -78,7 +78,7 @@ namespace Xamarin.Forms
             size == NamedSize.Micro ? 10 : size == NamedSize.Small ? 12 : size == NamedSize.Large ? 22 : size == NamedSize.Title ? 24 : size == NamedSize.Header ? 96 : 14;
         public Color GetNamedColor(string name) => Color.Default;
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => new HttpClient().GetStreamAsync(uri, cancellationToken);
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("no isolated storage on this phone");
+        public IIsolatedStorageFile GetUserStoreForApplication() => new AppStorage();
         public void OpenUriAction(Uri uri) => global::Android.Phone.Say("open " + uri);
         public void QuitApplication() => global::Android.Phone.Say("the app quits");
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(100, 20));
@@ -87,6 +87,17 @@ namespace Xamarin.Forms
             Timer timer = null;
             timer = new Timer(_ => MainLoop.Loop.Post(__ => { if (!callback()) timer.Dispose(); }, null), null, interval, interval);
         }
+    }
+
+    class AppStorage : IIsolatedStorageFile
+    {
+        static string Full(string path) => Path.Combine(global::Android.Phone.Dir, "cache", path);
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
     }
 
     class NoAnimationTicker : Ticker
