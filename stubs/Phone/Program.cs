@@ -53,6 +53,8 @@ class Screen
     readonly StringBuilder text = new StringBuilder();
 
     int Act(Action<string> action) { Actions.Add(action); return Actions.Count; }
+    int Act(VisualElement v, Action<string> action) => Act(t => { if (v.IsEnabled) action(t); else Console.WriteLine("?? disabled"); });
+    static string Off(VisualElement v) => v.IsEnabled ? "" : " (disabled)";
     void Line(int depth, string s) => text.Append(' ', depth * 2).AppendLine(s);
     static string Flat(string s) => s?.Replace("\r", "").Replace("\n", " / ");
 
@@ -118,18 +120,18 @@ class Screen
                 else if (!string.IsNullOrWhiteSpace(s)) Line(d, s);
                 break;
             case Entry en:
-                Line(d, $"[{Act(t => { en.Text = t; en.SendCompleted(); })}] entry ({en.Placeholder}): {(en.IsPassword ? new string('*', en.Text?.Length ?? 0) : en.Text)}");
+                Line(d, $"[{Act(en, t => { en.Text = t; en.SendCompleted(); })}] entry ({en.Placeholder}): {(en.IsPassword ? new string('*', en.Text?.Length ?? 0) : en.Text)}{Off(en)}");
                 break;
-            case Editor ed: Line(d, $"[{Act(t => ed.Text = t)}] editor ({ed.Placeholder}): {Flat(ed.Text)}"); break;
-            case SearchBar sb: Line(d, $"[{Act(t => { sb.Text = t; ((ISearchBarController)sb).OnSearchButtonPressed(); })}] search ({sb.Placeholder}): {sb.Text}"); break;
+            case Editor ed: Line(d, $"[{Act(ed, t => ed.Text = t)}] editor ({ed.Placeholder}): {Flat(ed.Text)}{Off(ed)}"); break;
+            case SearchBar sb: Line(d, $"[{Act(sb, t => { sb.Text = t; ((ISearchBarController)sb).OnSearchButtonPressed(); })}] search ({sb.Placeholder}): {sb.Text}{Off(sb)}"); break;
             case Button b: Line(d, $"[{Act(_ => ((IButtonController)b).SendClicked())}] button: {Flat(b.Text)}{(b.IsEnabled ? "" : " (disabled)")}"); break;
             case ImageButton ib: Line(d, $"[{Act(_ => ((IButtonController)ib).SendClicked())}] image button"); break;
-            case Switch sw: Line(d, $"[{Act(_ => sw.IsToggled = !sw.IsToggled)}] switch: {(sw.IsToggled ? "on" : "off")}"); break;
-            case CheckBox cb: Line(d, $"[{Act(_ => cb.IsChecked = !cb.IsChecked)}] checkbox: {(cb.IsChecked ? "[x]" : "[ ]")}"); break;
+            case Switch sw: Line(d, $"[{Act(sw, _ => sw.IsToggled = !sw.IsToggled)}] switch: {(sw.IsToggled ? "on" : "off")}{Off(sw)}"); break;
+            case CheckBox cb: Line(d, $"[{Act(cb, _ => cb.IsChecked = !cb.IsChecked)}] checkbox: {(cb.IsChecked ? "[x]" : "[ ]")}{Off(cb)}"); break;
             case Picker p:
-                Line(d, $"[{Act(t => p.SelectedIndex = int.Parse(t))}] picker ({p.Title}): {p.SelectedItem ?? "-"}  options: {string.Join(" | ", p.Items.Select((x, i) => $"{i}={x}"))}");
+                Line(d, $"[{Act(p, t => p.SelectedIndex = int.Parse(t))}] picker ({p.Title}): {p.SelectedItem ?? "-"}{Off(p)}  options: {string.Join(" | ", p.Items.Select((x, i) => $"{i}={x}"))}");
                 break;
-            case DatePicker dp: Line(d, $"[{Act(t => dp.Date = DateTime.Parse(t))}] date: {dp.Date:yyyy-MM-dd}"); break;
+            case DatePicker dp: Line(d, $"[{Act(dp, t => dp.Date = DateTime.Parse(t))}] date: {dp.Date:yyyy-MM-dd}{Off(dp)}"); break;
             case ActivityIndicator ai: if (ai.IsRunning) Line(d, "(busy...)"); break;
             case ListView lv:
                 var cells = (ITemplatedItemsList<Cell>)lv.TemplatedItems;
