@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Essentials;
 using Xamarin.Forms.Xaml;
-using CytaRex.Enums.Academic;
 using CytaRex.ViewModels.Academic;
 
 namespace CytaRex.Views.Academic
@@ -26,7 +25,7 @@ namespace CytaRex.Views.Academic
                 // The Selected state's setter finds its target by name, so each row needs its own
                 // name scope; without one, "SelectedStudent1" cannot be resolved inside the
                 // template.
-                var nameScope = new Xamarin.Forms.Internals.NameScope();
+                Xamarin.Forms.Internals.INameScope nameScope = new Xamarin.Forms.Internals.NameScope();
                 Xamarin.Forms.Internals.NameScope.SetNameScope(studentItem, nameScope);
 
                 var selectedStudentIcon = new Label
