@@ -111,7 +111,7 @@ public class Screen
     {
         if (e == null || e is VisualElement { IsVisible: false }) return;
         var tap = (e as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
-        if (tap != null && !(e is Label)) Line(d++, $"[{Act(_ => tap.SendTapped((View)e))}] (tap{((e as Image)?.Source is FileImageSource file ? " image " + file.File : "")})");
+        if (tap != null && !(e is Label)) Line(d++, $"[{Act(_ => tap.SendTapped((View)e))}] (tap{((e as Image ?? (e as Layout<View>)?.Children.OfType<Image>().FirstOrDefault())?.Source is FileImageSource file ? " image " + file.File : "")})");
         switch (e)
         {
             case Label l:
