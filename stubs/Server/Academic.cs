@@ -232,9 +232,9 @@ public static partial class Server
     {
         var u = U(r.User);
         var rows = (u == null ? [] : Own(u, "finance").ToArray()).Select((f, i) =>
-            $"<Table diffgr:id=\"Table{i + 1}\" msdata:rowOrder=\"{i}\"><TBRACCD_PIDM>{Of(u, "pidm")}</TBRACCD_PIDM>" +
+            $"<Table diffgr:id=\"Table{i + 1}\" msdata:rowOrder=\"{i}\"><diffgr:TBRACCD_PIDM>{Of(u, "pidm")}</diffgr:TBRACCD_PIDM>" +
             string.Concat(new[] { "TBRACCD_DETAIL_CODE", "TBRACCD_DESC", "TBRACCD_TERM_CODE", "TBRACCD_AMOUNT", "TBRACCD_BALANCE", "TBRACCD_ENTRY_DATE" }
-                .Select(k => $"<{k}>{System.Security.SecurityElement.Escape(Of(f, k))}</{k}>")) + "</Table>");
+                .Select(k => $"<diffgr:{k}>{System.Security.SecurityElement.Escape(Of(f, k))}</diffgr:{k}>")) + "</Table>");
         return "<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<DataSet xmlns=\"http://tempuri.org/\"><diffgr:diffgram xmlns:msdata=\"urn:schemas-microsoft-com:xml-msdata\" " +
                "xmlns:diffgr=\"urn:schemas-microsoft-com:xml-diffgram-v1\"><NewDataSet xmlns=\"\">" + string.Concat(rows) + "</NewDataSet></diffgr:diffgram></DataSet>";
     }
@@ -280,19 +280,19 @@ public static partial class Server
 
     static string RequestTypes(Req r) => S(Arr(Rows("requestTypes").Select(t => Pick(t, "MRULES_ID", "MRULES_NAME"))));
 
-    static string RequestSubTypes(Req r) => S(Arr(Rows("requestTypes").Where(t => Of(t, "MRULES_ID") == r["MRULES_ID"])
+    static string RequestSubTypes(Req r) => S(Arr(Rows("requestTypes").Where(t => Of(t, "MRULES_ID") == r["MainRuleID"])
         .SelectMany(t => t["subs"]!.AsArray()).Select(x => x!.DeepClone())));
 
     static string NewRequest(Req r)
     {
         var u = U(r.Id("StdID"));
-        var type = Rows("requestTypes").FirstOrDefault(t => Of(t, "MRULES_ID") == r["MRULES_ID"]);
-        if (u == null || type == null || !type["subs"]!.AsArray().Any(x => Of(x, "SRULES_ID") == r["SRULES_ID"]) || r["Text"] == "")
+        var type = Rows("requestTypes").FirstOrDefault(t => Of(t, "MRULES_ID") == r["MainRuleID"]);
+        if (u == null || type == null || !type["subs"]!.AsArray().Any(x => Of(x, "SRULES_ID") == r["SubRuleID"]) || r["ReqText"] == "")
             return S(new JsonArray("0", Of(Db["texts"], "requestRefused")));
         var id = (Rows("studentRequests").Select(q => int.Parse(Of(q, "REQUEST_ID"))).DefaultIfEmpty(5000).Max() + 1).ToString();
         List("studentRequests").Add(new JsonObject
         {
-            ["REQUEST_ID"] = id, ["STUDENT_ID"] = r.Id("StdID"), ["REQ_MESSAGE"] = r["Text"], ["MESSAGE_DATE"] = DateTime.Today.ToString("yyyy-MM-dd"),
+            ["REQUEST_ID"] = id, ["STUDENT_ID"] = r.Id("StdID"), ["REQ_MESSAGE"] = r["ReqText"], ["MESSAGE_DATE"] = DateTime.Today.ToString("yyyy-MM-dd"),
             ["MESSAGE_TIME"] = DateTime.Now.ToString("HH:mm"), ["REPLY_DATE"] = "", ["REPLY_TIME"] = "", ["MESSAGE_STATUS"] = Of(Db["texts"], "requestNew")
         });
         return S(new JsonArray("1", id));
@@ -300,7 +300,7 @@ public static partial class Server
 
     static string RequestInquiry(Req r)
     {
-        var rows = Rows("studentRequests").Where(q => Of(q, "REQUEST_ID") == r["ReqID"] && Is(Of(q, "STUDENT_ID"), r.Id("StdID"))).ToArray();
+        var rows = Rows("studentRequests").Where(q => Of(q, "REQUEST_ID") == r["RequestID"] && Is(Of(q, "STUDENT_ID"), r.Id("StdID"))).ToArray();
         return rows.Length == 0 ? S(null) : S(Arr(rows.Select(q => { var o = q.DeepClone().AsObject(); o.Remove("STUDENT_ID"); return o; })));
     }
 
@@ -319,9 +319,9 @@ public static partial class Server
     {
         var u = U(r.Id("StdID"));
         var list = u == null ? null : Own(u, "subsidies");
-        if (list == null || r["Type"] == "" || r["Reason"] == "") return S(new JsonArray("0", Of(Db["texts"], "subsidyRefused")));
-        if (list.Any(l => Of(l, "type") == r["Type"] && Of(l, "status") == "pending")) return S(new JsonArray("0", Of(Db["texts"], "subsidyPending")));
-        list.Add(new JsonObject { ["type"] = r["Type"], ["reason"] = r["Reason"], ["date"] = Now, ["status"] = "pending" });
+        if (list == null || r["SubsidyType"] == "" || r["Reason"] == "") return S(new JsonArray("0", Of(Db["texts"], "subsidyRefused")));
+        if (list.Any(l => Of(l, "type") == r["SubsidyType"] && Of(l, "status") == "pending")) return S(new JsonArray("0", Of(Db["texts"], "subsidyPending")));
+        list.Add(new JsonObject { ["type"] = r["SubsidyType"], ["reason"] = r["Reason"], ["date"] = Now, ["status"] = "pending" });
         return S(new JsonArray("1", Of(Db["texts"], "submitted")));
     }
 }
