@@ -123,6 +123,7 @@ public class Screen
             case Editor ed: Line(d, $"[{Act(t => ed.Text = t)}] editor ({ed.Placeholder}): {Flat(ed.Text)}"); break;
             case SearchBar sb: Line(d, $"[{Act(t => { sb.Text = t; ((ISearchBarController)sb).OnSearchButtonPressed(); })}] search ({sb.Placeholder}): {sb.Text}"); break;
             case Button b: Line(d, $"[{Act(_ => ((IButtonController)b).SendClicked())}] button: {Flat(b.Text)}{(b.IsEnabled ? "" : " (disabled)")}"); break;
+            case Image img when img.GetType().GetProperty("BarcodeValue")?.GetValue(img) is string code: Line(d, $"(barcode {code})"); break;
             case ImageButton ib: Line(d, $"[{Act(_ => ((IButtonController)ib).SendClicked())}] image button"); break;
             case Switch sw: Line(d, $"[{Act(_ => sw.IsToggled = !sw.IsToggled)}] switch: {(sw.IsToggled ? "on" : "off")}"); break;
             case CheckBox cb: Line(d, $"[{Act(_ => cb.IsChecked = !cb.IsChecked)}] checkbox: {(cb.IsChecked ? "[x]" : "[ ]")}"); break;

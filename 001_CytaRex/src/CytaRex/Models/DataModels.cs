@@ -419,6 +419,7 @@ namespace CytaRex.Models
 
     public class AluminOffer
     {
+        public int TargetCustomersID { get; set; }
         public string CompanyName { get; set; }
         public string productName { get; set; }
         public string CategoryName { get; set; }

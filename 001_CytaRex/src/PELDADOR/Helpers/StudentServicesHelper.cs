@@ -133,7 +133,7 @@ namespace PELDADOR.Helpers
         public async Task<List<CytaRex.Models.AluminOffer>> ViewAllOffers()
         {
             var json = await Post(ServiceUrls.PELDADORViewOffers, "LNG=AR&AppPass=" + PASS);
-            return JsonConvert.DeserializeObject<List<CytaRex.Models.AluminOffer>>(json);
+            return JsonConvert.DeserializeObject<List<CytaRex.Models.AluminOffer>>(json)?.FindAll(m => m.TargetCustomersID == 1);
         }
 
         public Task<List<Table>> getMarsadHistory()
