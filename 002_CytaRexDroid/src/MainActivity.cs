@@ -1,6 +1,7 @@
 using Android.App;
 using Android.OS;
 using CytaRex.Droid.controllers;
+using WindowsAzure.Messaging.NotificationHubs;
 
 namespace CytaRex.Droid
 {
@@ -13,6 +14,7 @@ namespace CytaRex.Droid
         {
             base.OnCreate(savedInstanceState);
             Xamarin.Forms.Forms.Init(this, savedInstanceState);
+            NotificationHub.SetListener(new AzureListener());
             LoadApplication(new XamarinApplication(new DefaultsInterface(this), new CallInterface(this), new ImageResizerInterface(this), Intent.GetStringExtra("PushNotifParameter")));
         }
     }

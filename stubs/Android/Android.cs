@@ -34,12 +34,14 @@ namespace Android.App
 
     public class Activity : Context
     {
+        public static Activity Current { get; private set; }
         public Intent Intent { get; set; } = new Intent();
         protected virtual void OnCreate(Android.OS.Bundle savedInstanceState) { }
         protected virtual void OnPause() { }
         public void Create(Android.OS.Bundle savedInstanceState = null)
         {
             System.Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Directory.CreateDirectory(Path.Combine(Phone.Dir, "files")).FullName);
+            Current = this;
             OnCreate(savedInstanceState);
         }
         public void Pause() => OnPause();
@@ -92,14 +94,21 @@ namespace Android.App
 
         public void Set(AlarmType type, long triggerAtMillis, PendingIntent operation)
         {
-            Cancel(operation);
+            Drop(operation);
             Phone.Say($"alarm {DateTimeOffset.FromUnixTimeMilliseconds(triggerAtMillis).LocalDateTime:yyyy-MM-dd HH:mm} for {operation.Intent.Component.Name} {operation.RequestCode}");
             Arm(operation, triggerAtMillis, SynchronizationContext.Current ?? new SynchronizationContext());
         }
 
         public void Cancel(PendingIntent operation)
         {
-            if (alarms.Remove((operation.Intent.Component, operation.RequestCode), out var timer)) timer.Dispose();
+            if (Drop(operation)) Phone.Say($"alarm cancelled for {operation.Intent.Component.Name} {operation.RequestCode}");
+        }
+
+        static bool Drop(PendingIntent operation)
+        {
+            if (!alarms.Remove((operation.Intent.Component, operation.RequestCode), out var timer)) return false;
+            timer.Dispose();
+            return true;
         }
 
         static void Arm(PendingIntent operation, long triggerAtMillis, SynchronizationContext context)

@@ -114,4 +114,10 @@ namespace WindowsAzure.Messaging.NotificationHubs
     {
         void OnPushNotificationReceived(Context context, INotificationMessage message);
     }
+
+    public static class NotificationHub
+    {
+        public static INotificationListener Listener { get; private set; }
+        public static void SetListener(INotificationListener listener) => Listener = listener;
+    }
 }

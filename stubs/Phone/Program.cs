@@ -2,24 +2,29 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
 using CytaRex.Droid;
+using Firebase.Messaging;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
 static class Program
 {
-    const string Help = "commands: N (tap) | N text (type or pick) | menu | back | look | wait [ms] | quit";
+    const string Help = "commands: N (tap) | N text (type or pick) | menu | back | look | wait [ms] | push text | hubpush title|text | notif [N] | quit";
 
     static void Main()
     {
         var activity = new MainActivity();
         activity.Create();
+        var token = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".cytarex", "firebase_token");
+        if (!File.Exists(token)) { File.WriteAllText(token, Guid.NewGuid().ToString("N")); new FirebaseService().OnNewToken(File.ReadAllText(token)); }
         Console.WriteLine(Help);
         while (true)
         {
+            activity = (MainActivity)Android.App.Activity.Current;
             activity.Settle();
             var screen = new Screen();
             Console.Write(activity.Dialogs.Count > 0 ? screen.Dialog(activity.Dialogs.Peek()) : screen.Page(activity.CurrentPage));
@@ -33,6 +38,9 @@ static class Program
             {
                 if (line == "look" || line == "") continue;
                 else if (parts[0] == "wait") activity.Settle(int.Parse(arg ?? "1000"));
+                else if (parts[0] == "push") new FirebaseService().OnMessageReceived(new RemoteMessage(new Dictionary<string, string> { ["message"] = arg }, arg));
+                else if (parts[0] == "hubpush") WindowsAzure.Messaging.NotificationHubs.NotificationHub.Listener.OnPushNotificationReceived(Android.App.Application.Context, new Push(arg.Split('|', 2)));
+                else if (parts[0] == "notif") Notifications(arg);
                 else if (activity.Dialogs.Count > 0) Screen.Answer(activity.Dialogs.Dequeue(), line);
                 else if (line == "back") activity.OnBackPressed();
                 else if (line == "menu" && Application.Current.MainPage is FlyoutPage flyout) flyout.IsPresented = true;
@@ -43,6 +51,19 @@ static class Program
         }
         activity.Pause();
         activity.Settle();
+    }
+
+    static void Notifications(string tap)
+    {
+        var shown = Android.App.NotificationManager.FromContext(Android.App.Application.Context).GetActiveNotifications();
+        if (tap != null) shown[int.Parse(tap) - 1].ContentIntent?.Send();
+        else foreach (var (n, i) in shown.Select((n, i) => (n, i))) Console.WriteLine($"[{i + 1}] {n.Title}: {n.Text}");
+    }
+
+    record Push(string[] Parts) : WindowsAzure.Messaging.NotificationHubs.INotificationMessage
+    {
+        public string Title => Parts[0];
+        public string Body => Parts[^1];
     }
 }
 
