@@ -50,6 +50,8 @@ public static partial class Server
     static string AddQuestion(Req r)
     {
         var site = Rows("faq").FirstOrDefault(f => Of(f, "site_id") == r["SiteID"]);
+        if (site == null && Rows("sites").FirstOrDefault(s => Of(s, "Site_ID") == r["SiteID"]) is { } map)
+            List("faq").Add(site = new JsonObject { ["site_id"] = r["SiteID"], ["Site_name"] = Of(map, "Site_Name"), ["questions"] = new JsonArray() });
         if (site == null || r["Quest"] == "" || r["Name"] == "" || !Mail(r["Email"])) return Str("false");
         Own(site, "questions").Add(new JsonObject
         {
@@ -94,7 +96,7 @@ public static partial class Server
         var a = Db["applicants"]![r["ID_NUMBER"]];
         var ok = a != null && Of(a, "password") == r["PASSWORD"];
         if (ok) applicant = r["ID_NUMBER"];
-        return Xml("string", Json(new JsonArray(ok ? Of(Db["texts"], "admissionWelcome") + " " + Of(a, "name") : Of(Db["texts"], "admissionWrong"), ok ? r["ID_NUMBER"] : "0")));
+        return Xml("string", Json(new JsonArray(ok ? Of(Db["texts"], "admissionWelcome") + " " + Of(a, "name") : "0", ok ? r["ID_NUMBER"] : Of(Db["texts"], "admissionWrong"))));
     }
 
     static Func<Req, string> ApplicantList(string k) => r => S(Arr(Applicant is { } a ? Own(a, k) : []));
