@@ -16,7 +16,7 @@ namespace CytaRex.Tests
 
         internal static string Tile(string label) => "\n    " + label;
 
-        static string Opened(Action act)
+        internal static string Opened(Action act)
         {
             var said = new StringWriter();
             var console = Console.Out;
