@@ -146,11 +146,12 @@ public class Screen
             case Editor ed: Line(d, $"[{Act(ed, t => ed.Text = t)}] editor ({ed.Placeholder}): {Flat(ed.Text)}{Off(ed)}"); break;
             case SearchBar sb: Line(d, $"[{Act(sb, t => { sb.Text = t; ((ISearchBarController)sb).OnSearchButtonPressed(); })}] search ({sb.Placeholder}): {sb.Text}{Off(sb)}"); break;
             case Button b: Line(d, $"[{Act(_ => ((IButtonController)b).SendClicked())}] button: {Flat(b.Text)}{(b.IsEnabled ? "" : " (disabled)")}"); break;
+            case Image img when img.GetType().GetProperty("BarcodeValue")?.GetValue(img) is string code: Line(d, $"(barcode {code})"); break;
             case ImageButton ib: Line(d, $"[{Act(_ => ((IButtonController)ib).SendClicked())}] image button"); break;
             case Switch sw: Line(d, $"[{Act(sw, _ => sw.IsToggled = !sw.IsToggled)}] switch: {(sw.IsToggled ? "on" : "off")}{Off(sw)}"); break;
             case CheckBox cb: Line(d, $"[{Act(cb, _ => cb.IsChecked = !cb.IsChecked)}] checkbox: {(cb.IsChecked ? "[x]" : "[ ]")}{Off(cb)}"); break;
             case Picker p:
-                Line(d, $"[{Act(p, t => p.SelectedIndex = int.Parse(t))}] picker ({p.Title}): {p.SelectedItem ?? "-"}{Off(p)}  options: {string.Join(" | ", p.Items.Select((x, i) => $"{i}={x}"))}");
+                Line(d, $"[{Act(p, t => p.SelectedIndex = int.Parse(t))}] picker ({p.Title}): {(p.SelectedIndex >= 0 ? p.Items[p.SelectedIndex] : "-")}{Off(p)}  options: {string.Join(" | ", p.Items.Select((x, i) => $"{i}={x}"))}");
                 break;
             case DatePicker dp: Line(d, $"[{Act(dp, t => dp.Date = DateTime.Parse(t))}] date: {dp.Date:yyyy-MM-dd}{Off(dp)}"); break;
             case ActivityIndicator ai: if (ai.IsRunning) Line(d, "(busy...)"); break;
