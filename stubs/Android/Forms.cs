@@ -155,6 +155,7 @@ namespace Xamarin.Forms.Platform.Android
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, args) => Dialogs.Enqueue(args));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (page, args) => Dialogs.Enqueue(args));
             MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (page, args) => Dialogs.Enqueue(args));
+            application.DescendantAdded += (sender, e) => { if (e.Element is ScrollView scroll) scroll.ScrollToRequested += (s, args) => scroll.SendScrollFinished(); };
             application.SendStart();
             Settle();
         }

@@ -60,7 +60,7 @@ public class Screen
     {
         Line(0, $"=== {page.Title ?? page.GetType().Name} ===");
         foreach (var item in page.ToolbarItems)
-            Line(0, $"[{Act(_ => ((IMenuItemController)item).Activate())}] toolbar: {item.Text}");
+            Line(0, $"[{Act(_ => ((IMenuItemController)item).Activate())}] toolbar: {item.Text}{(item.IconImageSource is FileImageSource icon ? " (" + icon.File + ")" : "")}");
         if (page.Parent is TabbedPage tabs)
             foreach (var tab in tabs.Children)
                 Line(0, $"[{Act(_ => tabs.CurrentPage = tab)}] tab: {tab.Title}{(tab == tabs.CurrentPage ? " *" : "")}");
@@ -120,6 +120,7 @@ public class Screen
             case Entry en:
                 Line(d, $"[{Act(t => { en.Text = t; en.SendCompleted(); })}] entry ({en.Placeholder}): {(en.IsPassword ? new string('*', en.Text?.Length ?? 0) : en.Text)}");
                 break;
+            case ZXing.Net.Mobile.Forms.ZXingBarcodeImageView bc: Line(d, $"barcode {bc.BarcodeFormat}: {bc.BarcodeValue}"); break;
             case Editor ed: Line(d, $"[{Act(t => ed.Text = t)}] editor ({ed.Placeholder}): {Flat(ed.Text)}"); break;
             case SearchBar sb: Line(d, $"[{Act(t => { sb.Text = t; ((ISearchBarController)sb).OnSearchButtonPressed(); })}] search ({sb.Placeholder}): {sb.Text}"); break;
             case Button b: Line(d, $"[{Act(_ => ((IButtonController)b).SendClicked())}] button: {Flat(b.Text)}{(b.IsEnabled ? "" : " (disabled)")}"); break;
