@@ -20,12 +20,14 @@ namespace CytaRex.Tests
     {
         PhoneDriver phone = new PhoneDriver();
 
-        public StudentTests()
+        public StudentTests() => LogIn("1900001", "ahmad123");
+
+        void LogIn(string user, string password)
         {
             phone.Menu();
             phone.Do(LocalLogin.BTNSignIn);
-            phone.Do(LocalLogin.ENTUserName, "1900001");
-            phone.Do(LocalLogin.ENTPassword, "ahmad123");
+            phone.Do(LocalLogin.ENTUserName, user);
+            phone.Do(LocalLogin.ENTPassword, password);
             phone.Do(LocalLogin.BTNSignIn);
             phone.Look(500);
         }
@@ -122,12 +124,7 @@ namespace CytaRex.Tests
             phone.Answer("1");
             Dispose();
 
-            phone.Menu();
-            phone.Do(LocalLogin.BTNSignIn);
-            phone.Do(LocalLogin.ENTUserName, "4001");
-            phone.Do(LocalLogin.ENTPassword, "khalid123");
-            phone.Do(LocalLogin.BTNSignIn);
-            phone.Look(500);
+            LogIn("4001", "khalid123");
             Assert.Contains(text, Open("inbox"));
         }
 
@@ -193,6 +190,18 @@ namespace CytaRex.Tests
 
             Assert.Contains(Messages1.CantExcludeAllCourses, phone.Look());
             phone.Answer("1");
+        }
+
+        [Fact]
+        public void AStudentWithNoClassesSeesNoLecturesAndTheSchedulesMessage()
+        {
+            Dispose();
+            LogIn("1900003", "huda123");
+            Assert.Contains(LocalSchedule.LBLNoLectures, phone.Look());
+
+            Assert.Contains("لا يوجد جدول حالياً", Open("schedule"));
+            phone.Answer("1");
+            Assert.Contains("switch: off (disabled)", phone.Look());
         }
 
         [Fact]
