@@ -143,7 +143,6 @@ public class Screen
             case Entry en:
                 Line(d, $"[{Act(en, t => { en.Text = t; en.SendCompleted(); })}] entry ({en.Placeholder}): {(en.IsPassword ? new string('*', en.Text?.Length ?? 0) : en.Text)}{Off(en)}");
                 break;
-            case ZXing.Net.Mobile.Forms.ZXingBarcodeImageView bc: Line(d, $"barcode {bc.BarcodeFormat}: {bc.BarcodeValue}"); break;
             case Editor ed: Line(d, $"[{Act(ed, t => ed.Text = t)}] editor ({ed.Placeholder}): {Flat(ed.Text)}{Off(ed)}"); break;
             case SearchBar sb: Line(d, $"[{Act(sb, t => { sb.Text = t; ((ISearchBarController)sb).OnSearchButtonPressed(); })}] search ({sb.Placeholder}): {sb.Text}{Off(sb)}"); break;
             case Button b: Line(d, $"[{Act(_ => ((IButtonController)b).SendClicked())}] button: {Flat(b.Text)}{(b.IsEnabled ? "" : " (disabled)")}"); break;

@@ -154,7 +154,7 @@ namespace CytaRex.Tests
         [Fact]
         public void StudentCardBarcodeEncodesTheStudentNumber()
         {
-            Assert.Contains("barcode CODE_128: 1900001", Open("StudentCard"));
+            Assert.Contains("(barcode 1900001)", Open("StudentCard"));
 
             var barcode = All<ZXingBarcodeImageView>(phone.Activity.CurrentPage).Single();
             Assert.Equal("1900001", new ZXing.OneD.Code128Reader().decodeRow(0, barcode.Matrix.getRow(25, null), null).Text);
