@@ -61,7 +61,7 @@ public class Screen
     public string Page(Page page)
     {
         Line(0, $"=== {page.Title ?? page.GetType().Name} ===");
-        foreach (var item in page.ToolbarItems)
+        foreach (var item in page.ToolbarItems.Concat((page.Parent as TabbedPage)?.ToolbarItems ?? Enumerable.Empty<ToolbarItem>()))
             Line(0, $"[{Act(_ => ((IMenuItemController)item).Activate())}] toolbar: {item.Text}");
         if (page.Parent is TabbedPage tabs)
             foreach (var tab in tabs.Children)
@@ -118,6 +118,9 @@ public class Screen
                 var s = Flat(l.FormattedText != null ? string.Concat(l.FormattedText.Spans.Select(span => span.Text)) : l.Text);
                 if (tap != null) Line(d, $"[{Act(_ => tap.SendTapped(l))}] link: {s}");
                 else if (!string.IsNullOrWhiteSpace(s)) Line(d, s);
+                if (l is CytaRex.CustomViews.AutoDetectedLabel)
+                    foreach (var url in System.Text.RegularExpressions.Regex.Matches(l.Text ?? "", @"https?://\S+").Select(m => m.Value))
+                        Line(d, $"[{Act(_ => Device.OpenUri(new Uri(url)))}] open: {url}");
                 break;
             case Entry en:
                 Line(d, $"[{Act(en, t => { en.Text = t; en.SendCompleted(); })}] entry ({en.Placeholder}): {(en.IsPassword ? new string('*', en.Text?.Length ?? 0) : en.Text)}{Off(en)}");
@@ -171,6 +174,7 @@ public class Screen
             var n = Act(_ => { if (group < 0) lv.NotifyRowTapped(index, cell); else lv.NotifyRowTapped(group, index, cell); });
             if (cell is TextCell tc) Line(d, $"[{n}] {Flat(tc.Text)}{(string.IsNullOrEmpty(tc.Detail) ? "" : " -- " + Flat(tc.Detail))}");
             else { Line(d, $"[{n}] row:"); if (cell is ViewCell vc) Walk(vc.View, d + 1); }
+            foreach (var item in cell.ContextActions) Line(d + 1, $"[{Act(_ => ((IMenuItemController)item).Activate())}] hold: {item.Text}");
         }
     }
 

@@ -26,14 +26,14 @@ namespace CytaRex.Tests
             phone.Tap("تسجيل الخروج");
         }
 
-        // Taps the numbered action whose line shows `then` (or, without it, the nearest number above), at the first `text` on screen.
-        public static string Tap(this PhoneDriver phone, string text, string then = null, string argument = null)
+        // Taps the numbered action on the first line showing `then` after (or, with above, before) the first `text`; without `then`, the nearest number above `text`.
+        public static string Tap(this PhoneDriver phone, string text, string then = null, string argument = null, bool above = false)
         {
             phone.Look();
             var screen = new Screen();
             var shown = screen.Page(phone.Activity.CurrentPage);
             var at = shown.IndexOf(text);
-            if (at >= 0 && then != null) at = shown.IndexOf(then, at);
+            if (at >= 0 && then != null) at = above ? shown.LastIndexOf(then, at) : shown.IndexOf(then, at);
             Assert.True(at >= 0, $"no '{text}' / '{then}' on:\n{shown}");
             var number = Regex.Matches(shown.Substring(0, at), @"\[(\d+)\]").Last().Groups[1].Value;
             screen.Actions[int.Parse(number) - 1](argument);

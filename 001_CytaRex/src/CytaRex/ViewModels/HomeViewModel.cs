@@ -525,6 +525,7 @@ namespace CytaRex.ViewModels
                 StudentServicesHelper.sharedHelper().stdID = null;
                 StudentServicesHelper.sharedHelper().studentInfo = null;
                 StudentServicesHelper.sharedHelper().studentTerms = null;
+                EmployeeServiceHelper.sharedHelper().doctorSchedule = null;
                 UserHelper.sharedHelper().userID=null;
                 DefaultsInterface.removeValueForKey("Password");
 

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using CytaRex.ViewModels.Common;
 using Xamarin.Forms;
 
@@ -6,8 +7,10 @@ namespace CytaRex.Models.Common
   /// <summary>
   /// Describes one campus service entry, including the icon shown for it.
   /// </summary>
-  public class Service
+  public class Service : INotifyPropertyChanged
   {
+    public event PropertyChangedEventHandler PropertyChanged;
+
     public int ServiceID { get; set; }
 
     public string ServiceName { get; set; }
@@ -22,7 +25,8 @@ namespace CytaRex.Models.Common
 
     public bool Isinboxservice { get; set; }
 
-    public string msgcount { get; set; }
+    string _msgcount;
+    public string msgcount { get => _msgcount; set { _msgcount = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(msgcount))); } }
 
     FontImageSource FontProp;
 
