@@ -51,14 +51,14 @@ namespace CytaRex.Tests
             phone.LogIn("4001", "khalid123");
 
             var home = Assert.IsType<DoctortMainView>(phone.Activity.CurrentPage);
-            var shown = phone.Look();
+            var shown = phone.Look(1500);
             var today = DateTime.Now.DayOfWeek switch
             {
                 DayOfWeek.Sunday or DayOfWeek.Tuesday or DayOfWeek.Thursday => "CPIT-221",
                 DayOfWeek.Monday or DayOfWeek.Wednesday => "CPIT-250",
                 _ => "لا توجد محاضرات"
             };
-            Assert.Contains(today, shown);
+            Assert.True(shown.Contains(today), shown);
             Assert.Contains("بدء التسجيل في ملتقى التوظيف السنوي", shown);
             Assert.Equal("notifications_button1.png", ((FileImageSource)home.ToolbarItems[0].IconImageSource).File);
         }
@@ -77,7 +77,7 @@ namespace CytaRex.Tests
             Assert.Contains("أحمد علي الزهراني -- 1900001", phone.Look());
             phone.Do("أحمد علي الزهراني");
             phone.Do("editor", "See me after the CPIT-250 lecture");
-            phone.Do("إرسال");
+            phone.Do("link: إرسال");
             Assert.Contains("تم الإرسال", phone.Look());
             phone.Answer("1");
 
@@ -99,7 +99,7 @@ namespace CytaRex.Tests
             phone.Answer("1");
             Assert.IsType<SendDoctorMessage>(phone.Activity.CurrentPage);
             phone.Do("editor", "CPIT-221 moves to room 300");
-            phone.Do("إرسال");
+            phone.Do("link: إرسال");
             phone.Answer("1");
 
             foreach (var (user, password) in new[] { ("1900001", "ahmad123"), ("1900002", "sara123") })

@@ -65,7 +65,7 @@ namespace CytaRex.Tests
             phone.Tap("الجدول");
             phone.Tap("STAT-110", "محادثة");
             phone.Do("editor", "May I submit STAT-110 homework late?");
-            phone.Do("إرسال");
+            phone.Do("link: إرسال");
             phone.Answer("1");
             phone.LogOut();
 
