@@ -10,8 +10,10 @@ namespace CytaRex.Tests
 {
     static class Steps
     {
+        // A fresh PhoneDriver shares this process's helpers; a phone that starts anew has no doctor's schedule cached.
         public static void LogIn(this PhoneDriver phone, string user, string password)
         {
+            EmployeeServiceHelper.sharedHelper().doctorSchedule = null;
             phone.Menu();
             phone.Do("button: تسجيل الدخول");
             phone.Do("اسم المستخدم", user);
@@ -49,6 +51,9 @@ namespace CytaRex.Tests
         {
             var phone = new PhoneDriver();
             phone.LogIn("4001", "khalid123");
+            EmployeeServiceHelper.sharedHelper().doctorSchedule = null;
+            phone.Menu();
+            phone.Tap("القائمة");
 
             var home = Assert.IsType<DoctortMainView>(phone.Activity.CurrentPage);
             var shown = phone.Look(1500);
