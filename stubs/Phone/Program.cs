@@ -127,7 +127,7 @@ public class Screen
             case Switch sw: Line(d, $"[{Act(_ => sw.IsToggled = !sw.IsToggled)}] switch: {(sw.IsToggled ? "on" : "off")}"); break;
             case CheckBox cb: Line(d, $"[{Act(_ => cb.IsChecked = !cb.IsChecked)}] checkbox: {(cb.IsChecked ? "[x]" : "[ ]")}"); break;
             case Picker p:
-                Line(d, $"[{Act(t => p.SelectedIndex = int.Parse(t))}] picker ({p.Title}): {p.SelectedItem ?? "-"}  options: {string.Join(" | ", p.Items.Select((x, i) => $"{i}={x}"))}");
+                Line(d, $"[{Act(t => { Focus(p, true); p.SelectedIndex = int.Parse(t); Focus(p, false); })}] picker ({p.Title}): {p.SelectedItem ?? "-"}  options: {string.Join(" | ", p.Items.Select((x, i) => $"{i}={x}"))}");
                 break;
             case DatePicker dp: Line(d, $"[{Act(t => dp.Date = DateTime.Parse(t))}] date: {dp.Date:yyyy-MM-dd}"); break;
             case ActivityIndicator ai: if (ai.IsRunning) Line(d, "(busy...)"); break;
@@ -159,6 +159,8 @@ public class Screen
                 break;
         }
     }
+
+    static void Focus(VisualElement v, bool focused) => ((IElementController)v).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
 
     void Cells(ListView lv, ITemplatedItemsList<Cell> cells, int group, int d)
     {

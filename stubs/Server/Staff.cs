@@ -214,7 +214,7 @@ public static partial class Server
     static string Permission(Req r) => EForm(r, "permission", r["PDate"] != "" && TimeSpan.TryParse(r["OutTime"], out var o) && TimeSpan.TryParse(r["INTime"], out var i) && i > o,
         r["PDate"] + " " + r["OutTime"] + "-" + r["INTime"] + " " + r["Note"]);
 
-    static string Visa(Req r) => EForm(r, "visa", r["PassportNumber"] != "" && Rows("eformDecisions").Any(d => Of(d, "DEC_NO") == r["Decisions"]),
+    static string Visa(Req r) => EForm(r, "visa", r["IssueOrCancellationOfVisa"] == "2" ? r["VisaNo"] != "" : r["PassportNumber"] != "" && r["DurationOfTheVisa"] != "",
         r["PassportNumber"] + " " + r["Note"]);
 
     static string EFormHistory(Req r) => S(Table(Staff(r) is { } s ? Own(s, "eforms").Reverse() : [], "Table1"));
