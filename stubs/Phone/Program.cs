@@ -129,6 +129,7 @@ public class Screen
             case Picker p:
                 Line(d, $"[{Act(t => { Focus(p, true); p.SelectedIndex = int.Parse(t); Focus(p, false); })}] picker ({p.Title}): {p.SelectedItem ?? "-"}  options: {string.Join(" | ", p.Items.Select((x, i) => $"{i}={x}"))}");
                 break;
+            case TimePicker tp: Line(d, $"[{Act(t => tp.Time = TimeSpan.Parse(t))}] time: {tp.Time:hh\\:mm}"); break;
             case DatePicker dp: Line(d, $"[{Act(t => dp.Date = DateTime.Parse(t))}] date: {dp.Date:yyyy-MM-dd}"); break;
             case ActivityIndicator ai: if (ai.IsRunning) Line(d, "(busy...)"); break;
             case ListView lv:

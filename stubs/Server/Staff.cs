@@ -211,7 +211,7 @@ public static partial class Server
         return Str("true");
     }
 
-    static string Permission(Req r) => EForm(r, "permission", r["PDate"] != "" && TimeSpan.TryParse(r["OutTime"], out var o) && TimeSpan.TryParse(r["INTime"], out var i) && i > o,
+    static string Permission(Req r) => EForm(r, "permission", r["PDate"] != "" && DateTime.TryParse(r["OutTime"], out var o) && DateTime.TryParse(r["INTime"], out var i) && o > i,
         r["PDate"] + " " + r["OutTime"] + "-" + r["INTime"] + " " + r["Note"]);
 
     static string Visa(Req r) => EForm(r, "visa", r["IssueOrCancellationOfVisa"] == "2" ? r["VisaNo"] != "" : r["PassportNumber"] != "" && r["DurationOfTheVisa"] != "",
