@@ -41,7 +41,7 @@ namespace CytaRex.Tests
         public string Do(string text, string argument = null)
         {
             var shown = Look();
-            var line = Regex.Match(shown, @"\[(\d+)\][^\n]*" + Regex.Escape(text));
+            var line = Regex.Match(shown, @"\[(\d+)\](?: row:| \(tap\))?\s*[^\n]*" + Regex.Escape(text));
             Assert.True(line.Success, $"no action '{text}' on:\n{shown}");
             screen.Actions[int.Parse(line.Groups[1].Value) - 1](argument);
             return Look();
