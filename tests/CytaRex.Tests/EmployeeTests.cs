@@ -176,5 +176,123 @@ namespace CytaRex.Tests
             phone.Do("button: إرسال");
             Assert.Contains(LocalSalary.AlertSalaySent, Alert(phone));
         }
+
+        [Theory]
+        [InlineData("", "البنك الأهلي", "AlertRequiredEmail")]
+        [InlineData("noura.mail.com", "البنك الأهلي", "AlertIncorrectEmail")]
+        [InlineData("noura@mail.com", "", "AlertRequiredSite")]
+        public void SalaryStatementNeedsAnEmailAndAnAddressee(string email, string whom, string alert)
+        {
+            var phone = Open("5002", "noura123", "تعريف بالراتب");
+            phone.Do("entry ()", email);
+            phone.Do("الجهة الموجه إليها", whom);
+            phone.Do("button: إرسال");
+            Assert.Contains(LocalSalary.ResourceManager.GetString(alert), Alert(phone));
+        }
+
+        [Fact]
+        public void EditedContactDetailsShowWhenTheInformationReopens()
+        {
+            var phone = Open("5002", "noura123", "البيانات الشخصية");
+            phone.Do("(tap image edit_icn)");
+            phone.Do("الجوال", "0551112233");
+            phone.Do("(tap image done)");
+            Alert(phone);
+
+            Assert.Contains("0551112233", Open("5002", "noura123", "البيانات الشخصية").Look());
+        }
+
+        [Theory]
+        [InlineData("", "AlertRequiredMobile")]
+        [InlineData("جوال", "AlertIncorrectMobile")]
+        public void ContactDetailsNeedAMobileNumber(string mobile, string alert)
+        {
+            var phone = Open("5002", "noura123", "البيانات الشخصية");
+            phone.Do("(tap image edit_icn)");
+            phone.Do("الجوال", mobile);
+            phone.Do("(tap image done)");
+            Assert.Contains(LocalEmployeeInfo.ResourceManager.GetString(alert), Alert(phone));
+        }
+
+        static string RequestVacation(string year, string month, string day, string days)
+        {
+            var phone = Open("5002", "noura123", "الإجازات");
+            phone.Do("(سنة)", year);
+            phone.Do("(شهر)", month);
+            phone.Do("(يوم)", day);
+            phone.Do("(عدد أيام الإجازة)", days);
+            phone.Do("button: إرسال");
+            return Alert(phone);
+        }
+
+        [Fact]
+        public void RequestedVacationShowsUnderProcess()
+        {
+            Assert.Contains(LocalVacations.AlertComifrmation, RequestVacation("1448", "8", "1", "3"));
+
+            var phone = Open("5002", "noura123", "الإجازات");
+            Assert.Matches(@"1448/08/01\s+1448/08/03", phone.Do("link: متابعة"));
+        }
+
+        [Theory]
+        [InlineData("1448", "8", "0", "3", "AlertIncorrectDay")]
+        [InlineData("1448", "13", "1", "3", "AlertIncorrectMonth")]
+        [InlineData("1448", "8", "1", "ثلاثة", "AlertNumOnly")]
+        [InlineData("1448", "8", "1", "40", null)]
+        public void VacationRequestsAreChecked(string year, string month, string day, string days, string alert)
+        {
+            Assert.Contains(alert == null ? "رصيد الإجازات لا يكفي للمدة المطلوبة" : LocalVacations.ResourceManager.GetString(alert), RequestVacation(year, month, day, days));
+        }
+
+        static PhoneDriver Permission(string type, string leave, string back)
+        {
+            var phone = Open("5002", "noura123", "الخدمات الإلكترونية");
+            phone.Do("button: استئذان");
+            if (type != null) phone.Do("(نوع الاستئذان)", type);
+            phone.Do("(سنة)", "1448");
+            phone.Do("(شهر)", "8");
+            phone.Do("(يوم)", "5");
+            phone.Do("time: 09:00", back);
+            phone.Do("time: 08:00", leave);
+            phone.Do("button: إرسال");
+            return phone;
+        }
+
+        [Fact]
+        public void PermissionAndVisaRequestsShowInTheHistory()
+        {
+            var phone = Permission("1", "10:00", "11:30");
+            Assert.Contains("لقد تم إضافة الطلب", Alert(phone));
+
+            phone.Do("button: التأشيرات");
+            phone.Do("(مدة التأشيرة)", "1");
+            phone.Do("(رقم الجواز)", "87654321");
+            phone.Do("(بيانات طلب أنجز)", "0");
+            phone.Do("(رقم الطلب)", "5566");
+            phone.Do("button: إرسال");
+            Assert.Contains("لقد تم إضافة الطلب", Alert(phone));
+
+            var history = phone.Do("button: متابعة");
+            Assert.Contains("طلب استئذان", history);
+            Assert.Contains("87654321", history);
+        }
+
+        [Theory]
+        [InlineData(null, "10:00", "11:30", "EntType")]
+        [InlineData("1", "11:30", "10:00", "ReturnNExit")]
+        public void PermissionNeedsATypeAndAReturnAfterLeaving(string type, string leave, string back, string alert)
+        {
+            Assert.Contains(LocalEFormsViewModel.ResourceManager.GetString(alert), Alert(Permission(type, leave, back)));
+        }
+
+        [Fact]
+        public void MarzPositionOpensItsTasksAndATasksDetails()
+        {
+            var phone = Open("5001", "faisal123", "استراتيجية مرز");
+            phone.Do("مدير إدارة شؤون الموظفين");
+            phone.Look(500);
+            phone.Do("أتمتة إجراءات الإجازات");
+            Assert.Contains("40%", Alert(phone));
+        }
     }
 }
