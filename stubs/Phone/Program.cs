@@ -2,24 +2,29 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
 using CytaRex.Droid;
+using Firebase.Messaging;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
 static class Program
 {
-    const string Help = "commands: N (tap) | N text (type or pick) | menu | back | look | wait [ms] | quit";
+    const string Help = "commands: N (tap) | N text (type or pick) | menu | back | look | wait [ms] | push text | hubpush title|text | notif [N] | quit";
 
     static void Main()
     {
         var activity = new MainActivity();
         activity.Create();
+        var token = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".cytarex", "firebase_token");
+        if (!File.Exists(token)) { File.WriteAllText(token, Guid.NewGuid().ToString("N")); new FirebaseService().OnNewToken(File.ReadAllText(token)); }
         Console.WriteLine(Help);
         while (true)
         {
+            activity = (MainActivity)Android.App.Activity.Current;
             activity.Settle();
             var screen = new Screen();
             Console.Write(activity.Dialogs.Count > 0 ? screen.Dialog(activity.Dialogs.Peek()) : screen.Page(activity.CurrentPage));
@@ -33,6 +38,9 @@ static class Program
             {
                 if (line == "look" || line == "") continue;
                 else if (parts[0] == "wait") activity.Settle(int.Parse(arg ?? "1000"));
+                else if (parts[0] == "push") new FirebaseService().OnMessageReceived(new RemoteMessage(new Dictionary<string, string> { ["message"] = arg }, arg));
+                else if (parts[0] == "hubpush") WindowsAzure.Messaging.NotificationHubs.NotificationHub.Listener.OnPushNotificationReceived(Android.App.Application.Context, new Push(arg.Split('|', 2)));
+                else if (parts[0] == "notif") Notifications(arg);
                 else if (activity.Dialogs.Count > 0) Screen.Answer(activity.Dialogs.Dequeue(), line);
                 else if (line == "back") activity.OnBackPressed();
                 else if (line == "menu" && Application.Current.MainPage is FlyoutPage flyout) flyout.IsPresented = true;
@@ -44,6 +52,19 @@ static class Program
         activity.Pause();
         activity.Settle();
     }
+
+    static void Notifications(string tap)
+    {
+        var shown = Android.App.NotificationManager.FromContext(Android.App.Application.Context).GetActiveNotifications();
+        if (tap != null) shown[int.Parse(tap) - 1].ContentIntent?.Send();
+        else foreach (var (n, i) in shown.Select((n, i) => (n, i))) Console.WriteLine($"[{i + 1}] {n.Title}: {n.Text}");
+    }
+
+    record Push(string[] Parts) : WindowsAzure.Messaging.NotificationHubs.INotificationMessage
+    {
+        public string Title => Parts[0];
+        public string Body => Parts[^1];
+    }
 }
 
 public class Screen
@@ -53,6 +74,8 @@ public class Screen
     readonly StringBuilder text = new StringBuilder();
 
     int Act(Action<string> action) { Actions.Add(action); return Actions.Count; }
+    int Act(VisualElement v, Action<string> action) => Act(t => { if (v.IsEnabled) action(t); else Console.WriteLine("?? disabled"); });
+    static string Off(VisualElement v) => v.IsEnabled ? "" : " (disabled)";
     void Line(int depth, string s) => text.Append(' ', depth * 2).AppendLine(s);
     static string Flat(string s) => s?.Replace("\r", "").Replace("\n", " / ");
 
@@ -109,7 +132,7 @@ public class Screen
     {
         if (e == null || e is VisualElement { IsVisible: false }) return;
         var tap = (e as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
-        if (tap != null && !(e is Label)) Line(d++, $"[{Act(_ => tap.SendTapped((View)e))}] (tap{((e as Image)?.Source is FileImageSource file ? " image " + file.File : "")})");
+        if (tap != null && !(e is Label)) Line(d++, $"[{Act(_ => tap.SendTapped((View)e))}] (tap{((e as Image ?? (e as Layout<View>)?.Children.OfType<Image>().FirstOrDefault())?.Source is FileImageSource file ? " image " + file.File : "")})");
         switch (e)
         {
             case Label l:
@@ -118,19 +141,20 @@ public class Screen
                 else if (!string.IsNullOrWhiteSpace(s)) Line(d, s);
                 break;
             case Entry en:
-                Line(d, $"[{Act(t => { en.Text = t; en.SendCompleted(); })}] entry ({en.Placeholder}): {(en.IsPassword ? new string('*', en.Text?.Length ?? 0) : en.Text)}");
+                Line(d, $"[{Act(en, t => { en.Text = t; en.SendCompleted(); })}] entry ({en.Placeholder}): {(en.IsPassword ? new string('*', en.Text?.Length ?? 0) : en.Text)}{Off(en)}");
                 break;
-            case Editor ed: Line(d, $"[{Act(t => ed.Text = t)}] editor ({ed.Placeholder}): {Flat(ed.Text)}"); break;
-            case SearchBar sb: Line(d, $"[{Act(t => { sb.Text = t; ((ISearchBarController)sb).OnSearchButtonPressed(); })}] search ({sb.Placeholder}): {sb.Text}"); break;
+            case Editor ed: Line(d, $"[{Act(ed, t => ed.Text = t)}] editor ({ed.Placeholder}): {Flat(ed.Text)}{Off(ed)}"); break;
+            case SearchBar sb: Line(d, $"[{Act(sb, t => { sb.Text = t; ((ISearchBarController)sb).OnSearchButtonPressed(); })}] search ({sb.Placeholder}): {sb.Text}{Off(sb)}"); break;
             case Button b: Line(d, $"[{Act(_ => ((IButtonController)b).SendClicked())}] button: {Flat(b.Text)}{(b.IsEnabled ? "" : " (disabled)")}"); break;
+            case Image img when img.GetType().GetProperty("BarcodeValue")?.GetValue(img) is string code: Line(d, $"(barcode {code})"); break;
             case ImageButton ib: Line(d, $"[{Act(_ => ((IButtonController)ib).SendClicked())}] image button"); break;
-            case Switch sw: Line(d, $"[{Act(_ => sw.IsToggled = !sw.IsToggled)}] switch: {(sw.IsToggled ? "on" : "off")}"); break;
-            case CheckBox cb: Line(d, $"[{Act(_ => cb.IsChecked = !cb.IsChecked)}] checkbox: {(cb.IsChecked ? "[x]" : "[ ]")}"); break;
+            case Switch sw: Line(d, $"[{Act(sw, _ => sw.IsToggled = !sw.IsToggled)}] switch: {(sw.IsToggled ? "on" : "off")}{Off(sw)}"); break;
+            case CheckBox cb: Line(d, $"[{Act(cb, _ => cb.IsChecked = !cb.IsChecked)}] checkbox: {(cb.IsChecked ? "[x]" : "[ ]")}{Off(cb)}"); break;
             case Picker p:
-                Line(d, $"[{Act(t => { Focus(p, true); p.SelectedIndex = int.Parse(t); Focus(p, false); })}] picker ({p.Title}): {p.SelectedItem ?? "-"}  options: {string.Join(" | ", p.Items.Select((x, i) => $"{i}={x}"))}");
+                Line(d, $"[{Act(p, t => { Focus(p, true); p.SelectedIndex = int.Parse(t); Focus(p, false); })}] picker ({p.Title}): {(p.SelectedIndex >= 0 ? p.Items[p.SelectedIndex] : "-")}{Off(p)}  options: {string.Join(" | ", p.Items.Select((x, i) => $"{i}={x}"))}");
                 break;
-            case TimePicker tp: Line(d, $"[{Act(t => tp.Time = TimeSpan.Parse(t))}] time: {tp.Time:hh\\:mm}"); break;
-            case DatePicker dp: Line(d, $"[{Act(t => dp.Date = DateTime.Parse(t))}] date: {dp.Date:yyyy-MM-dd}"); break;
+            case TimePicker tp: Line(d, $"[{Act(tp, t => tp.Time = TimeSpan.Parse(t))}] time: {tp.Time:hh\\:mm}{Off(tp)}"); break;
+            case DatePicker dp: Line(d, $"[{Act(dp, t => dp.Date = DateTime.Parse(t))}] date: {dp.Date:yyyy-MM-dd}{Off(dp)}"); break;
             case ActivityIndicator ai: if (ai.IsRunning) Line(d, "(busy...)"); break;
             case ListView lv:
                 var cells = (ITemplatedItemsList<Cell>)lv.TemplatedItems;
