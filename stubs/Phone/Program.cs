@@ -83,7 +83,7 @@ public class Screen
     {
         Line(0, $"=== {page.Title ?? page.GetType().Name} ===");
         foreach (var item in page.ToolbarItems)
-            Line(0, $"[{Act(_ => ((IMenuItemController)item).Activate())}] toolbar: {item.Text}");
+            Line(0, $"[{Act(_ => ((IMenuItemController)item).Activate())}] toolbar: {item.Text}{(item.IconImageSource is FileImageSource icon ? " (" + icon.File + ")" : "")}");
         if (page.Parent is TabbedPage tabs)
             foreach (var tab in tabs.Children)
                 Line(0, $"[{Act(_ => tabs.CurrentPage = tab)}] tab: {tab.Title}{(tab == tabs.CurrentPage ? " *" : "")}");
