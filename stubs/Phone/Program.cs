@@ -154,8 +154,9 @@ public class Screen
             case Switch sw: Line(d, $"[{Act(sw, _ => sw.IsToggled = !sw.IsToggled)}] switch: {(sw.IsToggled ? "on" : "off")}{Off(sw)}"); break;
             case CheckBox cb: Line(d, $"[{Act(cb, _ => cb.IsChecked = !cb.IsChecked)}] checkbox: {(cb.IsChecked ? "[x]" : "[ ]")}{Off(cb)}"); break;
             case Picker p:
-                Line(d, $"[{Act(p, t => p.SelectedIndex = int.Parse(t))}] picker ({p.Title}): {(p.SelectedIndex >= 0 ? p.Items[p.SelectedIndex] : "-")}{Off(p)}  options: {string.Join(" | ", p.Items.Select((x, i) => $"{i}={x}"))}");
+                Line(d, $"[{Act(p, t => { Focus(p, true); p.SelectedIndex = int.Parse(t); Focus(p, false); })}] picker ({p.Title}): {(p.SelectedIndex >= 0 ? p.Items[p.SelectedIndex] : "-")}{Off(p)}  options: {string.Join(" | ", p.Items.Select((x, i) => $"{i}={x}"))}");
                 break;
+            case TimePicker tp: Line(d, $"[{Act(tp, t => tp.Time = TimeSpan.Parse(t))}] time: {tp.Time:hh\\:mm}{Off(tp)}"); break;
             case DatePicker dp: Line(d, $"[{Act(dp, t => dp.Date = DateTime.Parse(t))}] date: {dp.Date:yyyy-MM-dd}{Off(dp)}"); break;
             case ActivityIndicator ai: if (ai.IsRunning) Line(d, "(busy...)"); break;
             case ListView lv:
@@ -186,6 +187,8 @@ public class Screen
                 break;
         }
     }
+
+    static void Focus(VisualElement v, bool focused) => ((IElementController)v).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
 
     void Cells(ListView lv, ITemplatedItemsList<Cell> cells, int group, int d)
     {
