@@ -38,6 +38,7 @@ namespace Android.App
         public Intent Intent { get; set; } = new Intent();
         protected virtual void OnCreate(Android.OS.Bundle savedInstanceState) { }
         protected virtual void OnPause() { }
+        protected virtual void OnResume() { }
         public void Create(Android.OS.Bundle savedInstanceState = null)
         {
             System.Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Directory.CreateDirectory(Path.Combine(Phone.Dir, "files")).FullName);
@@ -45,6 +46,7 @@ namespace Android.App
             OnCreate(savedInstanceState);
         }
         public void Pause() => OnPause();
+        public void Resume() => OnResume();
     }
 
     public class Service : Context { }

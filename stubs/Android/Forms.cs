@@ -189,6 +189,8 @@ namespace Xamarin.Forms.Platform.Android
 
         protected override void OnPause() => Application.Current?.SendSleep();
 
+        protected override void OnResume() => Application.Current?.SendResume();
+
         static Page Leaf(Page page, bool withDrawer)
         {
             switch (page)

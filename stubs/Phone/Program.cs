@@ -13,7 +13,7 @@ using Xamarin.Forms.Internals;
 
 static class Program
 {
-    const string Help = "commands: N (tap) | N text (type or pick) | menu | back | look | wait [ms] | push text | hubpush title|text | notif [N] | quit";
+    const string Help = "commands: N (tap) | N text (type or pick) | menu | back | look | wait [ms] | pause | resume | net on|off | push text | hubpush title|text | notif [N] | quit";
 
     static void Main()
     {
@@ -41,6 +41,9 @@ static class Program
                 else if (parts[0] == "push") new FirebaseService().OnMessageReceived(new RemoteMessage(new Dictionary<string, string> { ["message"] = arg }, arg));
                 else if (parts[0] == "hubpush") WindowsAzure.Messaging.NotificationHubs.NotificationHub.Listener.OnPushNotificationReceived(Android.App.Application.Context, new Push(arg.Split('|', 2)));
                 else if (parts[0] == "notif") Notifications(arg);
+                else if (line == "pause") activity.Pause();
+                else if (line == "resume") activity.Resume();
+                else if (line == "net on" || line == "net off") Plugin.Connectivity.CrossConnectivity.Current.SetConnected(arg == "on");
                 else if (activity.Dialogs.Count > 0) Screen.Answer(activity.Dialogs.Dequeue(), line);
                 else if (line == "back") activity.OnBackPressed();
                 else if (line == "menu" && Application.Current.MainPage is FlyoutPage flyout) flyout.IsPresented = true;

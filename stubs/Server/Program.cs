@@ -93,6 +93,8 @@ public static partial class Server
             if (app != null) return app;
             Db = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")), ci)!.AsObject();
             Seed();
+            sessions.Clear();
+            current = null;
             var builder = WebApplication.CreateSlimBuilder();
             builder.Logging.ClearProviders();
             builder.WebHost.UseUrls("http://localhost:5080");
@@ -102,6 +104,14 @@ public static partial class Server
             app.Start();
             return app;
         }
+    }
+
+    // A stopped server forgets its sessions and what was posted; Start serves data.json afresh.
+    public static void Stop()
+    {
+        var stopped = app;
+        app = null;
+        if (stopped != null) Task.Run(() => stopped.StopAsync()).Wait();
     }
 
     static async Task Answer(HttpContext c, string key)

@@ -1,6 +1,7 @@
-// Stand-in for Xamarin.Essentials Launcher, Browser, Map and the device facts: a fixed Android phone that prints what it opens.
+// Stand-in for Xamarin.Essentials Launcher, Browser, Map, Connectivity and the device facts: a fixed Android phone that prints what it opens.
 using System;
 using System.Globalization;
+using System.IO;
 using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
@@ -59,7 +60,9 @@ namespace Xamarin.Essentials
 
     public static class Connectivity
     {
-        public static NetworkAccess NetworkAccess => NetworkAccess.Internet;
+        // The same state as the Plugin.Connectivity stand-in, which stubs/Phone's `net` command switches.
+        public static NetworkAccess NetworkAccess => File.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".cytarex", "offline"))
+            ? NetworkAccess.None : NetworkAccess.Internet;
     }
 
     public sealed class DevicePlatform

@@ -3,11 +3,13 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using CytaRex.Forms;
+using CytaRex.Helpers;
 using CytaRex.Localization;
 using CytaRex.Localization.Common;
 using CytaRex.Localization.Public;
 using PELDADOR.Forms;
 using PELDADOR.Models;
+using Plugin.Connectivity;
 using Plugin.DeviceInfo;
 using Xunit;
 
@@ -124,11 +126,15 @@ namespace CytaRex.Tests
         }
 
         [Fact]
-        public void NextLaunchSignsInAloneAfterRememberMe()
+        public void NextLaunchSignsInAloneAfterRememberMeOnceOnline()
         {
             LogIn("1900002", "sara123", remember: true);
+            CrossConnectivity.Current.SetConnected(false);
 
             phone = new PhoneDriver(forgetSavedLogin: false);
+            Assert.IsType<NoInternetConnectionView>(phone.Activity.CurrentPage);
+            CrossConnectivity.Current.SetConnected(true);
+            phone.Look(500);
 
             Assert.IsType<StudentMainView>(phone.Activity.CurrentPage);
             Assert.Equal(3, UserHelper.sharedHelper().userType);
@@ -148,9 +154,15 @@ namespace CytaRex.Tests
         }
 
         [Fact]
-        public void LogoutFromTheMenuForgetsThePasswordAndThisDevice()
+        public void ResumeSignsInAgainWhenTheServerForgotTheSessionAndLogoutForgetsThePasswordAndThisDevice()
         {
             LogIn("1900001", "ahmad123", remember: true);
+            UniversityServices.Server.Stop();
+            UniversityServices.Server.Start();
+            phone.Activity.Pause();
+            phone.Activity.Resume();
+            phone.Look(500);
+            Assert.Contains("true", Run(NetworkService.sharedService().POST2(ServiceUrls.PELDADORCheckUserSession, "user_id=1900001")));
             phone.Menu();
 
             phone.Do(Messages.Logout);
