@@ -283,8 +283,8 @@ public static partial class Server
         else if (slot == 0 && Reservations.Count(x => (int)x["QueuID"]! == q) >= (int)dr["capacity"]!) result = 4;
         else if (week >= (int)Db["weeklyMax"]!) result = 7;
         var id = Next(List("reservations"), "ReservationID");
-        var from = slot > 0 ? range.from : TimeSpan.Parse(Of(shift, "from"));
-        var to = slot > 0 ? range.to : TimeSpan.Parse(Of(shift, "to"));
+        var from = slot > 0 || shift == null ? range.from : TimeSpan.Parse(Of(shift, "from"));
+        var to = slot > 0 || shift == null ? range.to : TimeSpan.Parse(Of(shift, "to"));
         if (result == 0)
             List("reservations").Add(new JsonObject
             {

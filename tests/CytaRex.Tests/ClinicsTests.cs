@@ -137,12 +137,17 @@ namespace CytaRex.Tests
         }
 
         [Fact]
-        public void BookingWithNothingChosenAsksForTheClinic()
+        public void BookingWithNothingChosenAsksForTheClinicAndWithNoTimeForTheTime()
         {
             OpenClinics("1900001", "ahmad123");
             phone.Do(Text("LocalQlessView", "LBLReservation"));
 
             Assert.Contains(Booking("AlertNoClinic"), phone.Do(Booking("BTNBook")));
+            phone.Answer("1");
+            phone.Back();
+            Choose("0", "0", "2");
+            phone.Do(Booking("LBLPatientSelTitle"), "0");
+            Assert.Contains(Booking("AlertNoTime"), phone.Do(Booking("BTNBook")));
             phone.Answer("1");
         }
 

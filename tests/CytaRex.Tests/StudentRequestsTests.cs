@@ -64,7 +64,10 @@ namespace CytaRex.Tests
 
             Row(phone, "تحليل وتصميم النظم");
             Assert.IsType<ExamCardInfoView>(phone.Activity.CurrentPage);
-            Assert.Matches(@"\(barcode 1900001\|\d+\|[^|]+\|\d{4}-\d\d-\d\d\)", Until(phone, "(barcode"));
+            var card = Until(phone, "(barcode");
+            Assert.Matches(@"\(barcode 1900001\|\d+\|[^|]+\|\d{4}-\d\d-\d\d\)", card);
+            Assert.Contains("تحليل وتصميم النظم - CPIT-250", card);
+            Assert.Contains("رقم الهوية: 1109876543", card);
         }
 
         [Fact]
@@ -92,6 +95,9 @@ namespace CytaRex.Tests
         {
             var phone = Open("تقديم معاملة");
             Until(phone, "الشؤون المالية");
+            phone.Do("picker (نوع الطلب)", "0");
+            Until(phone, "مراجعة درجة");
+            phone.Do("picker (الطلب)", "0");
             phone.Do("picker (نوع الطلب)", "1");
             Until(phone, "استرداد رسوم");
             phone.Do("picker (الطلب)", "1");

@@ -202,6 +202,9 @@ namespace CytaRex.Tests
             Assert.Contains("لا يوجد جدول حالياً", Open("schedule"));
             phone.Answer("1");
             Assert.Contains("switch: off (disabled)", phone.Look());
+            Assert.Contains("لا يوجد جدول حالياً", Open("CalculatePredictedGPA"));
+            phone.Answer("1");
+            Assert.Contains(Messages.LBLNoRes, Open("FinalExamsSchedule"));
         }
 
         [Fact]

@@ -36,6 +36,9 @@ namespace CytaRex
                 List<FinalExamSchedual> exams = await StudentServicesHelper.sharedHelper().GetFinalExamsSchedule();
                 string[] months = { LocalExamCardInfo.LBLJan, LocalExamCardInfo.LBLFeb, LocalExamCardInfo.LBLMar, LocalExamCardInfo.LBLApri, LocalExamCardInfo.LBLMay, LocalExamCardInfo.LBLJun,
                     LocalExamCardInfo.LBLJuly, LocalExamCardInfo.LBLAug, LocalExamCardInfo.LBLSept, LocalExamCardInfo.LBLOct, LocalExamCardInfo.LBLNov, LocalExamCardInfo.LBLDec };
+                // The server answers "no exams" with one row that carries only MSG.
+                if (exams != null && exams.Count > 0 && exams[0].MSG != null)
+                    exams = null;
                 if (exams != null)
                 {
                     foreach (FinalExamSchedual exam in exams)

@@ -20,7 +20,7 @@ namespace CytaRex
         public int QueuID_picker { get; private set; }
         public int PatientID_picker { get; private set; }
         public int Slot_Number { get; private set; }
-        public int selectedTimeIndex { get; set; }
+        public int selectedTimeIndex { get; set; } = -1;
         public string PatientName { get; set; }
         public string BookedTime { get; set; }
         public string DoctorName { get; set; }
@@ -115,6 +115,8 @@ namespace CytaRex
 
                 _qlessreserViewModel.DataIsFilled_5 += async () =>
                 {
+                    // A new list of times has nothing chosen yet.
+                    selectedTimeIndex = -1;
                    
                     if (_qlessreserViewModel.GetWalkinAvailability.Count != 0)
                     {
@@ -131,6 +133,8 @@ namespace CytaRex
 
                 _qlessreserViewModel.DataIsFilled_6 += async () =>
                 {
+                    // A new list of times has nothing chosen yet.
+                    selectedTimeIndex = -1;
                     
                     if (_qlessreserViewModel.GetSlotAvailability.Count != 0)
                     {

@@ -39,6 +39,12 @@ namespace CytaRex
             {
                 var picker = (Picker)sender;
                 int selectedIndex = picker.SelectedIndex;
+                // A new sub-status list resets the picker to -1: nothing is chosen any more.
+                if (selectedIndex == -1)
+                {
+                    ViewModel.SubRuleID = null;
+                    return;
+                }
                 // This writes the sub-status index into MainRuleindex, overwriting the main
                 // picker's stored index.
                 ViewModel.MainRuleindex = selectedIndex.ToString();

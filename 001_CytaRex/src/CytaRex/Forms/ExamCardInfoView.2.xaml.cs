@@ -114,6 +114,28 @@ namespace CytaRex.Forms
                 VerticalOptions = LayoutOptions.FillAndExpand
             };
             examSchedual.SetBinding(ListView.ItemsSourceProperty, "ExamCardInfoV");
+            examSchedual.ItemTemplate = new DataTemplate(() => new ViewCell
+            {
+                View = new StackLayout
+                {
+                    Padding = new Thickness(10),
+                    Spacing = 2,
+                    Children =
+                    {
+                        CardLine(new MultiBinding { Bindings = { new Binding("TITLE"), new Binding("COURSE") }, StringFormat = "{0} - {1}" }),
+                        CardLine(new MultiBinding { Bindings = { new Binding("EXAM_DAY"), new Binding("Day"), new Binding("Month"), new Binding("Year") }, StringFormat = "{0} {1} {2} {3}" }),
+                        CardLine(new MultiBinding { Bindings = { new Binding("STARTTIME"), new Binding("ENDTIME") }, StringFormat = "{0} - {1}" }),
+                        CardLine(CardBinding("LBLClass", "EXAM_PLACE")),
+                        CardLine(CardBinding("LBLName", "STUDENT_NAME")),
+                        CardLine(CardBinding("LBLID", "STUDENT_ID")),
+                        CardLine(CardBinding("LBLIDNumber", "NATIONAL_ID")),
+                        CardLine(CardBinding("LBLCollege", "COLLEGE_NAME")),
+                        CardLine(CardBinding("LBLDepartment", "MAJOR_NAME")),
+                        CardLine(CardBinding("LBLType", "STUDY_TYPE")),
+                        CardLine(new Binding("TERM_TEXT"))
+                    }
+                }
+            });
 
             var listGrid = new Grid
             {
@@ -198,6 +220,16 @@ namespace CytaRex.Forms
 
             Content = rootGrid;
         }
+
+        private Label CardLine(BindingBase binding)
+        {
+            var line = new ExtendedLabel { Style = (Style)Resources["FormLabel"] };
+            line.SetBinding(Label.TextProperty, binding);
+            return line;
+        }
+
+        private static Binding CardBinding(string labelKey, string path) =>
+            new Binding(path, stringFormat: Translate("CytaRex.Localization.Academic.Student.LocalExamCardInfo", labelKey) + ": {0}");
 
         /// <summary>
         /// Resolves a localized string at build time by calling the markup extension directly,

@@ -54,6 +54,10 @@ namespace CytaRex.Forms
             Analytics.TrackEvent($"GPACalculator-View");
             _gpacalculatorViewModel = new GpaCalculatorViewModel();
             BindingContext = _gpacalculatorViewModel;
+            _gpacalculatorViewModel.fireAlert += (string title, string text) =>
+            {
+                DisplayAlert(title, text, Messages1.Accept);
+            };
             ConfigureData();
         }
 
