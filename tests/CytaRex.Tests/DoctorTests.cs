@@ -50,10 +50,9 @@ namespace CytaRex.Tests
         public void DoctorHomeShowsTodaysClassesTheNewsAndTheUnreadBell()
         {
             var phone = new PhoneDriver();
+            phone.LogIn("4002", "mona123");
+            phone.LogOut();
             phone.LogIn("4001", "khalid123");
-            EmployeeServiceHelper.sharedHelper().doctorSchedule = null;
-            phone.Menu();
-            phone.Tap("القائمة");
 
             var home = Assert.IsType<DoctortMainView>(phone.Activity.CurrentPage);
             var shown = phone.Look(1500);
@@ -128,6 +127,8 @@ namespace CytaRex.Tests
 
             phone.Tap("CPIT-250");
             Assert.IsType<DoctorAttendanceStudentsView>(phone.Activity.CurrentPage);
+            phone.Tap("1900001");
+            phone.Do("غائب");
             phone.Tap("1900001");
             phone.Do("متأخر");
             phone.Back();

@@ -124,7 +124,7 @@ namespace CytaRex.Tests
             Assert.Contains("(disabled)", phone.Look());
             phone.Do("editor", "تمت الإفادة");
             phone.Do("button: " + LocalETransDetails.BTNDone);
-            Alert(phone);
+            Assert.Contains(LocalETransDetails.AlertComfirmation, Alert(phone));
 
             Assert.DoesNotContain("طلب نقل خدمات موظف", phone.Look(500));
         }
@@ -163,6 +163,8 @@ namespace CytaRex.Tests
         public void CorrespondenceShowsOutgoingAndIncoming()
         {
             var phone = Open("5001", "faisal123", "المعاملات الإلكترونية");
+            Assert.Contains("خطة التدريب السنوية", phone.Look());
+            Assert.True(((Xamarin.Forms.BoxView)phone.Activity.CurrentPage.FindByName("InnerSelected")).IsVisible);
             Assert.Contains("تحديث بيانات الموظفين السنوي", phone.Do("button: خارجي"));
             Assert.Contains("خطة التدريب السنوية", phone.Do("button: داخلي"));
         }
@@ -203,14 +205,15 @@ namespace CytaRex.Tests
         }
 
         [Theory]
-        [InlineData("", "AlertRequiredMobile")]
-        [InlineData("جوال", "AlertIncorrectMobile")]
-        public void ContactDetailsNeedAMobileNumber(string mobile, string alert)
+        [InlineData("الجوال", "", "AlertRequiredMobile")]
+        [InlineData("الجوال", "جوال", "AlertIncorrectMobile")]
+        [InlineData("هاتف العمل", "", "AlertٌRequiredWorkPhoneNo")]
+        public void ContactDetailsNeedAMobileAndAWorkPhoneNumber(string field, string value, string alert)
         {
             var phone = Open("5002", "noura123", "البيانات الشخصية");
-            phone.Do("(tap image edit_icn)");
-            phone.Do("الجوال", mobile);
-            phone.Do("(tap image done)");
+            phone.Tap(field, "(tap image", above: true);
+            phone.Do(field, value);
+            phone.Tap(field, "(tap image", above: true);
             Assert.Contains(LocalEmployeeInfo.ResourceManager.GetString(alert), Alert(phone));
         }
 

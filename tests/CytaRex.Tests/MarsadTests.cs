@@ -55,6 +55,10 @@ namespace CytaRex.Tests
                 for (int x = 0; x < 800; x++) for (int y = 0; y < 600; y++) bitmap.SetPixel(x, y, new SKColor((uint)random.Next() | 0xFF000000));
                 using (var file = File.Create(photo)) bitmap.Encode(file, SKEncodedImageFormat.Png, 100);
             }
+            Marsad("5001", "faisal123");
+            phone.Menu();
+            phone.Do("تسجيل الخروج");
+            phone.Look(500);
             Marsad("1900001", "ahmad123");
             Wizard("إنارة معطلة في الممر", "السلامة", "صيانة المباني", "الإنارة", "الإنارة معطلة في الدور الثاني");
             Console.SetIn(new StringReader(photo));
@@ -66,7 +70,10 @@ namespace CytaRex.Tests
             phone.Do("button: " + LocalMarsd.BtnSub);
             Assert.Contains(LocalMarsd.AlertRequestAdded, phone.Look(300));
             phone.Answer("1");
-            Assert.Contains("إنارة معطلة في الممر", phone.Do("button: " + LocalMarsd.BtnFollow));
+            Assert.DoesNotContain("=== ALERT", Wizard("إنارة معطلة في المختبر", "السلامة", "صيانة المباني", "الإنارة", "الإنارة معطلة"));
+            var mine = phone.Do("button: " + LocalMarsd.BtnFollow);
+            Assert.Contains("إنارة معطلة في الممر", mine);
+            Assert.DoesNotContain("تسرب مياه في مبنى 35", mine);
         }
 
         [Theory]

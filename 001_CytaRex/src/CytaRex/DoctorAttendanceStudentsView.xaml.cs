@@ -16,7 +16,7 @@ namespace CytaRex
 
         /// <summary>
         /// Counts students toggled one by one and is passed to chackboxForOne after each tap.
-        /// Select-all and the status buttons never change it.
+        /// Select-all never changes it; a status button, which unticks the rows, sets it back to 0.
         /// </summary>
         int count = 0;
         public DoctorAttendanceStudentsView(string TERM_CODE, string ITEM_CODE, float SESSION_SEQUENCE, String SUB)
@@ -84,6 +84,7 @@ namespace CytaRex
         public void btn_absent(object sender, EventArgs e)
         {
             viewModel.DoStatus("AB");
+            count = 0;
             SelectAll.Source = "unchked.png";
             viewModel.isCheckedall = false;
             updatelist();
@@ -92,6 +93,7 @@ namespace CytaRex
         public void btn_Late(object sender, EventArgs e)
         {
             viewModel.DoStatus("L2");
+            count = 0;
             SelectAll.Source = "unchked.png";
             viewModel.isCheckedall = false;
             updatelist();
@@ -100,6 +102,7 @@ namespace CytaRex
         public void btn_present(object sender, EventArgs e)
         {
             viewModel.DoStatus("PR");
+            count = 0;
             SelectAll.Source = "unchked.png";
             viewModel.isCheckedall = false;
             updatelist();

@@ -56,10 +56,9 @@ namespace CytaRex
 
                 eTransProcedurePicker.ItemsSource = vm.eTransProcedure;
                 // The first procedure is selected by default. selectedeTransProcedure holds the
-                // selected index as a string ("0"), not the item text, and this is the value reply
-                // and transfer receive.
+                // chosen procedure's Procedure_ID, the value reply and transfer receive.
                 eTransProcedurePicker.SelectedIndex = 0;
-                selectedeTransProcedure = eTransProcedurePicker.SelectedIndex.ToString() ?? "";
+                selectedeTransProcedure = ((ETransProcedure)eTransProcedurePicker.SelectedItem)?.Procedure_ID ?? "";
                 //handling the altachments
                 if (vm.ETransFiles.Count > 0)
                 {
@@ -84,11 +83,11 @@ namespace CytaRex
 
             };
 
-            // Keeps the stored index string in step with the picker. When nothing is selected,
-            // SelectedIndex is -1, so the string becomes "-1".
+            // Keeps the stored procedure ID in step with the picker. When nothing is selected, it
+            // becomes "".
             eTransProcedurePicker.SelectedIndexChanged += (sender, e) => {
                 var myPicker = (Picker)sender;
-                selectedeTransProcedure = myPicker.SelectedIndex.ToString() ?? "";
+                selectedeTransProcedure = ((ETransProcedure)myPicker.SelectedItem)?.Procedure_ID ?? "";
             };
             Analytics.TrackEvent("ETransDetails-View");
         }

@@ -222,6 +222,9 @@ namespace CytaRex
                     selectedBranch = null;
                     selectedMainKPI = null;
                     selectedSubKPI = null;
+                    selectedBranchIndex = -1;
+                    selectedMainKPIIndex = -1;
+                    selectedSubKPIIndex = -1;
                 }
                 else
                 {

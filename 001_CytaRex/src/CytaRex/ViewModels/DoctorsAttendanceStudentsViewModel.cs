@@ -128,12 +128,11 @@ namespace CytaRex.ViewModels
 
         /// <summary>
         /// Sends status Y for every row whose checkbox image is "chked.png", clears those
-        /// checkboxes and updates their icons. BULKDATA is never cleared, so students marked in
-        /// earlier calls are sent again along with the new ones.
+        /// checkboxes and updates their icons. BULKDATA holds only this call's students.
         /// </summary>
         public async void DoStatus(string Y)
         {
-
+            BULKDATA.Clear();
 
             for (int i = AttendanceStudentsList.Count; i != 0; i--)
             {
@@ -153,6 +152,7 @@ namespace CytaRex.ViewModels
                     bulkdata.ATTEND_NOTE = "";
                     BULKDATA.Add(bulkdata);
                     AttendanceStudentsList[i - 1].img = "unchked.png";
+                    AttendanceStudentsList[i - 1].isChecked = false;
                     IsChecked = false;
 
                     switch (Y)

@@ -523,6 +523,7 @@ namespace CytaRex.ViewModels
                 // The explicit rebuild below does it again once the revoke finishes.
                 UserHelper.sharedHelper().userType = -1;
                 StudentServicesHelper.sharedHelper().stdID = null;
+                EmployeeServiceHelper.sharedHelper().employeeID = null;
                 StudentServicesHelper.sharedHelper().studentInfo = null;
                 StudentServicesHelper.sharedHelper().studentTerms = null;
                 EmployeeServiceHelper.sharedHelper().doctorSchedule = null;

@@ -77,7 +77,7 @@ namespace PELDADOR.Forms
                 {
                     homeViewModel.Username = DoctorServicesHelper.sharedHelper().docName;
                     // Doctor and employee main views are created once and reused on later
-                    // refreshes, keeping their state for the life of this menu.
+                    // refreshes, keeping their state until the user logs out.
                     if (doctortMainView == null)
                         doctortMainView = new DoctortMainView();
                     XamarinApplication.MDPage.Detail = new NavigationPage(doctortMainView);
@@ -144,7 +144,9 @@ namespace PELDADOR.Forms
             else
             {
                 stdImage.Source = ImageSource.FromFile("defualt_img");
-
+                // Nobody is signed in: the next user gets main views of their own.
+                doctortMainView = null;
+                employeeMainView = null;
             }
         }
 
