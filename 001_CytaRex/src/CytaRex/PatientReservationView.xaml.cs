@@ -115,8 +115,6 @@ namespace CytaRex
 
                 _qlessreserViewModel.DataIsFilled_5 += async () =>
                 {
-                    // A new list of times has nothing chosen yet.
-                    selectedTimeIndex = -1;
                    
                     if (_qlessreserViewModel.GetWalkinAvailability.Count != 0)
                     {
@@ -133,8 +131,6 @@ namespace CytaRex
 
                 _qlessreserViewModel.DataIsFilled_6 += async () =>
                 {
-                    // A new list of times has nothing chosen yet.
-                    selectedTimeIndex = -1;
                     
                     if (_qlessreserViewModel.GetSlotAvailability.Count != 0)
                     {
@@ -217,6 +213,7 @@ namespace CytaRex
                 Date_picker = "";
                 QueuID_picker = 0;
                 PatientID_picker = 0;
+                selectedTimeIndex = -1;
                 PatientPicker.SelectedIndex = -1;
                 ReservationWTimePicker.SelectedIndex = -1;
                 ReservationSlTimePicker.SelectedIndex = -1;
