@@ -2,7 +2,6 @@ using System;
 using System.Resources;
 using System.Text.RegularExpressions;
 using CytaRex.Localization;
-using CytaRex.Localization.Common;
 using Xunit;
 
 namespace CytaRex.Tests
@@ -28,12 +27,7 @@ namespace CytaRex.Tests
 
         string OpenClinics(string user, string password)
         {
-            phone.Menu();
-            phone.Do(LocalLogin.BTNSignIn);
-            phone.Do(LocalLogin.ENTUserName, user);
-            phone.Do(LocalLogin.ENTPassword, password);
-            phone.Do(LocalLogin.BTNSignIn);
-            phone.Look(500);
+            phone.LogIn(user, password);
             phone.Menu();
             phone.Do(Messages.Clinics);
             return phone.Look(300);

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using CytaRex.Forms;
-using CytaRex.Localization.Common;
 using CytaRex.Localization.Employee;
 using Xunit;
 
@@ -13,12 +12,7 @@ namespace CytaRex.Tests
         static PhoneDriver LogIn(string user, string password)
         {
             var phone = new PhoneDriver();
-            phone.Menu();
-            phone.Do("button: " + LocalLogin.BTNSignIn);
-            phone.Do(LocalLogin.ENTUserName, user);
-            phone.Do(LocalLogin.ENTPassword, password);
-            phone.Do("button: " + LocalLogin.BTNSignIn);
-            phone.Look(500);
+            phone.LogIn(user, password);
             return phone;
         }
 

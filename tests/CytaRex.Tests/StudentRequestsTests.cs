@@ -21,11 +21,7 @@ namespace CytaRex.Tests
         PhoneDriver LogIn(string user, string password)
         {
             phone = new PhoneDriver();
-            phone.Menu();
-            phone.Do("button: تسجيل الدخول");
-            phone.Do("entry (اسم المستخدم)", user);
-            phone.Do("entry (كلمة المرور)", password);
-            phone.Do("button: تسجيل الدخول");
+            phone.LogIn(user, password);
             Until(phone, "تسجيل الخروج", () => phone.Menu());
             return phone;
         }

@@ -7,7 +7,6 @@ using CytaRex.Forms;
 using CytaRex.Localization;
 using CytaRex.Localization.Academic;
 using CytaRex.Localization.Academic.Student;
-using CytaRex.Localization.Common;
 using PELDADOR.Forms;
 using Xamarin.Forms;
 using Xunit;
@@ -20,17 +19,7 @@ namespace CytaRex.Tests
     {
         PhoneDriver phone = new PhoneDriver();
 
-        public StudentTests() => LogIn("1900001", "ahmad123");
-
-        void LogIn(string user, string password)
-        {
-            phone.Menu();
-            phone.Do(LocalLogin.BTNSignIn);
-            phone.Do(LocalLogin.ENTUserName, user);
-            phone.Do(LocalLogin.ENTPassword, password);
-            phone.Do(LocalLogin.BTNSignIn);
-            phone.Look(500);
-        }
+        public StudentTests() => phone.LogIn("1900001", "ahmad123");
 
         public void Dispose()
         {
@@ -124,7 +113,7 @@ namespace CytaRex.Tests
             phone.Answer("1");
             Dispose();
 
-            LogIn("4001", "khalid123");
+            phone.LogIn("4001", "khalid123");
             Assert.Contains(text, Open("inbox"));
         }
 
@@ -196,7 +185,7 @@ namespace CytaRex.Tests
         public void AStudentWithNoClassesSeesNoLecturesAndTheSchedulesMessage()
         {
             Dispose();
-            LogIn("1900003", "huda123");
+            phone.LogIn("1900003", "huda123");
             Assert.Contains(LocalSchedule.LBLNoLectures, phone.Look());
 
             Assert.Contains("لا يوجد جدول حالياً", Open("schedule"));
