@@ -51,8 +51,6 @@ namespace CytaRex.Tests
         {
             var phone = new PhoneDriver();
             phone.LogIn("4002", "mona123");
-            // 4002's home has loaded its (empty) day before logging out, as a user sees it.
-            for (var i = 0; i < 50 && !phone.Look(200).Contains("لا توجد محاضرات"); i++) { }
             phone.LogOut();
             phone.LogIn("4001", "khalid123");
 
@@ -64,7 +62,6 @@ namespace CytaRex.Tests
                 DayOfWeek.Monday or DayOfWeek.Wednesday => "CPIT-250",
                 _ => "لا توجد محاضرات"
             };
-            for (var i = 0; i < 50 && !shown.Contains(today); i++) shown = phone.Look(200);
             Assert.True(shown.Contains(today), shown);
             Assert.Contains("بدء التسجيل في ملتقى التوظيف السنوي", shown);
             Assert.Equal("notifications_button1.png", ((FileImageSource)home.ToolbarItems[0].IconImageSource).File);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using CytaRex.Droid;
 using Xunit;
@@ -28,6 +29,8 @@ namespace CytaRex.Tests
         {
             var saved = Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".cytarex");
             if (forgetSavedLogin && Directory.Exists(saved)) Directory.Delete(saved, true);
+            // A phone starts the app in a process of its own: no earlier phone's menu still listens for the user's type, and rebuilds its cached main views.
+            typeof(UserHelper).GetField(nameof(UserHelper.userTypeChanged), BindingFlags.Instance | BindingFlags.NonPublic).SetValue(UserHelper.sharedHelper(), null);
             Activity.Create();
         }
 
