@@ -137,10 +137,10 @@ namespace CytaRex {
 			string response = null;
 			try {
 				IsLoading = true;
-				// The type is sent 1-based, so issue is "1" and cancel "2". paymentOfFees is
-				// indexed directly, so -1 throws here and is reported as a network error.
+				// The type is sent 1-based, so issue is "1" and cancel "2". A fee option that
+				// was not chosen is sent as an empty string.
 				response = await EmployeeServiceHelper.sharedHelper ().RequestVisa ((selectedIssueOrCancelIndex + 1).ToString (), visaNum,
-					durationOfVisaItemValue, passportNum, expiryDate, paymentOfFees [selectedPaymentOfFeesIndex], requestedNum, note, decision, proganjz);
+					durationOfVisaItemValue, passportNum, expiryDate, selectedPaymentOfFeesIndex != -1 ? paymentOfFees [selectedPaymentOfFeesIndex] : "", requestedNum, note, decision, proganjz);
 				IsLoading = false;
 				fireAlert ("", response);
 			} catch (Exception ex) {
@@ -274,7 +274,7 @@ namespace CytaRex {
                 return;
 			}
 			// Days above 30 are rejected, so day 31 is never accepted.
-			if (!IsDigitsOnly (permissionDay) || int.Parse (permissionDay) < 1 || int.Parse (permissionDay) > 30) {
+			if (!IsDigitsOnly (permissionDay) || !int.TryParse (permissionDay, out int dayValue) || dayValue < 1 || dayValue > 30) {
 				fireAlert (Messages.Error, LocalEFormsViewModel.RevDay);
 				return;
 			}
@@ -282,7 +282,7 @@ namespace CytaRex {
                 fireAlert (Messages.Error, LocalEFormsViewModel.EntMonth);
                 return;
 			}
-			if (!IsDigitsOnly (permissionMonth) || int.Parse (permissionMonth) < 1 || int.Parse (permissionMonth) > 12) {
+			if (!IsDigitsOnly (permissionMonth) || !int.TryParse (permissionMonth, out int monthValue) || monthValue < 1 || monthValue > 12) {
 				fireAlert (Messages.Error, LocalEFormsViewModel.RevMonth);
 				return;
 			}
@@ -291,7 +291,7 @@ namespace CytaRex {
                 return;
 			}
 			// The year must be 1436 or later.
-			if (!IsDigitsOnly (permissionYear) || int.Parse (permissionYear) < 1436) {
+			if (!IsDigitsOnly (permissionYear) || !int.TryParse (permissionYear, out int yearValue) || yearValue < 1436) {
 				fireAlert (Messages.Error, LocalEFormsViewModel.RevYear);
 				return;
             }
