@@ -107,7 +107,10 @@ namespace CytaRex
                 LoadingPopUp.IsVisible = true;
                 await LoadAndDisplayPDF(item);
                 LoadingPopUp.IsVisible = false;
-            } catch (Exception){}
+            } catch (Exception) {
+                LoadingPopUp.IsVisible = false;
+                await DisplayAlert(Localization.Employee.LocalETransDetails.LBLAlert, Localization.Messages.NetworkError, "OK");
+            }
             ((ListView)sender).SelectedItem = null;
             Analytics.TrackEvent("ETransDetails-View-Download");
         }
@@ -134,7 +137,7 @@ namespace CytaRex
                 LoadingPopUp.IsVisible = true;
                 vm.DoETransKnown(eTransaction.U_NO, eTransaction.TRANS_NO, eTransaction.U_YEAR, eTransaction.TABLENAME);
                 Analytics.TrackEvent("ETransDetails-View-DoETransKnown");
-                LoadingPopUp.IsVisible = true;
+                LoadingPopUp.IsVisible = false;
             }
         }
 
