@@ -380,9 +380,9 @@ namespace CytaRex
         {
             string parameters = "Email=" + email + "&ToWhom=" + toWhom + "&Pass=" + PASS;
             var responseString = await NetworkService.sharedService().POST2(ServiceUrls.PELDADORSubmitSalaryRequest, parameters);
-            // Success is any body that contains the character '1' anywhere, including inside the
-            // XML envelope.
-            return responseString.Contains("1");
+            // Success is any body whose content, once unwrapped from the XML envelope, contains
+            // the character '1'.
+            return getJSON(responseString).Contains("1");
         }
 
         /// <summary>
