@@ -30,9 +30,8 @@ namespace CytaRex.Forms
         {
             try
             {
-                // sentInboxViewModel is only set by commonInit_sent, which the constructor does
-                // not call. If it is null here, the call throws and the catch only reports the
-                // error.
+                // sentInboxViewModel is created in the constructor. If loading throws, the catch
+                // only reports the error.
                 sentInboxViewModel.LoadInboxAndroid(isArchive);
             }
             catch (Exception ex)
@@ -45,6 +44,7 @@ namespace CytaRex.Forms
         {
             InitializeComponent();
             Analytics.TrackEvent($"Inbox-View");
+            commonInit_sent();
             commonInit();
         }
 
