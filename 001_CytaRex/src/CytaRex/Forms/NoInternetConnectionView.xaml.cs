@@ -46,6 +46,9 @@ namespace CytaRex.Forms
         {
             base.OnAppearing();
 
+            CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
+            CrossConnectivity.Current.ConnectivityChanged += Current_ConnectivityChanged;
+
             // Handles a connection already present when the page appears, since no
             // ConnectivityChanged event would be raised for it.
             if (CrossConnectivity.Current.IsConnected == true)
@@ -60,6 +63,13 @@ namespace CytaRex.Forms
                     Crashes.TrackError(ex);
                 }
             }
+        }
+
+        protected override void OnDisappearing()
+        {
+            CrossConnectivity.Current.ConnectivityChanged -= Current_ConnectivityChanged;
+
+            base.OnDisappearing();
         }
     }
 }
