@@ -110,7 +110,7 @@ namespace CytaRex
                     // The service signals a refusal by filling MSG on the first element instead of
                     // returning schedule data. In that case the message is shown and
                     // _scheduleItems keeps its earlier value.
-                    if(schedule[0].MSG!=null)
+                    if(schedule.Any() && schedule[0].MSG!=null)
                     {
                         fireAlert("", schedule[0].MSG.ToString());
                     }
