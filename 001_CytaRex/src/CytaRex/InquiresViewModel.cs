@@ -111,7 +111,7 @@ namespace CytaRex
             {
                 fireAlert("", LocalInquires.AlertRequiredFields);
             }
-            else if (!Regex.Match(mail, @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$").Success)
+            else if (!Regex.Match(mail, @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$").Success)
             {
                 fireAlert("", LocalInquires.AlertIncorrectEmail);
                 return;
