@@ -60,7 +60,7 @@ namespace CytaRex
                 return;
             }
 
-            string MatchEmailPattern = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$";
+            string MatchEmailPattern = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$";
             if (!Regex.Match(email, MatchEmailPattern).Success)
             {
                 fireAlert(Messages.Error, LocalSalary.AlertIncorrectEmail);
