@@ -59,11 +59,12 @@ namespace CytaRex
         {
             IsLoading = true;
 
+            try
+            {
             RootObject respond = await EmployeeServiceHelper.sharedHelper().getSectionStudents(schedule.CRN, schedule.TERM);
 
-            // Only a one-entry reply is handled; with several students neither IsEmpty nor
-            // students is set. A null respond throws.
-            if (respond.SectionStudents != null)
+            // A one-entry reply may be a server message; several entries are students.
+            if (respond != null && respond.SectionStudents != null)
             {
                 if (respond.SectionStudents.Count == 1)
                 {
@@ -80,8 +81,21 @@ namespace CytaRex
                     }
 
                 }
+                else if (respond.SectionStudents.Count > 1)
+                {
+                    IsEmpty = false;
+                    students = respond.SectionStudents;
+                }
             }
-            IsLoading = false;
+            }
+            catch (Exception ex)
+            {
+                Crashes.TrackError(ex);
+            }
+            finally
+            {
+                IsLoading = false;
+            }
 
         }
 
