@@ -163,6 +163,8 @@ namespace CytaRex
                 // Any exception thrown while sending is reported to App Center and shown as a
                 // network error. The method then returns false.
                 Microsoft.AppCenter.Crashes.Crashes.TrackError(e);
+                IsLoading = false;
+                OnPropertyChanged("IsLoading");
                 fireAlert("", Messages.NetworkError);
             }
             return false;
