@@ -108,10 +108,10 @@ namespace CytaRex
                 dismissLoading();
             }
             catch (Exception e) {
-                // On failure dismissLoading is not called, so a loading indicator shown above may
-                // stay up.
+                // On failure the loading indicator shown above is dismissed before the alert.
                 Crashes.TrackError(e);
                 IsLoading = false;
+                dismissLoading();
                 fireAlert("", Messages.NetworkError);
             }
         }
