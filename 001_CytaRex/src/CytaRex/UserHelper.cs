@@ -258,7 +258,7 @@ namespace CytaRex
             else if (boolCheck)
             {
                 var result = await GetUserType(username);
-                if (result != null)
+                if (result != null && result.ContainsKey("UserType"))
                 {
                     var type = Int32.Parse(result["UserType"]);
                     var name = result["userName"];
@@ -328,7 +328,7 @@ namespace CytaRex
             {
                 username = userLogin;
                 var result = await GetUserType(username);
-                if (result != null)
+                if (result != null && result.ContainsKey("UserType"))
                 {
                     var type = Int32.Parse(result["UserType"]);
                     var name = result["userName"];
@@ -495,7 +495,7 @@ namespace CytaRex
         public async Task<string[]> AdmissionLogin(string ID_NUMBER, string Password)
         {
             var FUrl    = ServiceUrls.PELDADORAdmissionLogin;
-            var Arguemt = "ID_NUMBER=" + ID_NUMBER + "&PASSWORD=" + Password + "&AppPass=YOUR_ADMISSION_APP_PASS";
+            var Arguemt = "ID_NUMBER=" + Uri.EscapeDataString(ID_NUMBER ?? "") + "&PASSWORD=" + Uri.EscapeDataString(Password ?? "") + "&AppPass=YOUR_ADMISSION_APP_PASS";
             var json    = await networkService.POST2(FUrl, Arguemt);
             var Result  = (NewTransaction) MapXML(json, "string", typeof(NewTransaction));
             Result.Text = Result.Text.Replace("[", "");
@@ -612,6 +612,10 @@ namespace CytaRex
                             deviceid,
                             deviceName,
                             false, null);
+                        if (!result.ContainsKey(true))
+                        {
+                            return false;
+                        }
                         homeViewModel = new CytaRex.ViewModels.HomeViewModel(sharedInterface);
                         if (sharedHelper().userType == (int) peldadorUserTypes.studentUser ||
                             sharedHelper().userType == (int) peldadorUserTypes.adminUser)
@@ -642,7 +646,11 @@ namespace CytaRex
                 var userSession = await networkService.POST2(ServiceUrls.PELDADORCheckUserSession, arguemt);
                 if (!userSession.ToLower().Contains("true"))
                 {
-                    await sharedHelper().configureApplicationUser(defaultsInterface);
+                    var defaults = defaultsInterface ?? sharedInterface;
+                    if (defaults != null)
+                    {
+                        await sharedHelper().configureApplicationUser(defaults);
+                    }
                     return;
                 }
             }
