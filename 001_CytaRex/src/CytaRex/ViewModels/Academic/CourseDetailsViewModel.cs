@@ -130,11 +130,12 @@ namespace CytaRex.ViewModels.Academic
             {
                 _doctorName = value;
                 OnPropertyChanged("doctorName");
-                // An empty or null name falls back to the service's docName; the nested set raises
+                // An empty or null name falls back to the service's docName; the fallback raises
                 // a second change notification.
                 if (doctorName == null || doctorName == "")
                 {
-                    doctorName = DoctorServ.sharedHelper().docName;
+                    _doctorName = DoctorServ.sharedHelper().docName;
+                    OnPropertyChanged("doctorName");
                 }
 
             }
