@@ -72,6 +72,7 @@ namespace CytaRex.ViewModels.Academic.Doctor
             }
             catch (Exception ex)
             {
+                isRefreshing = false;
                 ExceptionHandler.ExcCatch(ex);
             }
         }
@@ -82,6 +83,7 @@ namespace CytaRex.ViewModels.Academic.Doctor
                 // Builds one record per selected student with the given status code and blank time
                 // and note, then sends them all in a single call.
                 StudentAttend S;
+                studentAttendance.Clear();
                 foreach (var singleStudent in selectedStudentList)
                 {
                     S = new StudentAttend();
@@ -89,8 +91,8 @@ namespace CytaRex.ViewModels.Academic.Doctor
                     S.ATTEND_STATUS_CODE        = studentStatus;
                     S.ACTUAL_ATTEND_TIME        = "";
                     S.ATTEND_NOTE               = "";
-                    // studentAttendance is only cleared after a success. After a failure, a retry
-                    // sends the earlier records again along with the new ones.
+                    // studentAttendance is cleared before each send, so only the current records
+                    // are sent.
                     studentAttendance.Add(S);
                 }
                 string BulkData     = JsonConvert.SerializeObject(studentAttendance);
@@ -122,6 +124,7 @@ namespace CytaRex.ViewModels.Academic.Doctor
             try
             {
                 StudentAttend S;
+                studentAttendance.Clear();
                 foreach (var singleStudent in studentList)
                 {
                     S = new StudentAttend();
