@@ -246,12 +246,13 @@ namespace CytaRex.ViewModels.Academic
                     
                 }
                 
-                // Not reached when an exception is thrown, so IsLoading then stays true.
+                // Not reached when an exception is thrown; the catch below then clears IsLoading.
                 IsLoading = false;
             }
 
             catch (Exception ex)
             {
+                IsLoading = false;
                 ExceptionHandler.ExcCatch(ex);
             }
         }
