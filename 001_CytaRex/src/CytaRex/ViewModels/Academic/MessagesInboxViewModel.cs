@@ -268,22 +268,23 @@ namespace CytaRex.ViewModels.Academic
                         break;
                         #endregion
                 }
-                // Skipped when an exception is thrown, so after a failed fetch the loading frame
-                // stays visible and the empty view stays hidden.
+                // Skipped when an exception is thrown; the catch below then hides the loading
+                // frame and shows the empty view.
                 LoadingFrameVisable = false;
                 HideEmptyView = true;
             }
             catch (Exception ex)
             {
+                LoadingFrameVisable = false;
+                HideEmptyView = true;
                 ExceptionHandler.ExcCatch(ex);
             }
         }
 
         /// <summary>
-        /// Async void, so callers cannot await it and cannot tell when the archive call has
-        /// finished.
+        /// Archives one message; sendToArchBtn awaits it before reloading.
         /// </summary>
-        public async void ArchiveMsgs(string msgid, string msgtype)
+        public async Task ArchiveMsgs(string msgid, string msgtype)
         {
             try
             {
@@ -342,9 +343,9 @@ namespace CytaRex.ViewModels.Academic
                                 // Appending an empty string leaves SECTION unchanged, unlike the "
                                 // | " suffix the other handlers add.
                                 item.SECTION = item.SECTION + "";
-                                item.NAME = item.SENDER_NAME;
-                                item.MSG = Regex.Replace(item.MSG, @"\s+", " ").Trim();
                             }
+                            item.NAME = item.SENDER_NAME;
+                            item.MSG = Regex.Replace(item.MSG, @"\s+", " ").Trim();
                         }
                     }
                 }
@@ -455,6 +456,10 @@ namespace CytaRex.ViewModels.Academic
             {
                 ExceptionHandler.ExcCatch(ex);
             }
+            finally
+            {
+                isRefreshing = false;
+            }
         }
         /// <summary>
         /// Does nothing when the inbox is already shown; the same applies while InboxType is still
@@ -524,9 +529,8 @@ namespace CytaRex.ViewModels.Academic
                 // reaches the alert.
                 if (MsgID != null && MsgType != null)
                 {
-                    // Not awaited, so the reload below can run before the server has archived the
-                    // message and still list it.
-                    ArchiveMsgs(MsgID, MsgType);
+                    // Awaited, so the reload below runs after the server has archived the message.
+                    await ArchiveMsgs(MsgID, MsgType);
                     await GetMessages(InboxType);
                 }
                 else
