@@ -159,6 +159,8 @@ namespace CytaRex.ViewModels.Academic
 			catch(Exception er)
 			{
 				// Any exception is handled here and reported as false rather than rethrown.
+				IsLoading = false;
+				PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsLoading)));
 				ExceptionHandler.ExcCatch(er);
 				return false;
 			}
