@@ -109,13 +109,14 @@ namespace CytaRex.ViewModels.Academic.Student
             }
             catch (Exception ex)
             {
+                IsLoading = false;
                 ExceptionHandler.ExcCatch(ex);
             }
         }
 
         /// <summary>
         /// The work is synchronous; the result is only wrapped in a Task. A null string gives a
-        /// null image, and invalid base64 returns a null Task.
+        /// null image, and invalid base64 also gives a null image.
         /// </summary>
         public Task<ImageSource> ConvertByteToString(string productImg)
         {
@@ -135,7 +136,7 @@ namespace CytaRex.ViewModels.Academic.Student
             catch (Exception ex)
             {
                 ExceptionHandler.ExcCatch(ex);
-                return null;
+                return Task.FromResult<ImageSource>(null);
             }
         }
     }
