@@ -129,12 +129,13 @@ namespace CytaRex.ViewModels.Academic.Student
             {
                 IsLoading = true;
                 GpaCal = await StudentServ.sharedHelper().GetGPACalculationSTRING(calculateGpaInput);
-                // Skipped when the call throws, which leaves IsLoading true.
+                // Skipped when the call throws; the catch resets IsLoading instead.
                 IsLoading = false;
                 return GpaCal;
             }
             catch (Exception ex)
             {
+                IsLoading = false;
                 ExceptionHandler.ExcCatch(ex);
                 return null;
             }
