@@ -57,6 +57,7 @@ namespace CytaRex.ViewModels.Academic.Student
             catch (Exception ex)
             {
                 ExceptionHandler.ExcCatch(ex);
+                IsLoading = false;
                 // On failure the list keeps whatever value it had, and callers get null instead of
                 // an empty list.
                 return null;
