@@ -99,38 +99,45 @@ namespace CytaRex.ViewModels
         public async void GetAdmissionData()
         {
             IsLoading = true;
-            // These calls run one after another, each waiting for the previous result.
-            AdmissionData = await UserHelper.sharedHelper().GetAllAdmissionData();
-            AdmissionChoices = await UserHelper.sharedHelper().GetAdmissionChoices();
-            AdmissionFiles = await UserHelper.sharedHelper().GetAdmissionFiles();
+            try
+            {
+                // These calls run one after another, each waiting for the previous result.
+                AdmissionData = await UserHelper.sharedHelper().GetAllAdmissionData();
+                AdmissionChoices = await UserHelper.sharedHelper().GetAdmissionChoices();
+                AdmissionFiles = await UserHelper.sharedHelper().GetAdmissionFiles();
             
 
-            foreach (AdmissionFiles item in AdmissionFiles)
-            {
-                // Valid is replaced in place by a localized label. A second pass over the same
-                // items would find no "True" and mark every file as not uploaded.
-                if (item.Valid == "True") { item.Valid = LocalAdmissionConfirmation.AlertUploded; }
-                else { item.Valid = LocalAdmissionConfirmation.AlertNotUploaded; }
+                foreach (AdmissionFiles item in AdmissionFiles)
+                {
+                    // Valid is replaced in place by a localized label. A second pass over the same
+                    // items would find no "True" and mark every file as not uploaded.
+                    if (item.Valid == "True") { item.Valid = LocalAdmissionConfirmation.AlertUploded; }
+                    else { item.Valid = LocalAdmissionConfirmation.AlertNotUploaded; }
 
-                // Required files get " * " added to their shown name, so "Transcript" becomes
-                // "Transcript * ".
-                if (item.FileNamRequired == "True") { item.FileName = item.FileName+" * "; }
+                    // Required files get " * " added to their shown name, so "Transcript" becomes
+                    // "Transcript * ".
+                    if (item.FileNamRequired == "True") { item.FileName = item.FileName+" * "; }
                 
 
+                }
+
+                CanConfirm = await UserHelper.sharedHelper().AdmissionCanConfirm();
+                // Only a first element of exactly "0" hides the confirm button. Any other value shows
+                // it.
+                if (CanConfirm[0] == "0") { isConfirmVisible = false; }
+                else { isConfirmVisible = true; }
+
+                ConfirmationMsg = await UserHelper.sharedHelper().GetAdmissionConfiramtionMsg();
+                // Only the first message entry is shown.
+                ConfirmationMsg1 = ConfirmationMsg[0].Msg1;
+                ConfirmationMsg2 = ConfirmationMsg[0].Msg2;
+
+                ConfirmationDuration = await UserHelper.sharedHelper().GetAdmissionConfiramtionDuration();
             }
-
-            CanConfirm = await UserHelper.sharedHelper().AdmissionCanConfirm();
-            // Only a first element of exactly "0" hides the confirm button. Any other value shows
-            // it.
-            if (CanConfirm[0] == "0") { isConfirmVisible = false; }
-            else { isConfirmVisible = true; }
-
-            ConfirmationMsg = await UserHelper.sharedHelper().GetAdmissionConfiramtionMsg();
-            // Only the first message entry is shown.
-            ConfirmationMsg1 = ConfirmationMsg[0].Msg1;
-            ConfirmationMsg2 = ConfirmationMsg[0].Msg2;
-
-            ConfirmationDuration = await UserHelper.sharedHelper().GetAdmissionConfiramtionDuration();
+            catch (Exception e)
+            {
+                Microsoft.AppCenter.Crashes.Crashes.TrackError(e);
+            }
 
             IsLoading = false;
             // The view is notified only once, after every call above has finished.
