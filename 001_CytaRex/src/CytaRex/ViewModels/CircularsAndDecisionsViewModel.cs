@@ -311,19 +311,18 @@ namespace CytaRex.ViewModels
         /// </summary>
         public async void search()
         {
-            // Search mode is set before validation, so a rejected search still makes tab switches
-            // show the (possibly null) search lists.
-            isSearchMode = true;
+            // Search mode is set only once validation passes, so a rejected search leaves tab
+            // switches as they were.
 
             if (day == null || day.Length == 0)
             {
                 fireAlert(Messages1.Wrong, LocalCircularsAndDecisionsViewModel.LBLDay);
                 return;
             }
-            // The digit check runs first so Int32.Parse never sees a non-digit; a digit string too
-            // long for an int still throws. Day is only checked against 1-31, not against the
+            // The digit check runs first; a digit string too long for an int fails to parse and is
+            // rejected. Day is only checked against 1-31, not against the
             // month.
-            if (!IsDigitsOnly(day) || Int32.Parse(day)<1 || Int32.Parse(day)>31 )
+            if (!IsDigitsOnly(day) || !Int32.TryParse(day, out var d) || d<1 || d>31 )
             {
                 fireAlert(Messages1.Wrong, LocalCircularsAndDecisionsViewModel.LBLDayRev);
                 return;
@@ -333,7 +332,7 @@ namespace CytaRex.ViewModels
                 fireAlert(Messages1.Wrong, LocalCircularsAndDecisionsViewModel.LBLMonth );
                 return;
             }
-            if (!IsDigitsOnly(month) || Int32.Parse(month) < 1 || Int32.Parse(month) > 12)
+            if (!IsDigitsOnly(month) || !Int32.TryParse(month, out var m) || m < 1 || m > 12)
             {
                 fireAlert(Messages1.Wrong, LocalCircularsAndDecisionsViewModel.LBLMonthRev);
                 return;
@@ -344,11 +343,13 @@ namespace CytaRex.ViewModels
                 return;
             }
             // Any non-zero year is accepted, e.g. "7" or "0099".
-            if (!IsDigitsOnly(year) || Int32.Parse(year) == 0)
+            if (!IsDigitsOnly(year) || !Int32.TryParse(year, out var y) || y == 0)
             {
                 fireAlert(Messages1.Wrong, LocalCircularsAndDecisionsViewModel.LBLYearRev);
                 return;
             }
+
+            isSearchMode = true;
 
             Analytics.TrackEvent("CircularsAndDecisions-View-Search-Action");
 
@@ -359,10 +360,11 @@ namespace CytaRex.ViewModels
         }
 
         /// <summary>
-        /// isSearchMode is left true, so tab switches after clearing show the null search lists.
+        /// isSearchMode is turned off, so tab switches after clearing show the full lists.
         /// </summary>
         public void clearSearch()
         {
+            isSearchMode = false;
 
             // The fields are set to empty strings rather than null; search treats both the same.
             month = "";
