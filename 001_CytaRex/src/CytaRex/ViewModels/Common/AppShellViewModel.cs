@@ -360,8 +360,8 @@ namespace CytaRex.ViewModels.Common
         {
             try
             {
-                // A student with no stdID gets null, which the student branch below dereferences;
-                // its catch then stops the user's menu from being built.
+                // A student with no stdID gets null; the student branch below then leaves the
+                // header data empty.
                 if (StudentServ.sharedHelper().stdID != null)
                 {
                     return await StudentServ.sharedHelper().GetStudentInfo();
@@ -444,14 +444,14 @@ namespace CytaRex.ViewModels.Common
 
                         StudentInfoModel stdInfo = await GetStudentInfo();
 
-                        userName = stdInfo.studentName ?? "";
-                        collageName = stdInfo.collageName ?? "";
+                        userName = stdInfo?.studentName ?? "";
+                        collageName = stdInfo?.collageName ?? "";
 
 
 
 
 
-                        if (stdInfo.STDImage != null)
+                        if (stdInfo?.STDImage != null)
                         {
                             // STDImage is expected to hold Base64 text; invalid text throws, and
                             // the catch then skips the whole menu build.
