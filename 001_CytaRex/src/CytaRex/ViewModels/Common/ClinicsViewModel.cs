@@ -65,7 +65,7 @@ namespace CytaRex.ViewModels.Common
         }
         /// <summary>
         /// Index into Data used by PationtQueue. It is a public property that keeps its value
-        /// between calls and is never reset.
+        /// between calls and is reset at the start of each queue load.
         /// </summary>
         public int i {get;set; } 
         public string userID {get; set; }
@@ -183,6 +183,7 @@ namespace CytaRex.ViewModels.Common
                 {
                     // x only counts the loop passes; each row is reached through i, which steps up
                     // by one on every pass.
+                    i = 0;
                     for (int x = Data.Count; x !=0; x--)
                     {
                         var y = Data[i].ReservationStatusNameEn;
@@ -201,9 +202,10 @@ namespace CytaRex.ViewModels.Common
                             default: Data[i].CaseColor = "#848a20"; break;
                         }
                         // One waiting-list request per queue row; only the first result's number
-                        // is used, so an empty reply throws and stops the loop.
+                        // is used, so an empty reply leaves the row without a waiting number.
                         Qwait = await UserServices.sharedHelper().Qwaiting(Data[i].QueuID, -1, true);
-                        Data[i].WaitNo = Qwait[0].WaitingNo;
+                        if (Qwait.Count > 0)
+                            Data[i].WaitNo = Qwait[0].WaitingNo;
                         i++;
 
                     }
