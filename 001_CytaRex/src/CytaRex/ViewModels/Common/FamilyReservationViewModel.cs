@@ -68,6 +68,7 @@ namespace CytaRex.ViewModels.Common
                 Data = await UserServices.sharedHelper().GetPatientQueue(ID.PatientID, true);
                 if (Data != null && Data.Count > 0)
                 {
+                    i = 0;
                     for (int x = Data.Count; x != 0; x--)
                     {
                         switch (Data[i].ReservationStatusNameEn)
@@ -115,7 +116,8 @@ namespace CytaRex.ViewModels.Common
                                 }
                         }
                         Qwait = await UserServices.sharedHelper().Qwaiting(Data[i].QueuID, ID.PatientID, true);
-                        Data[i].WaitNo = Qwait[0].WaitingNo;
+                        if (Qwait != null && Qwait.Count > 0)
+                            Data[i].WaitNo = Qwait[0].WaitingNo;
                         i++;
                     }
                 }
@@ -135,6 +137,7 @@ namespace CytaRex.ViewModels.Common
                 QueueData = await UserServices.sharedHelper().AllPatientQueue(ID.PatientID, true);
                 if (QueueData!=null && QueueData.Count > 0)
                 {
+                    a = 0;
                     for (int x = QueueData.Count; x != 0; x--)
                     {
                         switch (QueueData[a].ReservationStatusNameEn)
