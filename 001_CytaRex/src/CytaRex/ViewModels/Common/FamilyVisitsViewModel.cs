@@ -47,6 +47,10 @@ namespace CytaRex.ViewModels.Common
             {
                 ExceptionHandler.ExcCatch(ex);
             }
+            finally
+            {
+                LoadingFrameVisable = false;
+            }
         }
     }
 }
