@@ -44,6 +44,7 @@ namespace CytaRex.ViewModels.Common
                 Data = await UserServices.sharedHelper().AllPatientQueue(-1, true);
                 if (Data != null && Data.Count > 0)
                 {
+                    i = 0;
                     for (int x = Data.Count; x != 0; x--)
                     {
                         switch (Data[i].ReservationStatusNameEn)
