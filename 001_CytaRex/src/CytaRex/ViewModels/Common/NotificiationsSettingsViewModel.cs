@@ -36,6 +36,7 @@ namespace CytaRex.ViewModels.Common
             }
             catch (Exception ex)
             {
+                IsLoading = false;
                 ExceptionHandler.ExcCatch(ex);
             }
         }
