@@ -222,6 +222,8 @@ namespace CytaRex.ViewModels.Common
                     {
                         DeptID_picker = GetCDepartment[selectedIndex].Key;
                         selectedIndex1 = -1;
+                        DocId_picker = 0;
+                        OnPropertyChanged("selectedIndex1");
                         if (DeptID_picker > 0)
                         {
                             getClinicDoctorsList(DeptID_picker);
@@ -245,6 +247,13 @@ namespace CytaRex.ViewModels.Common
                 try
                 {
                     _selectedIndex1 = value;
+                    // Any doctor change clears the date and time chosen before it.
+                    selectedIndex2 = -1;
+                    Date_picker = "";
+                    QueuID_picker = 0;
+                    Slot_Number = 0;
+                    selectedTimeIndex = 0;
+                    OnPropertyChanged("selectedIndex2");
                     if (selectedIndex1 > 0)
                     {
                         DocId_picker = GetCDoctors[selectedIndex1].ServiceProviderID;
@@ -282,12 +291,15 @@ namespace CytaRex.ViewModels.Common
                     _selectedIndex2 = value;
                     if (selectedIndex2 > 0)
                     {
-                        // The date and queue are cleared, and the time picker reset, before the
+                        // The date and queue are cleared, and the time pickers reset, before the
                         // new date is read. This way, if indexing throws, no time from the
                         // previous date stays selected.
                         Date_picker = "";
                         QueuID_picker = 0;
                         selectedIndex3 = -1;
+                        selectedIndex5 = -1;
+                        Slot_Number = 0;
+                        selectedTimeIndex = 0;
                         Date_picker = GetDoctorScheduleF[selectedIndex2].theDay;
                         DateHandler();
 
@@ -605,10 +617,10 @@ namespace CytaRex.ViewModels.Common
                 // selectedIndex5.
                 if (GetSlotAvailabilityTemp.Count > 1)
                 {
-                    // The past-time filter applies only when inDate equals currentDate, which is
-                    // tomorrow's date (see the constructor). A booking for today never reaches
-                    // this method, because the date window starts tomorrow.
-                    if (currentDate == inDate)
+                    // The past-time filter applies only when inDate is today's date. A booking
+                    // for today never reaches this method, because the date window starts
+                    // tomorrow.
+                    if (DateTime.Today.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) == inDate)
                     {
                         GetSlotAvailability = new List<SlotTime>(GetSlotAvailabilityTemp.Where(x => x.From.CompareTo(currentTime) > 0 && x.Status == true));
                     }
@@ -640,7 +652,7 @@ namespace CytaRex.ViewModels.Common
             LoadingFrameVisable = true;
             try
             {
-                _resevWalkin = new WalkinReservation();
+                _resevWalkin = null;
                 _resevWalkin = await UserServices.sharedHelper().ResevWalkinResponse(PaitentID, QueuID);
             }
             catch (Exception ex)
@@ -837,11 +849,11 @@ namespace CytaRex.ViewModels.Common
                                         if (action == true)
                                         {
                                             await ResevWalkin(selectedIndex4.PatientID, QueuID_picker);
-                                            // If the walk-in call failed, _resevWalkin may be
-                                            // null. In that case the new default object is used so
-                                            // the switch does not throw.
+                                            // If the walk-in call failed, _resevWalkin is null.
+                                            // In that case the failed-booking message is shown
+                                            // and the switch does not throw.
                                             WalkinData = _resevWalkin ?? WalkinData;
-                                            switch (WalkinData.Result)
+                                            switch (_resevWalkin == null ? 5 : WalkinData.Result)
                                             {
                                                 case 0:
                                                     await Application.Current.MainPage.DisplayAlert(LocalPatientReservation.LBLBookStatus, LocalPatientReservation.LBLBookedSuccess, Localization.Messages.Accept);
