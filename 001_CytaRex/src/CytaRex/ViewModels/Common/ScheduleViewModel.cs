@@ -277,7 +277,7 @@ namespace CytaRex.ViewModels.Common
         {
             try
             {
-                // IsLoading is set here but never cleared in this method, on success or on
+                // IsLoading is set here and cleared after the try, on success or on
                 // failure.
                 IsLoading = true;
                 var time = DateTime.Now.ToLocalTime();
@@ -384,6 +384,7 @@ namespace CytaRex.ViewModels.Common
             {
                 ExceptionHandler.ExcCatch(ex1);
             }
+            IsLoading = false;
         }
 
 #pragma warning disable CA1416
@@ -600,8 +601,8 @@ namespace CytaRex.ViewModels.Common
                     // null.
                     if (students[0].STUDENT_NAME == null)
                         return null;
-                    // IsLoading is reset only on this path. The null returns and the catch leave
-                    // it set to true.
+                    // IsLoading is reset here, and the finally block also clears it for the null
+                    // returns and the catch.
                     IsLoading = false;
                     return students;
                 }
@@ -611,6 +612,10 @@ namespace CytaRex.ViewModels.Common
             {
                 ExceptionHandler.ExcCatch(exception);
                 return null;
+            }
+            finally
+            {
+                IsLoading = false;
             }
 }
 #endregion
