@@ -105,8 +105,8 @@ namespace CytaRex.ViewModels.Common
                         
                         IsLoading = true;
                         result = await DoctorServ.sharedHelper().SendMsgToStudent(DOCTOR_ID, STUDENT_ID, CRN, TERM, msgText, num.ToString() + "");
-                        // IsLoading is cleared only when the await completes; if the call throws,
-                        // the catch leaves it true.
+                        // IsLoading is cleared when the await completes; if the call throws,
+                        // the catch clears it.
                         IsLoading = false;
                     }
                     else
@@ -140,6 +140,7 @@ namespace CytaRex.ViewModels.Common
             }
             catch (Exception e)
             {
+                IsLoading = false;
                 ExceptionHandler.ExcCatch(e);
                 return false;
             }
@@ -237,6 +238,7 @@ namespace CytaRex.ViewModels.Common
             }
             catch (Exception e)
             {
+                IsLoading = false;
                 ExceptionHandler.ExcCatch(e);
                 return false;
             }
