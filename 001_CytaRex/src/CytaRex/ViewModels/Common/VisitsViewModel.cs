@@ -59,13 +59,13 @@ namespace CytaRex.ViewModels.Common
             try
             {
                 LoadingFrameVisable = true;
-                // If this throws, LoadingFrameVisable stays true because the catch does not reset
-                // it.
+                // If this throws, the catch resets LoadingFrameVisable.
                 Data = await UserServices.sharedHelper().GetPatientVisits(-1, true);
                 LoadingFrameVisable = false;
             }
             catch (Exception e)
             {
+                LoadingFrameVisable = false;
                 ExceptionHandler.ExcCatch(e);
             }
         }
