@@ -56,14 +56,22 @@ namespace CytaRex.ViewModels
         public async void GetData(string DEPT_CODE, string U_YEAR, string U_NO, string TRANS_NO, string TABLENAME, string DEPT_CODE1)
         {
             IsLoading = true;
-            ETransDetails = await EmployeeServiceHelper.sharedHelper().GetETransDetails(DEPT_CODE, U_YEAR, U_NO, TRANS_NO, TABLENAME);
-            ETransFiles = await EmployeeServiceHelper.sharedHelper().GetETransAttachments(DEPT_CODE1, U_YEAR, U_NO, TRANS_NO, TABLENAME);
-            eTransProcedure = await EmployeeServiceHelper.sharedHelper().GetETransProcedures();
-            foreach (var doc in ETransFiles)
+            try
             {
-                // Any run of whitespace becomes one space and the ends are trimmed, e.g. "  Report
-                // \n 2 " becomes "Report 2".
-                doc.ATTCH_NAME = Regex.Replace(doc.ATTCH_NAME, @"\s+", " ").Trim();
+                ETransDetails = await EmployeeServiceHelper.sharedHelper().GetETransDetails(DEPT_CODE, U_YEAR, U_NO, TRANS_NO, TABLENAME);
+                ETransFiles = await EmployeeServiceHelper.sharedHelper().GetETransAttachments(DEPT_CODE1, U_YEAR, U_NO, TRANS_NO, TABLENAME);
+                eTransProcedure = await EmployeeServiceHelper.sharedHelper().GetETransProcedures();
+                foreach (var doc in ETransFiles)
+                {
+                    // Any run of whitespace becomes one space and the ends are trimmed, e.g. "  Report
+                    // \n 2 " becomes "Report 2".
+                    doc.ATTCH_NAME = Regex.Replace(doc.ATTCH_NAME, @"\s+", " ").Trim();
+                }
+            }
+            catch (Exception)
+            {
+                IsLoading = false;
+                return;
             }
             IsLoading = false;
             // A handler must already be subscribed by now, since the event is invoked without a
@@ -84,7 +92,7 @@ namespace CytaRex.ViewModels
         {
             IsLoading = true;
             PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
-            result = await EmployeeServiceHelper.sharedHelper().DoETransReply(U_NO, TRANS_NO, U_YEAR, TABLENAME, Procedure_ID, DEPT_CODE, note);
+            result = await EmployeeServiceHelper.sharedHelper().DoETransReply(U_NO, TRANS_NO, U_YEAR, TABLENAME, Procedure_ID, DEPT_CODE, note11);
             handleResponse(result);
             IsLoading = false;
             PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
