@@ -287,13 +287,14 @@ namespace CytaRex.ViewModels.Employee
                 ETransFiles = await EmployeeServ.sharedHelper().GetETransAttachments(ETransaction.DEPT_CODE1, ETransaction.U_YEAR, ETransaction.U_NO, ETransaction.TRANS_NO, ETransaction.TABLENAME);
 
                 eTransProcedure = await EmployeeServ.sharedHelper().GetETransProcedures();
-                // IsLoading is reset only on success; a failed load leaves it true.
+                // IsLoading is reset here on success and in the handler below on failure.
                 IsLoading = false;
 
             }
 
             catch (Exception ex)
             {
+                IsLoading = false;
                 ExceptionHandler.ExcCatch(ex);
             }
 
@@ -418,7 +419,9 @@ namespace CytaRex.ViewModels.Employee
             }
             catch (Exception ex)
             {
+                IsLoading = false;
                 ExceptionHandler.ExcCatch(ex);
+                throw;
             }
 
         }
@@ -430,12 +433,11 @@ namespace CytaRex.ViewModels.Employee
             if (SelectedFile == null)
                 return;
 
-            // The download runs outside the try block, so its failures reach the command instead
-            // of this handler.
-            string localFileName = await DownloadPdfFileAsync();
-
             try
             {
+                // The download runs inside the try block, so its failures reach this handler.
+                string localFileName = await DownloadPdfFileAsync();
+
                 if (localFileName != null)
                 {
                     if (DeviceInfo.Platform == DevicePlatform.iOS)
@@ -507,11 +509,10 @@ namespace CytaRex.ViewModels.Employee
 
             string fileLocation = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), Filename);
 
-            // An existing file with the same name is reused without writing the new bytes, and
-            // IsLoading is left true on this path.
+            // An existing file with the same name is replaced by the newly downloaded bytes.
             if (File.Exists(fileLocation))
             {
-                return fileLocation;
+                File.Delete(fileLocation);
             }
 
             try
