@@ -171,8 +171,8 @@ namespace CytaRex.ViewModels.Employee
 
                 if (personalInfo == null || personalInfo.Count == 0)
                 {
-                    // CITY is set to a single space rather than left null because the save path
-                    // calls CITY.Trim() without a null check.
+                    // CITY is set to a single space rather than left null, which the save path
+                    // trims to an empty string.
                     personalInfo = new List<EmployeeInfoModel>() { new EmployeeInfoModel() { CITY = " " } };
                 }
 
@@ -258,10 +258,9 @@ namespace CytaRex.ViewModels.Employee
                 try
                 {
                     LoadingFrameVisable = true;
-                    // CITY is trimmed without a null check. Neighbourhood and street may be empty
-                    // and are sent as "".
+                    // City, neighbourhood and street may be empty and are sent as "".
                     bool response = await EmployeeServ.sharedHelper().EditPersonalInfo(
-                        personalInfo[0].CITY.Trim(),
+                        string.IsNullOrEmpty(personalInfo[0].CITY) ? "" : personalInfo[0].CITY.Trim(),
                         string.IsNullOrEmpty(personalInfo[0].NEIGHBORHOOD) ? "" : personalInfo[0].NEIGHBORHOOD.Trim(),
                         string.IsNullOrEmpty(personalInfo[0].STREET) ? "" : personalInfo[0].STREET.Trim(),
                         personalInfo[0].PHONENO.Trim(),
@@ -393,7 +392,7 @@ namespace CytaRex.ViewModels.Employee
 
         /// <summary>
         /// Returns the screen to read mode, saves personal details and then work details, and
-        /// finally reloads from the service.
+        /// finally reloads from the service. A failed check or save returns the screen to edit mode.
         /// </summary>
         async void DoneCommand()
         {
@@ -447,6 +446,14 @@ namespace CytaRex.ViewModels.Employee
                 else
                 {
                     Microsoft.AppCenter.Analytics.Analytics.TrackEvent("EmployeeInfo-View-SaveWorkInfo-Action");
+                }
+
+                if (!IsEnabledPersonal || !IsEnabledWork)
+                {
+                    // Keep the user's entries and stay in edit mode.
+                    EditPersonalCommand();
+                    LoadingFrameVisable = false;
+                    return;
                 }
 
                 // The reload is not awaited, so the loading flag cleared on the next line can be
