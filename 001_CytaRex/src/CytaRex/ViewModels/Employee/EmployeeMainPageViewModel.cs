@@ -75,10 +75,10 @@ namespace CytaRex.ViewModels.Employee
             {
                 try
                 {
-                    // The indexer on Properties throws when the key is absent, so a first launch
-                    // with no stored image falls into the catch and returns null. The default
-                    // image is stored only when the key exists with a null value.
-                    if (Application.Current.Properties["UserImage"] != null)
+                    // The indexer on Properties throws when the key is absent, so the key is
+                    // checked first. The default image is stored when the key is absent or
+                    // holds a null value.
+                    if (Application.Current.Properties.ContainsKey("UserImage") && Application.Current.Properties["UserImage"] != null)
                         return (ImageSource)Application.Current.Properties["UserImage"];
                     else
                     {
