@@ -200,9 +200,8 @@ namespace CytaRex.ViewModels
                 try
                 {
                     IsLoading = true;
-                    // CITY is trimmed without a null check, unlike NEIGHBORHOOD and STREET, so a
-                    // null city throws and ends in the network error alert.
-                    var isAlowedToEdit = await EmployeeServiceHelper.sharedHelper().EditPersonalInfo(personalInfo[0].CITY.Trim()
+                    // CITY, NEIGHBORHOOD and STREET are sent as empty strings when missing.
+                    var isAlowedToEdit = await EmployeeServiceHelper.sharedHelper().EditPersonalInfo(string.IsNullOrEmpty(personalInfo[0].CITY) ? "" : personalInfo[0].CITY.Trim()
                         , string.IsNullOrEmpty(personalInfo[0].NEIGHBORHOOD)?"":personalInfo[0].NEIGHBORHOOD.Trim()
                         , string.IsNullOrEmpty(personalInfo[0].STREET) ? "" : personalInfo[0].STREET.Trim(), personalInfo[0].PHONENO.Trim()
                         , personalInfo[0].MOBILENO.Trim(), personalInfo[0].ALTEMAIL.Trim());
@@ -258,9 +257,8 @@ namespace CytaRex.ViewModels
                 }
             }
 
-            // EMAIL is trimmed before the empty check, so a null e-mail throws here, outside the
-            // try, rather than showing the required alert.
-            if (string.IsNullOrEmpty(workInfo[0].EMAIL.Trim()))
+            // EMAIL is checked for null before it is trimmed.
+            if (string.IsNullOrEmpty(workInfo[0].EMAIL?.Trim()))
             {
                 fireAlert("", LocalEmployeeInfo.AlertRequiredEmail);
                 return false;
@@ -280,8 +278,12 @@ namespace CytaRex.ViewModels
                 IsLoading = false;
 
 
-                // Returns true whenever the call does not throw, whatever the service answered.
-                return true;
+                // Returns the service's answer; a refusal is shown like a network failure.
+                if (!isAlowedToEdit)
+                {
+                    fireAlert("", Messages.NetworkError);
+                }
+                return isAlowedToEdit;
             }
             catch(Exception ex)
             {
