@@ -263,7 +263,7 @@ namespace CytaRex.ViewModels
                 // Each row is 45 units plus 10 of padding. For example, the 8 signed-in entries
                 // give 370 and the 9 signed-out entries give 415.
                 PublicListHeight = this.Services.Count * 45 + 10;
-                this.updateSideMenu();
+                this.updateSideMenu?.Invoke();
 
                 if (this.IsLoggedIn())
                 {
