@@ -27,9 +27,8 @@ namespace CytaRex.ViewModels
         }
 
         /// <summary>
-        /// Shared row cursor for every list pass in GetMassages. Each pass advances it once per row
-        /// and nothing shown here sets it back to zero, so a second load starts from wherever the
-        /// previous pass stopped.
+        /// Shared row cursor for every list pass in GetMassages. Each pass advances it once per row,
+        /// and GetMassages sets it back to zero at the start of every load.
         /// </summary>
         public int i { get; set; }
 
@@ -65,6 +64,7 @@ namespace CytaRex.ViewModels
         /// </summary>
         public async void GetMassages(string InboxType)
         {
+            i = 0;
             switch (InboxType)
             {
                 case "Inbox":
