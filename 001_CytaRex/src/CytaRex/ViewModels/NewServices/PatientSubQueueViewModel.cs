@@ -60,6 +60,7 @@ namespace CytaRex.ViewModels.NewServices
             {
                 // x only counts the passes, Data.Count of them. Entries are indexed through the i
                 // property, which advances once per pass.
+                i = 0;
                 for (int x = Data.Count; x != 0; x--)
                 {
                     // The status is matched on its exact text. A status with no case leaves
@@ -138,6 +139,7 @@ namespace CytaRex.ViewModels.NewServices
             {
                 // y only counts the passes. Entries are indexed through the a property, which
                 // advances once per pass.
+                a = 0;
                 for (int y = QueueData.Count; y != 0; y--)
                 {
                     // These earlier appointments get colours only. No wait numbers are fetched for
