@@ -93,9 +93,9 @@ namespace CytaRex.ViewModels
                 listItem.url = news[i].link;
                 listItem.desc = news[i].description;
                 listItem.imgURL = news[i].image;
-                // new Uri throws on a null or relative image address, which would stop the method
-                // before the loading overlay is dismissed.
-                listItem.imgURI = new Uri(news[i].image);
+                // A null or relative image address leaves imgURI null, so the method still reaches
+                // the point where the loading overlay is dismissed.
+                listItem.imgURI = Uri.TryCreate(news[i].image, UriKind.Absolute, out var imgUri) ? imgUri : null;
                 retItems.Add(listItem);
             }
             newsItems = retItems;
