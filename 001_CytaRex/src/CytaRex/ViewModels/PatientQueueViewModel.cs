@@ -29,6 +29,7 @@ namespace CytaRex.ViewModels
             {
                 // size only counts down Count passes. The row is addressed through i, which
                 // advances once per pass.
+                i = 0;
                 for (int size = Data.Count; size != 0; size--)
                 {
                     // The status text must match a case exactly, spelling included. Any other
