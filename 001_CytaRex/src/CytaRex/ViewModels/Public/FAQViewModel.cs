@@ -251,9 +251,8 @@ namespace CytaRex.ViewModels.Public
             try
             {
                 List<FAQModel> SiteQuestionsList = new List<FAQModel>();
-                // Index 0 is never loaded, so the first picker entry acts as a placeholder; -1 is
-                // also skipped.
-                if (selectedIndex > 0)
+                // -1 means nothing is selected and is skipped.
+                if (selectedIndex >= 0)
                 {
                     SiteQuestionsList = await PublicServ.sharedServices().ViewSiteQuestions(FAQPicker[selectedIndex].site_id.ToString());
                     foreach (FAQModel site in SiteQuestionsList)
@@ -311,7 +310,7 @@ namespace CytaRex.ViewModels.Public
                     await Application.Current.MainPage.DisplayAlert("", LocalInquires.AlertRequiredFields, "ok");
                     return;
                 }
-                if (!System.Text.RegularExpressions.Regex.Match(mail, @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$").Success)
+                if (!System.Text.RegularExpressions.Regex.Match(mail, @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$").Success)
                 {
                     await Application.Current.MainPage.DisplayAlert("", LocalInquires.AlertIncorrectEmail, "ok");
                     return;
