@@ -40,6 +40,8 @@ namespace CytaRex.ViewModels.Public
         /// </summary>
         public async void AutoLogin()
         {
+            try
+            {
 
             // Auto sign-in needs all three stored values: the trusted-device flag, the user name
             // and the password. If any of them is null, the user stays on this page.
@@ -51,6 +53,11 @@ namespace CytaRex.ViewModels.Public
                 // Navigates by route name, so an "AutoLogin" route must be registered with Shell
                 // before this runs.
                 await Shell.Current.GoToAsync("AutoLogin");
+            }
+            }
+            catch (Exception ex)
+            {
+                ExceptionHandler.ExcCatch(ex);
             }
 
         }
