@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using CytaRex.Models.Common;
 using CytaRex.Services.Academic.Doctor;
@@ -19,6 +20,7 @@ namespace CytaRex.ViewModels.Public
         private DataTemplate incomingDataTemplate;
         private DataTemplate outgoingDataTemplate;
         private String logedin_ID;
+        private static readonly ConditionalWeakTable<InboxMsgRepliesModel, object> formattedItems = new ConditionalWeakTable<InboxMsgRepliesModel, object>();
         public MessagesDetailsChatTemplateSelectorViewModel()
         {
             try
@@ -55,10 +57,13 @@ namespace CytaRex.ViewModels.Public
                 {
                     logedin_ID = Regex.Replace(DoctorServ.sharedHelper().docID.Trim(), @"\s+", " ").Trim();
                 }
-                // This rewrites Sent_Date on the model itself each time a template is chosen. Once
-                // it is in the local "g" format, a later InvariantCulture parse may fail and send
-                // the item to the catch, which returns null.
-                detailItem.Sent_Date = DateTime.Parse(detailItem.Sent_Date, CultureInfo.InvariantCulture).ToString("g");
+                // This rewrites Sent_Date on the model itself the first time a template is chosen
+                // for it. Later selections leave the already formatted value as it is.
+                if (!formattedItems.TryGetValue(detailItem, out _))
+                {
+                    detailItem.Sent_Date = DateTime.Parse(detailItem.Sent_Date, CultureInfo.InvariantCulture).ToString("g");
+                    formattedItems.Add(detailItem, new object());
+                }
 
                 var myTemplateType = _messageDetailsID.Equals(logedin_ID) ? outgoingDataTemplate : incomingDataTemplate;
 
