@@ -50,6 +50,8 @@ namespace CytaRex.ViewModels.Public
         private string _searchBarText;
         private bool _isBusy;
         Map peldador_map;
+        private Place _pickedBuiltInPlace;
+        private int _pickedBuiltInIconNumber;
         public string SearchBarText
         {
             get => _searchBarText;
@@ -277,7 +279,13 @@ namespace CytaRex.ViewModels.Public
                     {
                         if(places[i].IconNumber == 6)
                         {
-                            places.Remove(places[i]);
+                            var removedPlace = places[i];
+                            places.RemoveAt(i);
+                            if (removedPlace == _pickedBuiltInPlace)
+                            {
+                                removedPlace.IconNumber = _pickedBuiltInIconNumber;
+                                _pickedBuiltInPlace = null;
+                            }
                             break;
                         }
                     }
@@ -293,8 +301,9 @@ namespace CytaRex.ViewModels.Public
                         if (prediction.Position.Latitude != 0 && prediction.Position.Longitude != 0 )
                         {
                             // Setting IconNumber to 6 moves a built-in place out of its own
-                            // category. After the later removal it is no longer in places, so it
-                            // drops out of category filters and local search from then on.
+                            // category until the next pick, which restores its category.
+                            _pickedBuiltInPlace = prediction;
+                            _pickedBuiltInIconNumber = prediction.IconNumber;
                             prediction.IconNumber = 6;
                             peldador_map.MoveToRegion(MapSpan.FromCenterAndRadius(prediction.Position, Distance.FromMeters(100)));
                             // The same Place object is added again, so a built-in place can appear
