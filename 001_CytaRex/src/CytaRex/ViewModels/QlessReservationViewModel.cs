@@ -226,9 +226,9 @@ namespace CytaRex.ViewModels
                 String currentTime = DateTime.Now.Hour.ToString("00:", CultureInfo.InvariantCulture) + DateTime.Now.Minute.ToString("00:", CultureInfo.InvariantCulture) + DateTime.Now.Second.ToString("00", CultureInfo.InvariantCulture);
                 List<Models.Common.SlotTime> tempslot = await UserHelper.sharedHelper().GetSlotTime(drID, inDate, deptID);
 
-                // Past slots are dropped only when the chosen day is tomorrow, the earliest
-                // bookable day, by comparing against today's clock time.
-                if (currentDate == inDate)
+                // Past slots are dropped only when the chosen day is today, by comparing
+                // against the current clock time.
+                if (DateTime.Today.ToString(@"yyyy-MM-dd", CultureInfo.InvariantCulture) == inDate)
                 {
                     this.GetSlotAvailability = new List<Models.Common.SlotTime>(tempslot.Where(x => x.From.CompareTo(currentTime) > 0 && x.Status == true));
                 }
