@@ -32,7 +32,14 @@ namespace CytaRex.ViewModels
         {
            
 
-            fileinfo  =  await UserHelper.sharedHelper().CPatientInfo();
+            try
+            {
+                fileinfo  =  await UserHelper.sharedHelper().CPatientInfo();
+            }
+            catch (Exception)
+            {
+                return;
+            }
             if (fileinfo == false)
             {
                 NoFile = true;
@@ -58,6 +65,8 @@ namespace CytaRex.ViewModels
         {
             IsLoading = true;
             PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
+            try
+            {
             Data = await UserHelper.sharedHelper().GetPatientQueue(-1,true);
             
 
@@ -66,6 +75,7 @@ namespace CytaRex.ViewModels
             {
                 // size only counts Count passes. The row is addressed through i, which advances
                 // once per pass.
+                i = 0;
                 for (int size = Data.Count; size != 0; size--)
                 {
                     // Status text must match a case exactly. Unmatched values keep the item's
@@ -120,6 +130,12 @@ namespace CytaRex.ViewModels
                 IsEmpty = true;
                 PropertyChanged.Invoke(this, new PropertyChangedEventArgs("Text"));
                 PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsEmpty"));
+                IsLoading = false;
+                PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
+            }
+            }
+            catch (Exception)
+            {
                 IsLoading = false;
                 PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
             }
