@@ -22,9 +22,16 @@ namespace CytaRex.ViewModels
         public async void GetData(string termCode, string itemCode)
         {
             IsLoading = true;
-            // No try/catch here: a failing call skips resetting IsLoading and raising
-            // DataIsFilled.
-            CourseAttendance = await StudentServicesHelper.sharedHelper().GetStudentCourseAttendance( termCode,  itemCode);
+            // A failing call resets IsLoading but does not raise DataIsFilled.
+            try
+            {
+                CourseAttendance = await StudentServicesHelper.sharedHelper().GetStudentCourseAttendance( termCode,  itemCode);
+            }
+            catch (Exception)
+            {
+                IsLoading = false;
+                return;
+            }
             IsLoading = false;
             DataIsFilled();
         }
