@@ -24,7 +24,14 @@ namespace CytaRex.ViewModels
         {
             // The busy state is set without a notice, so bindings see it only when it is cleared.
             IsLoading = true;
-            Data = await UserHelper.sharedHelper().GetPatientVisits(-1, true);
+            try
+            {
+                Data = await UserHelper.sharedHelper().GetPatientVisits(-1, true);
+            }
+            catch (Exception)
+            {
+                Data = null;
+            }
             // Null and empty both show the no-previous-appointment text instead of Data.
             if (Data == null || Data.Count == 0)
 
@@ -32,18 +39,18 @@ namespace CytaRex.ViewModels
 
                 Text = LocalQless.AlertNoPrevAppiont;
                 IsEmpty = true;
-                PropertyChanged.Invoke(this, new PropertyChangedEventArgs("Text"));
-                PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsEmpty"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Text"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("IsEmpty"));
                 IsLoading = false;
-                PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
 
             }
             else
             {
 
-                PropertyChanged.Invoke(this, new PropertyChangedEventArgs("Data"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Data"));
                 IsLoading = false;
-                PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
 
             }
 
