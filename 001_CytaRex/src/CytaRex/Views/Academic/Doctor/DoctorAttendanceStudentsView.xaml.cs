@@ -103,10 +103,11 @@ namespace CytaRex.Views.Academic.Doctor
 
                 IReadOnlyList<Object> list = e.CurrentSelection;
 
-                // Only the last item of the current selection is added, so each tap appends the
-                // student just picked. Deselecting a student does not remove it from
-                // selectedStudentList.
-                DoctorAttendanceStudentViewModel.selectedStudentList.Add(list.LastOrDefault());
+                // selectedStudentList is rebuilt from the current selection on each change, so a
+                // deselected student is removed from it and no student appears twice.
+                DoctorAttendanceStudentViewModel.selectedStudentList.Clear();
+                foreach (var item in list)
+                    DoctorAttendanceStudentViewModel.selectedStudentList.Add(item);
 
                 presentLabel.IsVisible = true;
                 absentLabel.IsVisible = true;
