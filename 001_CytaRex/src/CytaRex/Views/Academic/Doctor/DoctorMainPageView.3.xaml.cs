@@ -14,7 +14,7 @@ namespace CytaRex.Views.Academic.Doctor
         {
             try
             {
-                student = sender as CytaRex.Models.Academic.Student.SectionStudent;
+                student = e.CurrentSelection.FirstOrDefault() as CytaRex.Models.Academic.Student.SectionStudent;
                 // When the selection is cleared, FirstOrDefault returns null, so this line throws
                 // and the exception reaches the shared handler below, leaving StudentID and
                 // StudentName unchanged.
