@@ -137,6 +137,7 @@ namespace CytaRex.Views.Academic.Student
             }
             catch (Exception ex)
             {
+                LoadingIndicatorFrame.IsVisible = false;
                 ExceptionHandler.ExcCatch(ex);
             }
         }
