@@ -74,8 +74,8 @@ namespace CytaRex.Views.Common
             {
                 indicatorFrame.IsVisible = true; LoginBtn.IsEnabled = false;
                 // An empty string means success; any other value is the error text shown in the
-                // alert. If Login throws, the catch below leaves the button disabled and the
-                // indicator visible.
+                // alert. If Login throws, the catch below hides the indicator and re-enables
+                // the button.
                 string result = await loginPageVM.Login();
                 indicatorFrame.IsVisible = false;
                 var LVM = new LoginPageViewModel();
@@ -101,6 +101,7 @@ namespace CytaRex.Views.Common
             }
             catch (Exception ex)
             {
+                indicatorFrame.IsVisible = false; LoginBtn.IsEnabled = true;
                 ExceptionHandler.ExcCatch(ex);
             }
         }
