@@ -196,6 +196,8 @@ namespace CytaRex.Views.Common
             }
             catch (Exception ex)
             {
+                SendButton.IsEnabled = true;
+                LoadingIndicatorFrame.IsVisible = false;
                 ExceptionHandler.ExcCatch(ex);
             }
         }
