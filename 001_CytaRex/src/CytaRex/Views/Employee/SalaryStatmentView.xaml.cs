@@ -69,8 +69,9 @@ namespace CytaRex.Views.Employee
             }
             catch (Exception exc)
             {
-                // An exception thrown by SubmitSalary lands here with the loading overlay still
-                // showing.
+                // An exception thrown by SubmitSalary lands here; the loading overlay is hidden
+                // so the form can be used again.
+                isLoading.IsVisible = false;
                 ExceptionHandler.ExcCatch(exc);
             }
         }
