@@ -82,14 +82,20 @@ namespace Xamarin.Essentials
 
     public struct DisplayInfo
     {
-        public DisplayInfo(double height) => Height = height;
+        public DisplayInfo(double height, double density)
+        {
+            Height = height;
+            Density = density;
+        }
 
         public double Height { get; }
+
+        public double Density { get; }
     }
 
     public static class DeviceDisplay
     {
-        public static DisplayInfo MainDisplayInfo => new DisplayInfo(2400);
+        public static DisplayInfo MainDisplayInfo => new DisplayInfo(2400, 2.625);
     }
 
     public enum AppTheme { Light, Dark }

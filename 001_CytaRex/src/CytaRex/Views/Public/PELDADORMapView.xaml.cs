@@ -84,10 +84,10 @@ namespace CytaRex.Views.Public
 
         private void HandleTheBottomsheet()
         {
-            // The open height is a quarter of MainDisplayInfo.Height, which is in pixels, not
-            // device-independent units; for example 2400 px gives a 600-unit sheet.
+            // The open height is a quarter of MainDisplayInfo.Height, converted from pixels to
+            // device-independent units by dividing by Density.
             var displayInfo = DeviceDisplay.MainDisplayInfo;
-            double height = displayInfo.Height;
+            double height = displayInfo.Height / displayInfo.Density;
 
             try
             {
