@@ -62,6 +62,7 @@ namespace CytaRex.Views.Public
             }
             catch (Exception ex)
             {
+                indicatorFrame.IsVisible = false;
                 ExceptionHandler.ExcCatch(ex);
             }
         }
