@@ -495,6 +495,7 @@ namespace PELDADOR.Forms
 
         private void DeleteBtn_OnTapped(object sender, EventArgs e)
         {
+            marsadViewModel.fileTitle = null;
             ImageCntnr.IsVisible = false;
             UploadCntnr.IsVisible = true;
         }
