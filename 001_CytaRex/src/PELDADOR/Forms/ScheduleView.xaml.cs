@@ -243,9 +243,10 @@ namespace PELDADOR.Forms
         /// </summary>
         public ScheduleView(IFormNavigation navigationInterface, int type)
         {
+            InitializeComponent();
             this.type = type;
             scheduleViewModel = new ScheduleViewModel();
-            
+            BindingContext = scheduleViewModel;
             iNavigation = navigationInterface;
             commonInit();
         }
@@ -603,7 +604,7 @@ namespace PELDADOR.Forms
            
             try
             {
-                if (!(defaultsInterface.GetValueForKey("ScheduleSwitch").Equals("true")) || !(defaultsInterface.GetValueForKey("ScheduleSwitch").Equals("1")))
+                if (!Equals(defaultsInterface.GetValueForKey("ScheduleSwitch"), "true") || !Equals(defaultsInterface.GetValueForKey("ScheduleSwitch"), "1"))
                 {
                     if (ScheduleSwitch.IsToggled)
                     {
