@@ -110,7 +110,7 @@ namespace PELDADOR.Forms
         {
             base.OnBindingContextChanged();
 
-            if (BindingContext == null)
+            if (((ViewCell)sender).BindingContext == null)
                 return;
 
 
@@ -131,7 +131,8 @@ namespace PELDADOR.Forms
                     string msg_id = Msg_items.Msg_ID.ToString();
                     sentInboxViewModel.ArchiveMsgs(msg_id, Msg_items.Msg_Type, isArchive);
                 };
-                // Each context change adds another Archive entry to the same cell.
+                // Each context change replaces the cell's Archive entry with one for the new message.
+                viewCell.ContextActions.Clear();
                 viewCell.ContextActions.Add(actionArchive);
             }
             
