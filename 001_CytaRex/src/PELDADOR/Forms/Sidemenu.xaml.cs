@@ -99,6 +99,7 @@ namespace PELDADOR.Forms
 
                         XamarinApplication.MDPage.Detail = new NavigationPage(new MainView());
                         XamarinApplication.MDPage.IsPresented = false;
+                        return;
                     }
                     else
                     {
