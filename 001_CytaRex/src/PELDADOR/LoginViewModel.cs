@@ -115,6 +115,7 @@ namespace PELDADOR
                 {
                     Microsoft.AppCenter.Crashes.Crashes.TrackError(ex);
                     IsLoading = false;
+                    this.dismissLoading();
                     this.fireAlert("", Messages.NetworkError);
                 }
             }
