@@ -151,7 +151,13 @@ namespace CytaRex
             LoadingPopUp.IsVisible = true;
             // The employee lists must finish loading before navigation, because ETransEmployeeList
             // receives them in its constructor.
-            await vm.getEmployeeList(eTransaction.DEPT_CODE1, eTransaction.SECT_CODE1);
+            try {
+                await vm.getEmployeeList(eTransaction.DEPT_CODE1, eTransaction.SECT_CODE1);
+            } catch (Exception) {
+                LoadingPopUp.IsVisible = false;
+                await DisplayAlert(Localization.Employee.LocalETransDetails.LBLAlert, Localization.Messages.NetworkError, "OK");
+                return;
+            }
 
             await Navigation.PushAsync(
                 new ETransEmployeeList(  vm.EmployeeList, vm.magersList, vm.magers_AllEmployeeList, eTransaction, selectedeTransProcedure));
