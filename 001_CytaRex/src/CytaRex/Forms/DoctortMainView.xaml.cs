@@ -101,7 +101,7 @@ namespace CytaRex.Forms
             {
                 if (i == 0) {
                     lbl.Text = news[i].title;
-                    newsImg.Source = ImageSource.FromUri(new Uri(news[i].image));
+                    newsImg.Source = (Uri.TryCreate(news[i].image, UriKind.Absolute, out var imgUri) ? ImageSource.FromUri(imgUri) : null);
                     // Each filled slot renames the same activityIndicator, so its accessible name
                     // ends up as the title of the last slot filled.
                     AutomationProperties.SetIsInAccessibleTree(activityIndicator, true);
@@ -110,14 +110,14 @@ namespace CytaRex.Forms
                 else if (i ==1)
                 {
                     lbl1.Text = news[i].title;
-                    newsImg1.Source = ImageSource.FromUri(new Uri(news[i].image));
+                    newsImg1.Source = (Uri.TryCreate(news[i].image, UriKind.Absolute, out var imgUri) ? ImageSource.FromUri(imgUri) : null);
                     AutomationProperties.SetIsInAccessibleTree(activityIndicator, true);
                     AutomationProperties.SetName(activityIndicator, news[1].title);
                 }
                 else if (i == 2)
                 {
                     lbl2.Text = news[i].title;
-                    newsImg2.Source = ImageSource.FromUri(new Uri(news[i].image));
+                    newsImg2.Source = (Uri.TryCreate(news[i].image, UriKind.Absolute, out var imgUri) ? ImageSource.FromUri(imgUri) : null);
                     AutomationProperties.SetIsInAccessibleTree(activityIndicator, true);
                     AutomationProperties.SetName(activityIndicator, news[2].title);
                 }
