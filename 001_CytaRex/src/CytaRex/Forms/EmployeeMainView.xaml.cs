@@ -62,17 +62,17 @@ namespace CytaRex.Forms
                 if (i == 0)
                 {
                     lbl.Text = news[i].title;
-                    newsImg.Source = ImageSource.FromUri(new Uri(news[i].image));
+                    newsImg.Source = (Uri.TryCreate(news[i].image, UriKind.Absolute, out var imgUri) ? ImageSource.FromUri(imgUri) : null);
                 }
                 else if (i == 1)
                 {
                     lbl1.Text = news[i].title;
-                    newsImg1.Source = ImageSource.FromUri(new Uri(news[i].image));
+                    newsImg1.Source = (Uri.TryCreate(news[i].image, UriKind.Absolute, out var imgUri) ? ImageSource.FromUri(imgUri) : null);
                 }
                 else if (i == 2)
                 {
                     lbl2.Text = news[i].title;
-                    newsImg2.Source = ImageSource.FromUri(new Uri(news[i].image));
+                    newsImg2.Source = (Uri.TryCreate(news[i].image, UriKind.Absolute, out var imgUri) ? ImageSource.FromUri(imgUri) : null);
                 }
             }
 
