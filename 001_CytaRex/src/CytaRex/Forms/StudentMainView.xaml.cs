@@ -70,22 +70,21 @@ namespace CytaRex.Forms
         if (i == 0)
         {
           lbl.Text = posts[i].title;
-          // Throws if the image string isn't an absolute URI.
-          newsImg.Source = ImageSource.FromUri(new Uri(posts[i].image));
+          newsImg.Source = (Uri.TryCreate(posts[i].image, UriKind.Absolute, out var imgUri) ? ImageSource.FromUri(imgUri) : null);
           AutomationProperties.SetIsInAccessibleTree(activityIndicator, true);
           AutomationProperties.SetName(activityIndicator, posts[0].title);
         }
         else if (i == 1)
         {
           lbl1.Text = posts[i].title;
-          newsImg1.Source = ImageSource.FromUri(new Uri(posts[i].image));
+          newsImg1.Source = (Uri.TryCreate(posts[i].image, UriKind.Absolute, out var imgUri) ? ImageSource.FromUri(imgUri) : null);
           AutomationProperties.SetIsInAccessibleTree(activityIndicator, true);
           AutomationProperties.SetName(activityIndicator, posts[1].title);
         }
         else if (i == 2)
         {
           lbl2.Text = posts[i].title;
-          newsImg2.Source = ImageSource.FromUri(new Uri(posts[i].image));
+          newsImg2.Source = (Uri.TryCreate(posts[i].image, UriKind.Absolute, out var imgUri) ? ImageSource.FromUri(imgUri) : null);
           AutomationProperties.SetIsInAccessibleTree(activityIndicator, true);
           AutomationProperties.SetName(activityIndicator, posts[2].title);
         }
