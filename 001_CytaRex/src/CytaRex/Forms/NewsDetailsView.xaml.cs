@@ -25,9 +25,8 @@ namespace CytaRex.Forms
         /// </summary>
         public void SetModel(NewsListViewModel.ListItem listItem)
         {
-            // imgURL must be an absolute URI string, or the Uri constructor throws before the view
-            // model is created.
-            this.Img.Source = ImageSource.FromUri(new Uri(listItem.imgURL));
+            // A null or relative imgURL leaves the image empty, so the view model is still created.
+            this.Img.Source = Uri.TryCreate(listItem.imgURL, UriKind.Absolute, out var imgUri) ? ImageSource.FromUri(imgUri) : null;
             
             viewModel = new NewsDetailsViewModel(listItem.url);
             viewModel.dataChangedEvent += (String text) => 
