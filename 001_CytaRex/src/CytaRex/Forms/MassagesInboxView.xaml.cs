@@ -51,7 +51,7 @@ namespace CytaRex.Forms
         {
             base.OnBindingContextChanged();
 
-            if (BindingContext == null)
+            if (((ViewCell)sender).BindingContext == null)
                 return;
             var viewCell = (ViewCell)sender;
             // Only the "Inbox" type gets an Archive context action.
@@ -82,6 +82,7 @@ namespace CytaRex.Forms
                         this.fireAlert("", CytaRex.Localization.Messages.NetworkError);
                     }
                 };
+                viewCell.ContextActions.Clear();
                 viewCell.ContextActions.Add(Archive);
             }
         }
