@@ -110,7 +110,7 @@ namespace PELDADOR.Forms
         void OnBindingContextChanged(object sender, EventArgs e)
         {
             base.OnBindingContextChanged();
-            if (BindingContext == null)
+            if (((ViewCell)sender).BindingContext == null)
             { return; }
             
             var cell = (ViewCell)sender;
@@ -123,6 +123,7 @@ namespace PELDADOR.Forms
                     string id = Msg_items.Msg_ID.ToString();
                     inboxViewModel.ArchiveMsgs(id, Msg_items.Msg_Type, isArchive);
                 };
+                cell.ContextActions.Clear();
                 cell.ContextActions.Add(archive);
             }
         }
