@@ -135,12 +135,11 @@ namespace CytaRex
                         await EmployeeServiceHelper.sharedHelper().GetDoctorSchedule();
 
                     // A reply whose first entry has MSG set carries a message instead of classes;
-                    // both checks index element 0, so an empty list throws and lands in the catch
-                    // below.
-                    if (doctorScheduleItems != null && doctorScheduleItems[0].MSG == null)
+                    // an empty list carries no message and is taken as no classes.
+                    if (doctorScheduleItems != null && (!doctorScheduleItems.Any() || doctorScheduleItems[0].MSG == null))
                         scheduleItems = doctorScheduleItems.Cast<Schedule>().ToList();
 
-                    if (doctorScheduleItems[0].MSG != null)
+                    if (doctorScheduleItems.Any() && doctorScheduleItems[0].MSG != null)
                     {
                         fireAlert("", doctorScheduleItems[0].MSG != null ? doctorScheduleItems[0].MSG.ToString() : "");
                     }
@@ -152,7 +151,7 @@ namespace CytaRex
                     
                     if (studentScheduleItems != null)
                     {
-                        if (studentScheduleItems[0].MSG != null)
+                        if (studentScheduleItems.Any() && studentScheduleItems[0].MSG != null)
                         {
                             fireAlert("", studentScheduleItems[0].MSG != null ? studentScheduleItems[0].MSG.ToString() : "");
                         }
