@@ -145,9 +145,8 @@ namespace CytaRex.ViewModels.Common
                 {
                     var result =await EmployeeServ.sharedHelper().GetDoctorSchedule();
                     // A non-null MSG on the first row marks a message response rather than
-                    // schedule data. An empty list makes result[0] throw, the catch handles it,
-                    // and the method returns an empty collection instead of null.
-                    if (result != null && result[0].MSG == null)
+                    // schedule data. An empty list is taken as a schedule with no classes.
+                    if (result != null && (!result.Any() || result[0].MSG == null))
                         scheduleItems = result.Cast<Schedule>().ToList();
                 }
 
@@ -161,7 +160,7 @@ namespace CytaRex.ViewModels.Common
                         var result = rootStudentSchedule.StudentSchedule;
 
 
-                        if (result != null && result[0].MSG == null)
+                        if (result != null && (!result.Any() || result[0].MSG == null))
                     scheduleItems = result.Cast<Schedule>().ToList();
                 }
                 if (scheduleItems == null)
