@@ -141,7 +141,7 @@ namespace CytaRex.Services.Common
                         if (result.Contains("true"))
                         {  
                             returnDic = await GetUserType(userName);
-                            if (returnDic != null)
+                            if (returnDic != null && returnDic.ContainsKey("UserType"))
                             {
                                 int user_type = int.Parse(returnDic["UserType"]);
                                 string UserName = returnDic["userName"];
@@ -216,7 +216,7 @@ namespace CytaRex.Services.Common
                     {
                         userName = userLogin;
                         returnDic = await GetUserType(userName);
-                        if (returnDic != null)
+                        if (returnDic != null && returnDic.ContainsKey("UserType"))
                         {
                             int user_type = int.Parse(returnDic["UserType"]);
                             string UserName = returnDic["userName"];
