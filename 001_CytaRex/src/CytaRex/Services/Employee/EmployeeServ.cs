@@ -682,7 +682,7 @@ namespace CytaRex.Services.Employee
             }
         }
         /// <summary>
-        /// Success means the response contains the character "1" anywhere in its text.
+        /// Success means the response, once unwrapped from the XML envelope, contains the character "1".
         /// </summary>
         public async Task<Boolean> SubmitSalary(string email, string toWhom)
         {
@@ -692,7 +692,7 @@ namespace CytaRex.Services.Employee
                 ServiceURL = ServiceUrls.PELDADORSubmitSalaryRequest;
                 parameters = "Email=" + FormValue(email) + "&ToWhom=" + FormValue(toWhom) + "&Pass=" + PASS;
                 var res = await NetworkService.sharedService().POST2(ServiceURL, parameters);
-                return res.Contains("1");
+                return getJSON(res).Contains("1");
             }
             catch (Exception ex)
             {
