@@ -189,7 +189,7 @@ namespace CytaRex.ViewModels
                 fireAlert("", LocalEmployeeInfo.AlertRequiredEmail);
                 return false;
             }
-            if (!Regex.Match(personalInfo[0].ALTEMAIL, @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$").Success)
+            if (!Regex.Match(personalInfo[0].ALTEMAIL, @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$").Success)
             {
                 fireAlert("", LocalEmployeeInfo.AlertIncorrectEmail);
                 return false;
@@ -263,7 +263,7 @@ namespace CytaRex.ViewModels
                 fireAlert("", LocalEmployeeInfo.AlertRequiredEmail);
                 return false;
             }
-            if (!Regex.Match(workInfo[0].EMAIL.Trim(), @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$").Success)
+            if (!Regex.Match(workInfo[0].EMAIL.Trim(), @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$").Success)
             {
                 fireAlert("", LocalEmployeeInfo.AlertIncorrectEmail);
                 return false;
