@@ -248,7 +248,7 @@ namespace CytaRex.ViewModels.Employee
                     await Application.Current.MainPage.DisplayAlert("Error", Localization.Employee.LocalEmployeeInfo.AlertRequiredEmail, "Ok");
                     return false;
                 }
-                Match MatchPersonalEmail = Regex.Match(personalInfo[0].ALTEMAIL.Trim(), "^([\\w\\.\\-]+)@([\\w\\-]+)((\\.(\\w){2,3})+)$");
+                Match MatchPersonalEmail = Regex.Match(personalInfo[0].ALTEMAIL.Trim(), "^([\\w\\.\\-]+)@([\\w\\-]+)((\\.(\\w){2,})+)$");
                 if (!MatchPersonalEmail.Success)
                 {
                     await Application.Current.MainPage.DisplayAlert("Error", Localization.Employee.LocalEmployeeInfo.AlertIncorrectEmail, "Ok");
@@ -323,7 +323,7 @@ namespace CytaRex.ViewModels.Employee
                     await Application.Current.MainPage.DisplayAlert("Error", Localization.Employee.LocalEmployeeInfo.AlertRequiredEmail, "Ok");
                     return false;
                 }
-                Match MatchWorkEmail = Regex.Match(workInfo[0].EMAIL.Trim(), "^([\\w\\.\\-]+)@([\\w\\-]+)((\\.(\\w){2,3})+)$");
+                Match MatchWorkEmail = Regex.Match(workInfo[0].EMAIL.Trim(), "^([\\w\\.\\-]+)@([\\w\\-]+)((\\.(\\w){2,})+)$");
                 if (!MatchWorkEmail.Success)
                 {
                     await Application.Current.MainPage.DisplayAlert("Error", Localization.Employee.LocalEmployeeInfo.AlertIncorrectEmail, "Ok");
