@@ -37,7 +37,7 @@ namespace CytaRex.Views.Employee
                     return;
                 }
 
-                if (!System.Text.RegularExpressions.Regex.Match(Email1.Text, @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$").Success)
+                if (!System.Text.RegularExpressions.Regex.Match(Email1.Text, @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$").Success)
                 {
                     await DisplayAlert(" ", "الرجاء ادخال بريد الكتروني صحيح", "OK");
                     return;
