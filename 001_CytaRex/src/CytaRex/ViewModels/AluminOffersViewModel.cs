@@ -33,12 +33,14 @@ namespace CytaRex.ViewModels
             fillDateAsync();
         }
         /// <summary>
-        /// async void started from the constructor; exceptions here are not caught, and with no
-        /// offers only the empty-result flag is set.
+        /// async void started from the constructor; exceptions here are caught and clear the
+        /// busy state, and with no offers only the empty-result flag is set.
         /// </summary>
         public async void fillDateAsync()
         {
             
+            try
+            {
             IsLoading = true;
             graduateOffersList = await StudentServicesHelper.sharedHelper().ViewAllOffers();
             if (graduateOffersList == null || graduateOffersList.Count <= 0)
@@ -80,14 +82,22 @@ namespace CytaRex.ViewModels
                 }
                 IsLoading = false;
             }         
+            }
+            catch (Exception ex)
+            {
+                IsLoading = false;
+                CytaRex.Services.Common.ExceptionHandler.ExcCatch(ex);
+            }
             
         }
         /// <summary>
-        /// Null input gives a null image; invalid base64 throws FormatException. The bytes are
+        /// Null input or invalid base64 gives a null image. The bytes are
         /// decoded once, and each stream request wraps them in a new MemoryStream.
         /// </summary>
         public async Task<ImageSource> convertBytesToImage(string value)
         {
+            try
+            {
             ImageSource imageSource = null;
             if (value != null)
             {
@@ -95,6 +105,12 @@ namespace CytaRex.ViewModels
                 imageSource = ImageSource.FromStream(() => new MemoryStream(imageBytes));
             }
             return imageSource;
+            }
+            catch (Exception ex)
+            {
+                CytaRex.Services.Common.ExceptionHandler.ExcCatch(ex);
+                return null;
+            }
         }
     }
 }
