@@ -204,7 +204,7 @@ namespace CytaRex.ViewModels.Common
                         // One waiting-list request per queue row; only the first result's number
                         // is used, so an empty reply leaves the row without a waiting number.
                         Qwait = await UserServices.sharedHelper().Qwaiting(Data[i].QueuID, -1, true);
-                        if (Qwait.Count > 0)
+                        if (Qwait != null && Qwait.Count > 0)
                             Data[i].WaitNo = Qwait[0].WaitingNo;
                         i++;
 
