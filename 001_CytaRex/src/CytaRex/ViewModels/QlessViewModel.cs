@@ -112,7 +112,8 @@ namespace CytaRex.ViewModels
                     // reservations cost six calls in all. Only the first entry's WaitingNo is
                     // used, and Qwait ends up holding the last reservation's result.
                     Qwait = await UserHelper.sharedHelper().Qwaiting(Data[i].QueuID, -1,true);
-                    Data[i].WaitNo = Qwait[0].WaitingNo;
+                    if (Qwait != null && Qwait.Count > 0)
+                        Data[i].WaitNo = Qwait[0].WaitingNo;
 
                     i++;
 
