@@ -55,6 +55,8 @@ namespace CytaRex.ViewModels.NewServices
             IsLoading = true;
             PropertyChanged(this, new PropertyChangedEventArgs("IsLoading"));
 
+            try
+            {
             Data = await UserHelper.sharedHelper().GetPatientQueue(PateintIDD, true);
             if (Data != null && Data.Count > 0)
             {
@@ -96,7 +98,8 @@ namespace CytaRex.ViewModels.NewServices
                         // the load time grows with the number of entries. Only the first returned
                         // item is read.
                         Qwait = await UserHelper.sharedHelper().Qwaiting(Data[i].QueuID, PateintIDD, true);
-                        Data[i].WaitNo = Qwait[0].WaitingNo;
+                        if (Qwait != null && Qwait.Count > 0)
+                            Data[i].WaitNo = Qwait[0].WaitingNo;
 
 
                     i++;
@@ -123,6 +126,12 @@ namespace CytaRex.ViewModels.NewServices
                 PropertyChanged(this, new PropertyChangedEventArgs("IsLoading"));
 
             }
+            }
+            catch (Exception)
+            {
+                IsLoading = false;
+                PropertyChanged(this, new PropertyChangedEventArgs("IsLoading"));
+            }
 
 
 
@@ -134,6 +143,8 @@ namespace CytaRex.ViewModels.NewServices
             IsLoading = true;
             PropertyChanged(this, new PropertyChangedEventArgs("IsLoading"));
 
+            try
+            {
             QueueData =await UserHelper.sharedHelper().AllPatientQueue(PateintIDD, true);
             if (QueueData != null && QueueData.Count > 0)
             {
@@ -188,6 +199,12 @@ namespace CytaRex.ViewModels.NewServices
                 IsLoading = false;
                 PropertyChanged(this, new PropertyChangedEventArgs("IsLoading"));
 
+            }
+            }
+            catch (Exception)
+            {
+                IsLoading = false;
+                PropertyChanged(this, new PropertyChangedEventArgs("IsLoading"));
             }
 
 
