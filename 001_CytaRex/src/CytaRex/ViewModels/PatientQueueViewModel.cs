@@ -24,6 +24,8 @@ namespace CytaRex.ViewModels
         {
             IsLoading = true;
             PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
+            try
+            {
             Data = await UserHelper.sharedHelper().AllPatientQueue(-1,true);
             if (Data != null && Data.Count > 0)
             {
@@ -80,6 +82,12 @@ namespace CytaRex.ViewModels
                 IsEmpty = true;
                 PropertyChanged.Invoke(this, new PropertyChangedEventArgs("Text"));
                 PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsEmpty"));
+                IsLoading = false;
+                PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
+            }
+            }
+            catch (Exception)
+            {
                 IsLoading = false;
                 PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
             }
