@@ -26,7 +26,14 @@ namespace CytaRex.ViewModels
             // The busy state is set without a change notice, so bindings see it only when it is
             // cleared below.
             IsLoading = true;
-            Data = await UserHelper.sharedHelper().GetPatientSub(true);
+            try
+            {
+                Data = await UserHelper.sharedHelper().GetPatientSub(true);
+            }
+            catch (Exception)
+            {
+                Data = null;
+            }
             // Null and empty are treated alike: the message and IsEmpty are shown and Data is not
             // announced.
             if (Data == null || Data.Count == 0)
@@ -35,18 +42,18 @@ namespace CytaRex.ViewModels
 
                 Text = LocalQless.AlertNosubPat;
                 IsEmpty = true;
-                PropertyChanged.Invoke(this, new PropertyChangedEventArgs("Text"));
-                PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsEmpty"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Text"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("IsEmpty"));
                 IsLoading = false;
-                PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
 
             }
             else
             {
 
-                PropertyChanged.Invoke(this, new PropertyChangedEventArgs("Data"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Data"));
                 IsLoading = false;
-                PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
 
             }
 
