@@ -25,8 +25,15 @@ namespace CytaRex.ViewModels
             // 0.
             int intvalue = System.Convert.ToInt32(Pateintid);
             IsLoading = true;
-            PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
-            Data = await UserHelper.sharedHelper().GetPatientVisits(intvalue, true);
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
+            try
+            {
+                Data = await UserHelper.sharedHelper().GetPatientVisits(intvalue, true);
+            }
+            catch (Exception)
+            {
+                Data = null;
+            }
             // Null and empty both show the no-previous-appointment text instead of Data.
             if (Data == null || Data.Count == 0)
 
@@ -34,18 +41,18 @@ namespace CytaRex.ViewModels
 
                 Text = LocalQless.AlertNoPrevAppiont;
                 IsEmpty = true;
-                PropertyChanged.Invoke(this, new PropertyChangedEventArgs("Text"));
-                PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsEmpty"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Text"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("IsEmpty"));
                 IsLoading = false;
-                PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
 
             }
             else
             {
 
-                PropertyChanged.Invoke(this, new PropertyChangedEventArgs("Data"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("Data"));
                 IsLoading = false;
-                PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
 
             }
         }
