@@ -60,11 +60,13 @@ namespace CytaRex.ViewModels
         /// <summary>
         /// The argument must be "Inbox", "Sent" or "arch". Any other value matches no case and
         /// leaves the list and the flags unchanged. This method is async void, so callers cannot
-        /// await it, and an exception thrown by a service call is not caught here.
+        /// await it; an exception thrown by a service call is caught here and clears IsLoading.
         /// </summary>
         public async void GetMassages(string InboxType)
         {
             i = 0;
+            try
+            {
             switch (InboxType)
             {
                 case "Inbox":
@@ -229,6 +231,12 @@ namespace CytaRex.ViewModels
                     IsLoading = false;
                     break;
 
+            }
+            }
+            catch (Exception e)
+            {
+                Crashes.TrackError(e);
+                IsLoading = false;
             }
 
         }
