@@ -252,7 +252,7 @@ namespace CytaRex.ViewModels
             {
                 IsLoading = true;
 
-                this._resevWalkin = new WalkinReservation();
+                this._resevWalkin = new WalkinReservation { Result = (int)BookResulte.QueueStatus };
                 this._resevWalkin = await UserHelper.sharedHelper().ResevWalkinResponse(PaitentID, QueuID);
 
                 IsLoading = false;
@@ -271,7 +271,7 @@ namespace CytaRex.ViewModels
             {
                 IsLoading = true;
 
-                this._resevSlot = new SlotReservation();
+                this._resevSlot = new SlotReservation { Result = (int)BookResulte.QueueStatus };
                 this._resevSlot = await UserHelper.sharedHelper().ResevSlotResponse(PaitentID, Slot_num, QueuID);
 
                 IsLoading = false;
