@@ -33,6 +33,8 @@ namespace CytaRex.ViewModels
         {
            
 
+            try
+            {
             IsLoading = true;
             responseArry = await StudentServicesHelper.sharedHelper().GetFinanceTransactions();
             // The busy state is cleared before the list is announced.
@@ -52,6 +54,13 @@ namespace CytaRex.ViewModels
                 PropertyChanged.Invoke(this, new PropertyChangedEventArgs("errorText"));
                 PropertyChanged.Invoke(this, new PropertyChangedEventArgs("IsEmpty"));
 
+            }
+            }
+            catch (Exception ex)
+            {
+                CytaRex.Services.Common.ExceptionHandler.ExcCatch(ex);
+                IsLoading = false;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("IsLoading"));
             }
          
         }
