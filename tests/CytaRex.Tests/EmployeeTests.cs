@@ -167,7 +167,7 @@ namespace CytaRex.Tests
         public void SalaryStatementIsSent()
         {
             var phone = Open("5002", "noura123", "تعريف بالراتب");
-            phone.Do("entry ()", "noura@mail.com");
+            phone.Do("entry ()", "noura@bank.info");
             phone.Do("الجهة الموجه إليها", "البنك الأهلي");
             phone.Do("button: إرسال");
             Assert.Contains(LocalSalary.AlertSalaySent, Alert(phone));

@@ -71,6 +71,10 @@ namespace CytaRex.Tests
             Assert.Contains(LocalMarsd.AlertRequestAdded, phone.Look(300));
             phone.Answer("1");
             Assert.DoesNotContain("=== ALERT", Wizard("إنارة معطلة في المختبر", "السلامة", "صيانة المباني", "الإنارة", "الإنارة معطلة"));
+            Console.SetIn(new StringReader(photo));
+            phone.Do("button: " + LocalMarsd.LBLPict);
+            phone.Do("button: " + LocalMarsd.BtnDel);
+            Assert.Null(((MarsdViewModel)phone.Activity.CurrentPage.BindingContext).fileTitle);
             var mine = phone.Do("button: " + LocalMarsd.BtnFollow);
             Assert.Contains("إنارة معطلة في الممر", mine);
             Assert.DoesNotContain("تسرب مياه في مبنى 35", mine);

@@ -189,7 +189,7 @@ namespace CytaRex.Tests
         [Fact]
         public void AskedQuestionIsListedUnderItsDepartment()
         {
-            var phone = Ask("سالم", "0551234567", "salem@uni.edu.sa", "هل تتوفر معامل مفتوحة مساء؟");
+            var phone = Ask("سالم", "0551234567", "salem@uni.info", "هل تتوفر معامل مفتوحة مساء؟");
             Assert.Contains(LocalInquires.AlretQestionSent, phone.Look(300));
             phone.Answer("1");
             phone.Do(Tile(LocalInquires.LBLFAQ));
