@@ -348,12 +348,12 @@ namespace CytaRex
                             // today Wednesday (3), wd Monday (1) gives (1 - 3 + 7) % 7 = 5 days
                             // ahead.
                             DateTime today = DateTime.Today.AddDays((wd - dayof + 7) % 7);
-                            DateTime dtt = new DateTime(today.Year, today.Month, today.Day, h, m, 0);
+                            DateTime classTime = new DateTime(today.Year, today.Month, today.Day, h, m, 0);
 
 
                             for (int i = 0; i < 14; i++)
                             {
-                                DateTime futureDT = dtt.AddDays(7 * i);
+                                DateTime futureDT = classTime.AddDays(7 * i);
                                 // With s = 15 and a 10:00 start the reminder fires at 09:45; for a
                                 // class today whose time has passed, the first fire time is
                                 // already in the past.
@@ -406,91 +406,91 @@ namespace CytaRex
                             // Subtracts the lead time in seconds. Example: 08:10 with s = 15 gives
                             // 07:55. Going before midnight makes a negative span whose hours and
                             // minutes format as if positive, and the day is not moved back.
-                            TimeSpan x1 = TimeSpan.FromSeconds(TimeSpan.Parse(scheduleItem.STARTTIME).TotalSeconds - (s * 60));
-                            String d_x = x1.ToString(@"hh\:mm");
+                            TimeSpan reminderTime = TimeSpan.FromSeconds(TimeSpan.Parse(scheduleItem.STARTTIME).TotalSeconds - (s * 60));
+                            String reminderClock = reminderTime.ToString(@"hh\:mm");
 
-                            var res = int.Parse(d_x.Substring(0, d_x.IndexOf(":")));
-                            int m = int.Parse(d_x.Substring(d_x.IndexOf(":") + 1));
+                            var hour = int.Parse(reminderClock.Substring(0, reminderClock.IndexOf(":")));
+                            int m = int.Parse(reminderClock.Substring(reminderClock.IndexOf(":") + 1));
 
-                            DependencyService.Get<ISchedLocalNotification>().LocalNotifaction_iOS(NotificationCounter++, day, res, m, "محاضرة: " + scheduleItem.TITLE,
+                            DependencyService.Get<ISchedLocalNotification>().LocalNotifaction_iOS(NotificationCounter++, day, hour, m, "محاضرة: " + scheduleItem.TITLE,
                             ((scheduleItem.BUILDINGCODE.Length >= 1) ? LocalSchedule.NotificationStartAt + " " + scheduleItem.STARTTIME + " " + LocalSchedule.NotificationLoc + " " + scheduleItem.BUILDINGCODE + " " + LocalSchedule.NotificationRoomNo + " " + scheduleItem.ROOMCODE : ""));
                         }
 
                         if (scheduleItem.SATURDAY != " ")
                         {
                             day = 7;
-                            TimeSpan x1 = TimeSpan.FromSeconds(TimeSpan.Parse(scheduleItem.STARTTIME).TotalSeconds - (s * 60));
-                            String d_x = x1.ToString(@"hh\:mm");
+                            TimeSpan reminderTime = TimeSpan.FromSeconds(TimeSpan.Parse(scheduleItem.STARTTIME).TotalSeconds - (s * 60));
+                            String reminderClock = reminderTime.ToString(@"hh\:mm");
 
-                            var res = int.Parse(d_x.Substring(0, d_x.IndexOf(":")));
-                            int m = int.Parse(d_x.Substring(d_x.IndexOf(":") + 1));
+                            var hour = int.Parse(reminderClock.Substring(0, reminderClock.IndexOf(":")));
+                            int m = int.Parse(reminderClock.Substring(reminderClock.IndexOf(":") + 1));
 
-                            DependencyService.Get<ISchedLocalNotification>().LocalNotifaction_iOS(NotificationCounter++, day, res, m, "محاضرة: " + scheduleItem.TITLE,
+                            DependencyService.Get<ISchedLocalNotification>().LocalNotifaction_iOS(NotificationCounter++, day, hour, m, "محاضرة: " + scheduleItem.TITLE,
                             ((scheduleItem.BUILDINGCODE.Length >= 1) ? LocalSchedule.NotificationStartAt + " " + scheduleItem.STARTTIME + " " + LocalSchedule.NotificationLoc + " " + scheduleItem.BUILDINGCODE + " " + LocalSchedule.NotificationRoomNo + " " + scheduleItem.ROOMCODE : ""));
                         }
 
                         if (scheduleItem.SUNDAY != " ")
                         {
                             day = 1;
-                            TimeSpan x1 = TimeSpan.FromSeconds(TimeSpan.Parse(scheduleItem.STARTTIME).TotalSeconds - (s * 60));
-                            String d_x = x1.ToString(@"hh\:mm");
+                            TimeSpan reminderTime = TimeSpan.FromSeconds(TimeSpan.Parse(scheduleItem.STARTTIME).TotalSeconds - (s * 60));
+                            String reminderClock = reminderTime.ToString(@"hh\:mm");
 
-                            var res = int.Parse(d_x.Substring(0, d_x.IndexOf(":")));
-                            int m = int.Parse(d_x.Substring(d_x.IndexOf(":") + 1));
+                            var hour = int.Parse(reminderClock.Substring(0, reminderClock.IndexOf(":")));
+                            int m = int.Parse(reminderClock.Substring(reminderClock.IndexOf(":") + 1));
 
-                            DependencyService.Get<ISchedLocalNotification>().LocalNotifaction_iOS(NotificationCounter++, day, res, m, "محاضرة: " + scheduleItem.TITLE,
+                            DependencyService.Get<ISchedLocalNotification>().LocalNotifaction_iOS(NotificationCounter++, day, hour, m, "محاضرة: " + scheduleItem.TITLE,
                             ((scheduleItem.BUILDINGCODE.Length >= 1) ? LocalSchedule.NotificationStartAt + " " + scheduleItem.STARTTIME + " " + LocalSchedule.NotificationLoc + " " + scheduleItem.BUILDINGCODE + " " + LocalSchedule.NotificationRoomNo + " " + scheduleItem.ROOMCODE : ""));
                         }
 
                         if (scheduleItem.MONDAY != " ")
                         {
                             day = 2;
-                            TimeSpan x1 = TimeSpan.FromSeconds(TimeSpan.Parse(scheduleItem.STARTTIME).TotalSeconds - (s * 60));
-                            String d_x = x1.ToString(@"hh\:mm");
+                            TimeSpan reminderTime = TimeSpan.FromSeconds(TimeSpan.Parse(scheduleItem.STARTTIME).TotalSeconds - (s * 60));
+                            String reminderClock = reminderTime.ToString(@"hh\:mm");
 
-                            var res = int.Parse(d_x.Substring(0, d_x.IndexOf(":")));
-                            int m = int.Parse(d_x.Substring(d_x.IndexOf(":") + 1));
+                            var hour = int.Parse(reminderClock.Substring(0, reminderClock.IndexOf(":")));
+                            int m = int.Parse(reminderClock.Substring(reminderClock.IndexOf(":") + 1));
 
-                            DependencyService.Get<ISchedLocalNotification>().LocalNotifaction_iOS(NotificationCounter++, day, res, m, "محاضرة: " + scheduleItem.TITLE,
+                            DependencyService.Get<ISchedLocalNotification>().LocalNotifaction_iOS(NotificationCounter++, day, hour, m, "محاضرة: " + scheduleItem.TITLE,
                             ((scheduleItem.BUILDINGCODE.Length >= 1) ? LocalSchedule.NotificationStartAt + " " + scheduleItem.STARTTIME + " " + LocalSchedule.NotificationLoc + " " + scheduleItem.BUILDINGCODE + " " + LocalSchedule.NotificationRoomNo + " " + scheduleItem.ROOMCODE : ""));
                         }
 
                         if (scheduleItem.TUESDAY != " ")
                         {
                             day = 3;
-                            TimeSpan x1 = TimeSpan.FromSeconds(TimeSpan.Parse(scheduleItem.STARTTIME).TotalSeconds - (s * 60));
-                            String d_x = x1.ToString(@"hh\:mm");
+                            TimeSpan reminderTime = TimeSpan.FromSeconds(TimeSpan.Parse(scheduleItem.STARTTIME).TotalSeconds - (s * 60));
+                            String reminderClock = reminderTime.ToString(@"hh\:mm");
 
-                            var res = int.Parse(d_x.Substring(0, d_x.IndexOf(":")));
-                            int m = int.Parse(d_x.Substring(d_x.IndexOf(":") + 1));
+                            var hour = int.Parse(reminderClock.Substring(0, reminderClock.IndexOf(":")));
+                            int m = int.Parse(reminderClock.Substring(reminderClock.IndexOf(":") + 1));
 
-                            DependencyService.Get<ISchedLocalNotification>().LocalNotifaction_iOS(NotificationCounter++, day, res, m, "محاضرة: " + scheduleItem.TITLE,
+                            DependencyService.Get<ISchedLocalNotification>().LocalNotifaction_iOS(NotificationCounter++, day, hour, m, "محاضرة: " + scheduleItem.TITLE,
                             ((scheduleItem.BUILDINGCODE.Length >= 1) ? LocalSchedule.NotificationStartAt + " " + scheduleItem.STARTTIME + " " + LocalSchedule.NotificationLoc + " " + scheduleItem.BUILDINGCODE + " " + LocalSchedule.NotificationRoomNo + " " + scheduleItem.ROOMCODE : ""));
                         }
 
                         if (scheduleItem.WEDNESDAY != " ")
                         {
                             day = 4;
-                            TimeSpan x1 = TimeSpan.FromSeconds(TimeSpan.Parse(scheduleItem.STARTTIME).TotalSeconds - (s * 60));
-                            String d_x = x1.ToString(@"hh\:mm");
+                            TimeSpan reminderTime = TimeSpan.FromSeconds(TimeSpan.Parse(scheduleItem.STARTTIME).TotalSeconds - (s * 60));
+                            String reminderClock = reminderTime.ToString(@"hh\:mm");
 
-                            var res = int.Parse(d_x.Substring(0, d_x.IndexOf(":")));
-                            int m = int.Parse(d_x.Substring(d_x.IndexOf(":") + 1));
+                            var hour = int.Parse(reminderClock.Substring(0, reminderClock.IndexOf(":")));
+                            int m = int.Parse(reminderClock.Substring(reminderClock.IndexOf(":") + 1));
 
-                            DependencyService.Get<ISchedLocalNotification>().LocalNotifaction_iOS(NotificationCounter++, day, res, m, "محاضرة: " + scheduleItem.TITLE,
+                            DependencyService.Get<ISchedLocalNotification>().LocalNotifaction_iOS(NotificationCounter++, day, hour, m, "محاضرة: " + scheduleItem.TITLE,
                             ((scheduleItem.BUILDINGCODE.Length >= 1) ? LocalSchedule.NotificationStartAt + " " + scheduleItem.STARTTIME + " " + LocalSchedule.NotificationLoc + " " + scheduleItem.BUILDINGCODE + " " + LocalSchedule.NotificationRoomNo + " " + scheduleItem.ROOMCODE : ""));
                         }
 
                         if (scheduleItem.THURSDAY != " ")
                         {
                             day = 5;
-                            TimeSpan x1 = TimeSpan.FromSeconds(TimeSpan.Parse(scheduleItem.STARTTIME).TotalSeconds - (s * 60));
-                            String d_x = x1.ToString(@"hh\:mm");
+                            TimeSpan reminderTime = TimeSpan.FromSeconds(TimeSpan.Parse(scheduleItem.STARTTIME).TotalSeconds - (s * 60));
+                            String reminderClock = reminderTime.ToString(@"hh\:mm");
 
-                            var res = int.Parse(d_x.Substring(0, d_x.IndexOf(":")));
-                            int m = int.Parse(d_x.Substring(d_x.IndexOf(":") + 1));
+                            var hour = int.Parse(reminderClock.Substring(0, reminderClock.IndexOf(":")));
+                            int m = int.Parse(reminderClock.Substring(reminderClock.IndexOf(":") + 1));
 
-                            DependencyService.Get<ISchedLocalNotification>().LocalNotifaction_iOS(NotificationCounter++, day, res, m, "محاضرة: " + scheduleItem.TITLE,
+                            DependencyService.Get<ISchedLocalNotification>().LocalNotifaction_iOS(NotificationCounter++, day, hour, m, "محاضرة: " + scheduleItem.TITLE,
                             ((scheduleItem.BUILDINGCODE.Length >= 1) ? LocalSchedule.NotificationStartAt + " " + scheduleItem.STARTTIME + " " + LocalSchedule.NotificationLoc + " " + scheduleItem.BUILDINGCODE + " " + LocalSchedule.NotificationRoomNo + " " + scheduleItem.ROOMCODE : ""));
                         }
                     }
