@@ -70,14 +70,14 @@ namespace CytaRex
             Microsoft.AppCenter.Analytics.Analytics.TrackEvent("Marz-Veiw-Select-Action");
 
 
-            var mdpanit = new PELDADOR.Forms.MarzTasksView(viewModel, tsk, iNavigation);
+            var tasksView = new PELDADOR.Forms.MarzTasksView(viewModel, tsk, iNavigation);
 
             if (iNavigation != null)
             {
-                iNavigation.PushForm(mdpanit);
+                iNavigation.PushForm(tasksView);
             }
             else
-                XamarinApplication.MDPage.Detail.Navigation.PushAsync(mdpanit);
+                XamarinApplication.MDPage.Detail.Navigation.PushAsync(tasksView);
 
             if (e.Item == null)
                 return;

@@ -41,13 +41,13 @@ namespace CytaRex.ViewModels
                 // caller binds the returned list.
                 this._news = new List<News>();
 
-                Rss objTemp = await new PublicServicesHelper().GetNews();
+                Rss rss = await new PublicServicesHelper().GetNews();
                 int incr = 0;
-                if(objTemp != null)
+                if(rss != null)
                 {
                     // Only the first channel is read; an RSS with no channels throws here and the
                     // partial list is still returned.
-                    foreach (Item item in objTemp.channels[0].items)
+                    foreach (Item item in rss.channels[0].items)
                     {
                         this._news.Add(new News());
                         this._news[incr].title = item.title;

@@ -68,15 +68,15 @@ namespace CytaRex.ViewModels.Public
                     // Otherwise this throws and newsItems is left unchanged.
                     for (int i = 0; i < NS.channels[0].items.Length; i++)
                     {
-                        Models.Public.News ee = new Models.Public.News();
+                        Models.Public.News news = new Models.Public.News();
 
-                        ee.title = NS.channels[0].items[i].title;
-                        ee.imageLink = NS.channels[0].items[i].imageLink;
-                        ee.link = NS.channels[0].items[i].link;
-                        ee.description = NS.channels[0].items[i].description;
-                        ee.addedDate = NS.channels[0].items[i].addedDate;
+                        news.title = NS.channels[0].items[i].title;
+                        news.imageLink = NS.channels[0].items[i].imageLink;
+                        news.link = NS.channels[0].items[i].link;
+                        news.description = NS.channels[0].items[i].description;
+                        news.addedDate = NS.channels[0].items[i].addedDate;
 
-                        items.Add(ee);
+                        items.Add(news);
                     }
 
                 }

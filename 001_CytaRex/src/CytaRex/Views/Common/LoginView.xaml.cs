@@ -78,7 +78,7 @@ namespace CytaRex.Views.Common
                 // the button.
                 string result = await loginPageVM.Login();
                 indicatorFrame.IsVisible = false;
-                var LVM = new LoginPageViewModel();
+                var fingerprintViewModel = new LoginPageViewModel();
 
                 if (result == "")
                 {
@@ -86,7 +86,7 @@ namespace CytaRex.Views.Common
                     {
                         // The fingerprint check runs on a fresh view model, not loginPageVM; if it
                         // returns false the user stays on this page with the button re-enabled.
-                        if (await LVM.getFingerResult())
+                        if (await fingerprintViewModel.getFingerResult())
                         { LoginResponding(); }
                     }
                     else

@@ -17,7 +17,7 @@ namespace CytaRex.Views.Common
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SendMessageView : ContentPage
     {
-        SendMessageViewModel ma;
+        SendMessageViewModel viewModel;
         Schedule S;
         bool checkentry;
         public static bool isChecked;
@@ -97,8 +97,8 @@ namespace CytaRex.Views.Common
                 // goes to the shared exception handler.
                 Analytics.TrackEvent("SendMessageView-View");
             InitializeComponent();
-            ma = new SendMessageViewModel();
-            BindingContext = ma;
+            viewModel = new SendMessageViewModel();
+            BindingContext = viewModel;
             }
             catch (Exception ex)
             {
@@ -138,11 +138,11 @@ namespace CytaRex.Views.Common
                 // is also sent by e-mail.
                 if (Checked.IsChecked)
                 {
-                    ma.IsSendMailChked = true;
+                    viewModel.IsSendMailChked = true;
                 }
                 else
                 {
-                    ma.IsSendMailChked = false;
+                    viewModel.IsSendMailChked = false;
                 }
                 isChecked = !isChecked;
             }
@@ -179,7 +179,7 @@ namespace CytaRex.Views.Common
                }
                 // SendMsg returns whether sending worked. Only a true result clears the editor and
                 // asks for an app review.
-                if (await ma.SendMsg(mess, DID, SID, CRN, Term, OneSTU))
+                if (await viewModel.SendMsg(mess, DID, SID, CRN, Term, OneSTU))
                 {
                     await DisplayAlert(" ", "تم الارسال  ", "OK");
                     message.Text = "";
