@@ -125,8 +125,7 @@ namespace CytaRex
             var FUrl    = ServiceUrls.PELDADORClinicDept;
             var Arguemt = "WSPass=YOUR_SERVICE_PASS&IsArabic=" + IsArabic + "";
             var json    = await networkService.POST2(FUrl, Arguemt);
-            var Fleets  = JsonConvert.DeserializeObject<List<CDepartment>>(getJSON(json));
-            return Fleets;
+            return JsonConvert.DeserializeObject<List<CDepartment>>(getJSON(json));
         }
 
         public async Task<List<CDoctors>> GetClinicDoctors(int DepID, Boolean IsArabic = true)
@@ -134,8 +133,7 @@ namespace CytaRex
             var FUrl    = ServiceUrls.PELDADORGetServiceProviders;
             var Arguemt = "WSPass=YOUR_SERVICE_PASS&DepID=" + DepID + "&IsArabic=" + IsArabic + "";
             var json    = await networkService.POST2(FUrl, Arguemt);
-            var Fleets  = JsonConvert.DeserializeObject<List<CDoctors>>(getJSON(json));
-            return Fleets;
+            return JsonConvert.DeserializeObject<List<CDoctors>>(getJSON(json));
         }
 
         public async Task<List<CAvailableDates>> GetDoctorSch(int DrID, int Month, int Year, int DepID)
@@ -143,8 +141,7 @@ namespace CytaRex
             var FUrl    = ServiceUrls.PELDADORClinicSchedule;
             var Arguemt = "WSPass=YOUR_SERVICE_PASS&DrID=" + DrID + "&Month=" + Month + "&Year=" + Year + "&DepID=" + DepID;
             var json    = await networkService.POST2(FUrl, Arguemt);
-            var Fleets  = JsonConvert.DeserializeObject<List<CAvailableDates>>(getJSON(json));
-            return Fleets;
+            return JsonConvert.DeserializeObject<List<CAvailableDates>>(getJSON(json));
         }
 
         public async Task<List<AllowedPatient>> GetAllowedPatient(int DrID, string InDate, bool IsArabic = true)
@@ -152,8 +149,7 @@ namespace CytaRex
             var FUrl    = ServiceUrls.PELDADORAllowedPatient;
             var Arguemt = "WSPass=YOUR_SERVICE_PASS&DrID=" + DrID + "&InDate=" + InDate + "&IsArabic=" + IsArabic + "";
             var json    = await networkService.POST2(FUrl, Arguemt);
-            var Fleets  = JsonConvert.DeserializeObject<List<AllowedPatient>>(getJSON(json));
-            return Fleets;
+            return JsonConvert.DeserializeObject<List<AllowedPatient>>(getJSON(json));
         }
 
         public async Task<string> GetQueueType(int DrID, int DepID, string InDate, bool IsArabic = true)
@@ -169,8 +165,7 @@ namespace CytaRex
             var FUrl    = ServiceUrls.PELDADORWalkinAvailability;
             var Arguemt = "WSPass=YOUR_SERVICE_PASS&DrID=" + DrID + "&InDate=" + InDate + "&DepID=" + DepID + "&IsArabic=" + IsArabic + "";
             var json    = await networkService.POST2(FUrl, Arguemt);
-            var Fleets  = JsonConvert.DeserializeObject<List<Walkin>>(getJSON(json));
-            return Fleets;
+            return JsonConvert.DeserializeObject<List<Walkin>>(getJSON(json));
         }
 
         public async Task<WalkinReservation> ResevWalkinResponse(int PaitentID, int QueuID)
@@ -178,8 +173,7 @@ namespace CytaRex
             var FUrl    = ServiceUrls.PELDADORReserveWakIn;
             var Arguemt = "WSPass=YOUR_SERVICE_PASS&PaitentID=" + PaitentID + "&QueuID=" + QueuID + "";
             var json    = await networkService.POST2(FUrl, Arguemt);
-            var Fleets  = JsonConvert.DeserializeObject<WalkinReservation>(getJSON(json));
-            return Fleets;
+            return JsonConvert.DeserializeObject<WalkinReservation>(getJSON(json));
         }
 
         public async Task<List<CytaRex.Models.Common.SlotTime>> GetSlotTime(int DrID, string InDate, int DepID, bool IsArabic = true)
@@ -189,8 +183,7 @@ namespace CytaRex
             var json    = await networkService.POST2(FUrl, Arguemt);
             json = json.Replace("[[", "[");
             json = json.Replace("]]", "]");
-            var Fleets = JsonConvert.DeserializeObject<List<CytaRex.Models.Common.SlotTime>>(getJSON(json));
-            return Fleets;
+            return JsonConvert.DeserializeObject<List<CytaRex.Models.Common.SlotTime>>(getJSON(json));
         }
 
         public async Task<SlotReservation> ResevSlotResponse(int PaitentID, int SlotNo, int QueuID)
@@ -198,8 +191,7 @@ namespace CytaRex
             var FUrl    = ServiceUrls.PELDADORReserveSlot;
             var Arguemt = "WSPass=YOUR_SERVICE_PASS&PaitentID=" + PaitentID + "&SlotNo=" + SlotNo + "&QueuID=" + QueuID + "";
             var json    = await networkService.POST2(FUrl, Arguemt);
-            var Fleets  = JsonConvert.DeserializeObject<SlotReservation>(getJSON(json));
-            return Fleets;
+            return JsonConvert.DeserializeObject<SlotReservation>(getJSON(json));
         }
 
         public async Task<List<Qwaiting>> Qwaiting(int Queuid, int Id, Boolean Arabic)
@@ -216,8 +208,7 @@ namespace CytaRex
             var FUrl    = ServiceUrls.PELDADORPatientSub;
             var Arguemt = "&WSPass=YOUR_SERVICE_PASS&IsArabic=" + Arabic + "";
             var json    = await networkService.POST2(FUrl, Arguemt);
-            var Waite   = JsonConvert.DeserializeObject<List<PSub>>(getJSON(json));
-            return Waite;
+            return JsonConvert.DeserializeObject<List<PSub>>(getJSON(json));
         }
 
         public async Task<bool> CPatientInfo()
@@ -520,8 +511,7 @@ namespace CytaRex
             var FUrl    = ServiceUrls.PELDADORAdmissionGetData;
             var Arguemt = "AppPass=YOUR_ADMISSION_APP_PASS";
             var json    = await networkService.POST2(FUrl, Arguemt);
-            var Steps   = JsonConvert.DeserializeObject<List<AdmissionData>>(getJSON(json));
-            return Steps;
+            return JsonConvert.DeserializeObject<List<AdmissionData>>(getJSON(json));
         }
 
         public async Task<List<AdmissionFiles>> GetAdmissionFiles()
@@ -529,8 +519,7 @@ namespace CytaRex
             var FUrl    = ServiceUrls.PELDADORAdmissionGetFileInfo;
             var Arguemt = "AppPass=YOUR_ADMISSION_APP_PASS";
             var json    = await networkService.POST2(FUrl, Arguemt);
-            var Steps   = JsonConvert.DeserializeObject<List<AdmissionFiles>>(getJSON(json));
-            return Steps;
+            return JsonConvert.DeserializeObject<List<AdmissionFiles>>(getJSON(json));
         }
 
         public async Task<List<AdmissionChoices>> GetAdmissionChoices()
@@ -538,8 +527,7 @@ namespace CytaRex
             var FUrl    = ServiceUrls.PELDADORAdmissionGetChoices;
             var Arguemt = "AppPass=YOUR_ADMISSION_APP_PASS";
             var json    = await networkService.POST2(FUrl, Arguemt);
-            var Steps   = JsonConvert.DeserializeObject<List<AdmissionChoices>>(getJSON(json));
-            return Steps;
+            return JsonConvert.DeserializeObject<List<AdmissionChoices>>(getJSON(json));
         }
 
         public async Task<string[]> AdmissionCanConfirm()
@@ -663,8 +651,7 @@ namespace CytaRex
             var FUrl    = ServiceUrls.PELDADORNotificationCenterLog;
             var Arguemt = "Flag=" + FLAG + "&Pass=YOUR_SERVICE_PASS";
             var json    = await networkService.POST2(FUrl, Arguemt);
-            var Steps   = JsonConvert.DeserializeObject<List<Notifications>>(getJSON(json));
-            return Steps;
+            return JsonConvert.DeserializeObject<List<Notifications>>(getJSON(json));
         }
 
         public async Task<bool> UpdateNotificationStatus(int notificationid)
@@ -680,8 +667,7 @@ namespace CytaRex
             var FUrl    = ServiceUrls.PELDADORNotificationCenterLog;
             var Arguemt = "Flag=" + FLAG + "&Pass=YOUR_SERVICE_PASS";
             var json    = await networkService.POST2(FUrl, Arguemt);
-            var Steps   = JsonConvert.DeserializeObject<List<UnReadcount>>(getJSON(json));
-            return Steps;
+            return JsonConvert.DeserializeObject<List<UnReadcount>>(getJSON(json));
         }
 
         public async Task<List<TypeofNoC>> GetNotificationsTemplates()
@@ -689,8 +675,7 @@ namespace CytaRex
             var FUrl    = ServiceUrls.PELDADORTypeOfNotification;
             var Arguemt = "Pass=YOUR_SERVICE_PASS";
             var json    = await networkService.POST2(FUrl, Arguemt);
-            var Steps   = JsonConvert.DeserializeObject<List<TypeofNoC>>(getJSON(json));
-            return Steps;
+            return JsonConvert.DeserializeObject<List<TypeofNoC>>(getJSON(json));
         }
 
         public async Task<bool> UpdateTemplateStatus(int TemplateId, bool bloakstatus)
