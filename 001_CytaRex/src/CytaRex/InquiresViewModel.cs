@@ -343,8 +343,7 @@ namespace CytaRex
             // Relies on trimmedQuestions and FAQs having matching indexes. A TrimmedQuestion that
             // is not in the current list gives index -1 and throws.
             selectedQuestion = FAQs[trimmedQuestions.IndexOf(trimmedQuest)];
-            var x = await getSelectedQuestionDetails();
-            return x;
+            return await getSelectedQuestionDetails();
         }
         private async Task<string> getSelectedQuestionDetails()
         {

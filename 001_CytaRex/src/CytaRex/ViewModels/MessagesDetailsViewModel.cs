@@ -93,8 +93,8 @@ namespace CytaRex.ViewModels
 
             // This result is discarded. Only the next call, which returns the message together
             // with its replies, feeds the view.
-            await StudentServicesHelper.sharedHelper().GetMsgInfo(msg.Msg_ID.ToString(), (string)msg.Msg_Type, usertype);
-            InboxMsgsModel result= await StudentServicesHelper.sharedHelper().GetMsgInforRply(msg.Msg_ID.ToString(), (string)msg.Msg_Type, usertype);
+            await StudentServicesHelper.sharedHelper().GetMsgInfo(msg.Msg_ID.ToString(), msg.Msg_Type, usertype);
+            InboxMsgsModel result= await StudentServicesHelper.sharedHelper().GetMsgInforRply(msg.Msg_ID.ToString(), msg.Msg_Type, usertype);
 
             // IsLoading is cleared before the result is used, so a null Table in the result throws
             // an exception after the spinner has already stopped.

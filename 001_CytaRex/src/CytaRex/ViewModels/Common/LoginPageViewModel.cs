@@ -253,8 +253,7 @@ namespace CytaRex.ViewModels.Common
         {
             try
             {
-                bool result = await LoginByFingerPrint();
-                return result;
+                return await LoginByFingerPrint();
             }
             catch (Exception ex)
             {

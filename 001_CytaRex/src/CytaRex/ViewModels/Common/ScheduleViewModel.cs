@@ -352,7 +352,7 @@ namespace CytaRex.ViewModels.Common
                             // today. Example: a Monday class (daynum 1) seen on a Thursday (dayof
                             // 4) gives (1 - 4 + 7) % 7 = 4 days ahead. The +7 keeps the left side
                             // non-negative, so % never returns a negative offset.
-                            DateTime tomorrow = DateTime.Today.AddDays(((int)daynum - dayof + 7) % 7);
+                            DateTime tomorrow = DateTime.Today.AddDays((daynum - dayof + 7) % 7);
                             DateTime hourUtc = new DateTime(tomorrow.Year, tomorrow.Month, tomorrow.Day, hour, minute, 0);
 
                             // Fourteen weekly copies are scheduled per class, each one 7 days
