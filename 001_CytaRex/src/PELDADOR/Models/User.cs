@@ -151,7 +151,7 @@ namespace PELDADOR.Models {
 				if (!string.IsNullOrEmpty
 						(EmiratesId)
 					&& EmiratesId.Length == EMIRATES_ID_LENGTH)
-					return EmiratesId.Substring(0, 3);
+					return EmiratesId.Substring(0, EMIRATES_ID1_MAX_LENGTH);
 
 				// Null here is sent as a null "eidPart" value by GetUserAsJson rather than
 				// omitted.
@@ -173,7 +173,7 @@ namespace PELDADOR.Models {
 				if (!string.IsNullOrEmpty
 						(EmiratesId)
 					&& EmiratesId.Length == EMIRATES_ID_LENGTH)
-					return EmiratesId.Substring(3, 4);
+					return EmiratesId.Substring(3, EMIRATES_ID2_MAX_LENGTH);
 
 				return null;
 			}
@@ -192,7 +192,7 @@ namespace PELDADOR.Models {
 				if (!string.IsNullOrEmpty
 						(EmiratesId)
 					  && EmiratesId.Length == EMIRATES_ID_LENGTH)
-					return EmiratesId.Substring(7, 7);
+					return EmiratesId.Substring(7, EMIRATES_ID3_MAX_LENGTH);
 
 				return null;
 			}
@@ -213,7 +213,7 @@ namespace PELDADOR.Models {
 				if (!string.IsNullOrEmpty
 						(EmiratesId)
 				   && EmiratesId.Length == EMIRATES_ID_LENGTH)
-					return EmiratesId.Substring(14, 1);
+					return EmiratesId.Substring(14, EMIRATES_ID4_MAX_LENGTH);
 
 				return null;
 			}

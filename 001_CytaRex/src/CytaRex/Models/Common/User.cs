@@ -103,7 +103,7 @@ namespace CytaRex.Models.Common
         // For example, "123456789012345" splits into "123", "4567", "8901234" and "5".
         if (!string.IsNullOrEmpty(EmiratesId) && EmiratesId.Length == EMIRATES_ID_LENGTH)
         {
-          return EmiratesId.Substring(0, 3);
+          return EmiratesId.Substring(0, EMIRATES_ID1_MAX_LENGTH);
         }
 
         return null;
@@ -117,7 +117,7 @@ namespace CytaRex.Models.Common
       {
         if (!string.IsNullOrEmpty(EmiratesId) && EmiratesId.Length == EMIRATES_ID_LENGTH)
         {
-          return EmiratesId.Substring(3, 4);
+          return EmiratesId.Substring(3, EMIRATES_ID2_MAX_LENGTH);
         }
 
         return null;
@@ -131,7 +131,7 @@ namespace CytaRex.Models.Common
       {
         if (!string.IsNullOrEmpty(EmiratesId) && EmiratesId.Length == EMIRATES_ID_LENGTH)
         {
-          return EmiratesId.Substring(7, 7);
+          return EmiratesId.Substring(7, EMIRATES_ID3_MAX_LENGTH);
         }
 
         return null;
@@ -145,7 +145,7 @@ namespace CytaRex.Models.Common
       {
         if (!string.IsNullOrEmpty(EmiratesId) && EmiratesId.Length == EMIRATES_ID_LENGTH)
         {
-          return EmiratesId.Substring(14, 1);
+          return EmiratesId.Substring(14, EMIRATES_ID4_MAX_LENGTH);
         }
 
         return null;
