@@ -8,6 +8,7 @@ using CytaRex.Interfaces;
 using PELDADOR.Models;
 using CytaRex.Helpers;
 using PELDADOR.Core.Helpers;
+using PELDADOR.Enums;
 using CytaRex.Models;
 using Plugin.Geolocator;
 using Plugin.DeviceInfo;
@@ -631,14 +632,14 @@ namespace CytaRex
             var serviceUrl = "";
             // userType 2 uses the doctor endpoints, with archive chosen by isArchive. Types 5 and
             // 6 use the employee endpoint. Any other type leaves the URL empty and still posts.
-            if (UserHelper.sharedHelper().userType == 2)
+            if (UserHelper.sharedHelper().userType == (int)UserType.Doctor)
             {
                 if (isArchive == false)
                     serviceUrl = ServiceUrls.PELDADORGetDoctorMessages;
                 else
                     serviceUrl = ServiceUrls.PELDADORGetDoctorArchiveMessages;
             }
-            else if (UserHelper.sharedHelper().userType == 5 || UserHelper.sharedHelper().userType == 6)
+            else if (UserHelper.sharedHelper().userType == (int)UserType.Employee || UserHelper.sharedHelper().userType == (int)UserType.CompanyEmployee)
                 serviceUrl = ServiceUrls.PELDADORGetEmpMsgs;
 
             var responseString = await NetworkService.sharedService().POST2(serviceUrl, parameters);
@@ -662,9 +663,9 @@ namespace CytaRex
                         // The sender label depends on the signed-in user type: type 3 gets the
                         // doctor label, type 2 gets the student label, and all others get the
                         // generic sender label.
-                        if (UserHelper.sharedHelper().userType == 3)
+                        if (UserHelper.sharedHelper().userType == (int)UserType.Student)
                             item.SENDER_TYPE = "الدكتور:";
-                        else if (UserHelper.sharedHelper().userType == 2)
+                        else if (UserHelper.sharedHelper().userType == (int)UserType.Doctor)
                             item.SENDER_TYPE = "الطالب:";
                         else
                             item.SENDER_TYPE = "المرسل:";
@@ -686,14 +687,14 @@ namespace CytaRex
             var serviceUrl = "";
             // The endpoint choice follows GetInbox. Type 2 uses sent or archive messages, and
             // types 5 and 6 use the employee messages endpoint.
-            if (UserHelper.sharedHelper().userType == 2)
+            if (UserHelper.sharedHelper().userType == (int)UserType.Doctor)
             {
                 if (isArchive == false)
                     serviceUrl = ServiceUrls.PELDADORGetDoctorSentMsgs;
                 else
                     serviceUrl = ServiceUrls.PELDADORGetDoctorArchiveMessages;
             }
-            else if (UserHelper.sharedHelper().userType == 5 || UserHelper.sharedHelper().userType == 6)
+            else if (UserHelper.sharedHelper().userType == (int)UserType.Employee || UserHelper.sharedHelper().userType == (int)UserType.CompanyEmployee)
                 serviceUrl = ServiceUrls.PELDADORGetEmpMsgs;
 
             var responseString = await NetworkService.sharedService().POST2(serviceUrl, parameters);
@@ -708,9 +709,9 @@ namespace CytaRex
                         // Same date trimming as in GetInbox, with the same requirement that
                         // Sent_Date contain a 'T'.
                         item.Sent_Date = item.Sent_Date.Remove(item.Sent_Date.IndexOf('T'));
-                        if (UserHelper.sharedHelper().userType == 3)
+                        if (UserHelper.sharedHelper().userType == (int)UserType.Student)
                             item.SENDER_TYPE = "الدكتور:";
-                        else if (UserHelper.sharedHelper().userType == 2)
+                        else if (UserHelper.sharedHelper().userType == (int)UserType.Doctor)
                             item.SENDER_TYPE = "الطالب:";
                         else
                             item.SENDER_TYPE = "المرسل:";

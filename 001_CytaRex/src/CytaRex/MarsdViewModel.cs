@@ -5,6 +5,7 @@ using CytaRex.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using PELDADOR.Enums;
 using PELDADOR.Helpers;
 using PELDADOR.Models;
 using CytaRex.Views;
@@ -248,7 +249,7 @@ namespace CytaRex
 
                 // userType 3 reads from the student service; every other value reads from the
                 // employee service.
-                if( UserHelper.sharedHelper().userType == 3 )
+                if( UserHelper.sharedHelper().userType == (int)UserType.Student )
                 {
                     history =  await StudentServicesHelper.sharedHelper().getMarsadHistory();
                 }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using System.Windows.Input;
+using PELDADOR.Enums;
 using PELDADOR.Helpers;
 using PELDADOR.Models;
 using CytaRex.Localization;
@@ -98,7 +99,7 @@ namespace CytaRex
 
                     // userType 2 goes through EmployeeServiceHelper and any other value goes
                     // through StudentServicesHelper. The same split applies to new messages below.
-                    if (UserHelper.sharedHelper().userType == 2)
+                    if (UserHelper.sharedHelper().userType == (int)UserType.Doctor)
                     {
 
                         IsLoading = true;
@@ -121,7 +122,7 @@ namespace CytaRex
                 }
                 else
                 {
-                    if (UserHelper.sharedHelper().userType == 2)
+                    if (UserHelper.sharedHelper().userType == (int)UserType.Doctor)
                     {
 
                         IsLoading = true;

@@ -2,6 +2,7 @@ using System;
 using Xamarin.Forms;
 using CytaRex.Forms;
 using CytaRex.Models;
+using PELDADOR.Enums;
 using PELDADOR.Helpers;
 using System.Text.RegularExpressions;
 
@@ -35,7 +36,7 @@ namespace CytaRex.CustomViews
 
             // User type 3 compares against the student ID. Every other user type compares against
             // the doctor ID.
-            if (UserHelper.sharedHelper().userType == 3){
+            if (UserHelper.sharedHelper().userType == (int)UserType.Student){
                 logedin_ID = Regex.Replace(StudentServicesHelper.sharedHelper().stdID.Trim(), @"\s+", " ").Trim();
             }
             else

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using PELDADOR.Enums;
 using PELDADOR.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -235,7 +236,7 @@ namespace CytaRex.Forms
             string specificStudnet = LocalSchedule.LBLOneStu;
             // Only userType 2 is offered the choice between all students and one student. Every
             // other user type sends straight to the schedule as a whole.
-            if (UserHelper.sharedHelper().userType == 2)
+            if (UserHelper.sharedHelper().userType == (int)UserType.Doctor)
             {
                 var action = await DisplayActionSheet(LocalSchedule.LBLSendMsg, Messages.Cancel, null, allStudnets, specificStudnet);
            

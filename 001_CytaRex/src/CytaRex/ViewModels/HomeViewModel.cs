@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using CytaRex.Helpers;
+using PELDADOR.Enums;
 using PELDADOR.Helpers;
 using PELDADOR.Models;
 using CytaRex.Interfaces;
@@ -146,20 +147,20 @@ namespace CytaRex.ViewModels
                     // Type 2 gets the doctor title, 5 or 6 the employee title, and 3 the student
                     // title. Any other signed-in type leaves the title unset and InboxItems
                     // unchanged.
-                    if (type == 2)
+                    if (type == (int)UserType.Doctor)
                     {
                         userSection.title = Messages.DoctorServices;
 
                         InboxItems = await EmployeeServiceHelper.sharedHelper().GetInbox("", false);
                     }
-                    else if (type == 5 || type == 6)
+                    else if (type == (int)UserType.Employee || type == (int)UserType.CompanyEmployee)
                     {
                         userSection.title = Messages.EmpServices;
 
                         InboxItems = await EmployeeServiceHelper.sharedHelper().GetInbox("", false);
 
                     }
-                    else if (type == 3)
+                    else if (type == (int)UserType.Student)
                     {
                         userSection.title = Messages.StudentServices;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using PELDADOR.Enums;
 using PELDADOR.Helpers;
 using PELDADOR.Models;
 
@@ -47,7 +48,7 @@ namespace CytaRex.ViewModels
             try
             {
                 IsLoading = true;
-                if (UserHelper.sharedHelper().userType == 3)
+                if (UserHelper.sharedHelper().userType == (int)UserType.Student)
                 {
                     InboxItems = await StudentServicesHelper.sharedHelper().GetInbox("all", isArchive);
 
@@ -117,7 +118,7 @@ namespace CytaRex.ViewModels
 
 
 
-                if (UserHelper.sharedHelper().userType == 3)
+                if (UserHelper.sharedHelper().userType == (int)UserType.Student)
                 {
                     respons = await StudentServicesHelper.sharedHelper().StdArchvieMsg(msgid, msgtype);
                 }
@@ -154,7 +155,7 @@ namespace CytaRex.ViewModels
         {
             try
             {
-                if (UserHelper.sharedHelper().userType == 3)
+                if (UserHelper.sharedHelper().userType == (int)UserType.Student)
                 {
                     return StudentServicesHelper.sharedHelper().GetInbox("all", isArchive);
                  
@@ -178,12 +179,12 @@ namespace CytaRex.ViewModels
         public async void getmsginfo(Table msg)
         {
             string msgtype;
-            if (UserHelper.sharedHelper().userType == 3)
+            if (UserHelper.sharedHelper().userType == (int)UserType.Student)
             {
                 msgtype = "S";
 
             }
-            else if (UserHelper.sharedHelper().userType == 2)
+            else if (UserHelper.sharedHelper().userType == (int)UserType.Doctor)
             {
                 msgtype = "D";
             }
@@ -202,11 +203,11 @@ namespace CytaRex.ViewModels
 
         public async void getmsginfoRply(Table msg)
         {
-            if (UserHelper.sharedHelper().userType == 3)
+            if (UserHelper.sharedHelper().userType == (int)UserType.Student)
             {
 
             }
-            else if (UserHelper.sharedHelper().userType == 2)
+            else if (UserHelper.sharedHelper().userType == (int)UserType.Doctor)
             {
 
             }

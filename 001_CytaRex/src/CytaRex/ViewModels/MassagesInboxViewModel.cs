@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Collections.ObjectModel;
 using CytaRex;
+using PELDADOR.Enums;
 using PELDADOR.Helpers;
 using PELDADOR.Models;
 using System.Text.RegularExpressions;
@@ -75,7 +76,7 @@ namespace CytaRex.ViewModels
                     IsLoading = true;
                     // User type 3 is served by the student services helper. Every other user type
                     // goes to the employee services helper.
-                    if (UserHelper.sharedHelper().userType == 3)
+                    if (UserHelper.sharedHelper().userType == (int)UserType.Student)
                     {
 
                         // The first argument "all" and the flag false ask for received messages
@@ -139,7 +140,7 @@ namespace CytaRex.ViewModels
                     Visible = false;
 
                     IsLoading = true;
-                    if (UserHelper.sharedHelper().userType == 3)
+                    if (UserHelper.sharedHelper().userType == (int)UserType.Student)
                     {
 
                         var Services = await StudentServicesHelper.sharedHelper().GetSentInbox("all", false);
@@ -193,7 +194,7 @@ namespace CytaRex.ViewModels
                     Visible = true;
 
                     IsLoading = true;
-                    if (UserHelper.sharedHelper().userType == 3)
+                    if (UserHelper.sharedHelper().userType == (int)UserType.Student)
                     {
 
                         var Services = await StudentServicesHelper.sharedHelper().GetInbox("all",true);
@@ -253,7 +254,7 @@ namespace CytaRex.ViewModels
             try
             {
                 IsLoading = true;
-                if (UserHelper.sharedHelper().userType == 3)
+                if (UserHelper.sharedHelper().userType == (int)UserType.Student)
                 {
                     await StudentServicesHelper.sharedHelper().StdArchvieMsg(msgid, msgtype);
                 }

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using Xamarin.Forms;
 using CytaRex.Localization;
+using PELDADOR.Enums;
 using PELDADOR.Helpers;
 using PELDADOR.Models;
 using System.Threading.Tasks;
@@ -76,11 +77,11 @@ namespace CytaRex.ViewModels
         public async Task getmsginfo(Table msg)
         {
             string usertype;
-            if (UserHelper.sharedHelper().userType == 3)
+            if (UserHelper.sharedHelper().userType == (int)UserType.Student)
             {
                 usertype = "S";
             }
-            else if (UserHelper.sharedHelper().userType == 2)
+            else if (UserHelper.sharedHelper().userType == (int)UserType.Doctor)
             {
                 usertype = "D";
             }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using PELDADOR.Models;
 using PELDADOR.Helpers;
+using PELDADOR.Enums;
 using CytaRex.Localization;
 using Newtonsoft.Json;
 using Microsoft.AppCenter.Crashes;
@@ -42,7 +43,7 @@ namespace CytaRex.ViewModels
 				{
 					IsLoading = true;
 					// User type 3 is a student; every other type uses the employee service.
-					if (UserHelper.sharedHelper().userType == 3)
+					if (UserHelper.sharedHelper().userType == (int)UserType.Student)
 					{
 						InboxItems = await StudentServicesHelper.sharedHelper().GetSentInbox("all", isArchive);
 					}
@@ -101,7 +102,7 @@ namespace CytaRex.ViewModels
 			{
 				IsLoading = true;
 				string response = null;
-				if (UserHelper.sharedHelper().userType == 3)
+				if (UserHelper.sharedHelper().userType == (int)UserType.Student)
 				{
 					response = await StudentServicesHelper.sharedHelper().StdArchvieMsg(msgid, msgtype);
 				}
@@ -138,7 +139,7 @@ namespace CytaRex.ViewModels
 		public Task<List<Table>> LoadInbox(bool isArchive)
 		{
 		    try {
-				if (UserHelper.sharedHelper().userType == 3) //Student
+				if (UserHelper.sharedHelper().userType == (int)UserType.Student) //Student
 				{
 					return StudentServicesHelper.sharedHelper().GetSentInbox("all", isArchive);
 				}
@@ -161,9 +162,9 @@ namespace CytaRex.ViewModels
 			string userType;
 			// Maps user type to the code sent to the service: 3 is "S", 2 is "D", any other is
 			// "E".
-			if (UserHelper.sharedHelper().userType == 3)
+			if (UserHelper.sharedHelper().userType == (int)UserType.Student)
 			{ userType = "S"; }
-			else if (UserHelper.sharedHelper().userType == 2)
+			else if (UserHelper.sharedHelper().userType == (int)UserType.Doctor)
 			{ userType = "D"; }
 			else
 			{ userType = "E"; }

@@ -2,6 +2,7 @@ using System;
 using Xamarin.Forms;
 using Microsoft.AppCenter.Analytics;
 using Xamarin.Forms.Xaml;
+using PELDADOR.Enums;
 using PELDADOR.Models;
 using CytaRex.ViewModels;
 
@@ -86,11 +87,11 @@ namespace PELDADOR.Forms
             msgId = detailsTable.Msg_ID.ToString() ?? "";
             msgType = detailsTable.Msg_Type;
 
-            if (CytaRex.UserHelper.sharedHelper().userType == 3)
+            if (CytaRex.UserHelper.sharedHelper().userType == (int)UserType.Student)
             {
                 LabelSender.Text = CytaRex.Localization.LocalInboxDetails.LBLDr;
             }
-            else if (CytaRex.UserHelper.sharedHelper().userType == 2)
+            else if (CytaRex.UserHelper.sharedHelper().userType == (int)UserType.Doctor)
             {
                 LabelSender.Text = CytaRex.Localization.LocalInboxDetails.LBLStd;
             }

@@ -1,4 +1,5 @@
 using System;
+using PELDADOR.Enums;
 using PELDADOR.Models;
 using CytaRex;
 using CytaRex.Forms;
@@ -39,7 +40,7 @@ namespace PELDADOR.Forms
 
             isArchive = _isArchive;
 
-            if(_isArchive || UserHelper.sharedHelper().userType == 5 || UserHelper.sharedHelper().userType == 6)
+            if(_isArchive || UserHelper.sharedHelper().userType == (int)UserType.Employee || UserHelper.sharedHelper().userType == (int)UserType.CompanyEmployee)
             {
                 MsgArchive.IsVisible = false;
             }

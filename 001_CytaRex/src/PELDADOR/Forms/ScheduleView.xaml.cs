@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using PELDADOR.Enums;
 using PELDADOR.Models;
 using CytaRex.Localization;
 using CytaRex.Localization.Academic;
@@ -364,7 +365,7 @@ namespace PELDADOR.Forms
                     {
                         // Tapping a lecture title loads that section's students only for userType
                         // 2. Other users get no action.
-                        if (UserHelper.sharedHelper().userType == 2)
+                        if (UserHelper.sharedHelper().userType == (int)UserType.Doctor)
                         {
                             int id = Convert.ToInt32(image.StyleId);
                             // selectedSchedule must be set before the students load, because the
@@ -378,7 +379,7 @@ namespace PELDADOR.Forms
 
                     // For userType 3 the chat icon is hidden when the lecture has no DOCTOR_ID, or
                     // it is "0".
-                    if (UserHelper.sharedHelper().userType == 3)
+                    if (UserHelper.sharedHelper().userType == (int)UserType.Student)
                     {
                         if (list[i].DOCTOR_ID == null || list[i].DOCTOR_ID == "0")
                         {
@@ -398,7 +399,7 @@ namespace PELDADOR.Forms
 
                         // userType 2 picks between messaging the whole section and one student.
                         // Every other user type messages the lecture's instructor directly.
-                        if (UserHelper.sharedHelper().userType == 2)
+                        if (UserHelper.sharedHelper().userType == (int)UserType.Doctor)
                         {
                             string action = await DisplayActionSheet(LocalSchedule.LBLSendMsg, Messages.Cancel, null, allStudnets, specificStudnet);
 
@@ -459,7 +460,7 @@ namespace PELDADOR.Forms
 
                     tap.Tapped += (s, e) =>
                     {
-                        if (UserHelper.sharedHelper().userType == 2)
+                        if (UserHelper.sharedHelper().userType == (int)UserType.Doctor)
                         {
                             int id = Convert.ToInt32(image.StyleId);
                             selectedSchedule = list[id];
@@ -705,7 +706,7 @@ namespace PELDADOR.Forms
             string allStudnets = LocalSchedule.LBLAllStu;
             string specificStudnet = LocalSchedule.LBLOneStu;
 
-            if (UserHelper.sharedHelper().userType == 2)
+            if (UserHelper.sharedHelper().userType == (int)UserType.Doctor)
             {
                 string action = await DisplayActionSheet(LocalSchedule.LBLSendMsg, Messages.Cancel, null, allStudnets, specificStudnet);
 

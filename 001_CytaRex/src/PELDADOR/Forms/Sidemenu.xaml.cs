@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Threading.Tasks;
+using PELDADOR.Enums;
 using PELDADOR.Helpers;
 using PELDADOR.Models;
 using CytaRex.Models.Common;
@@ -73,7 +74,7 @@ namespace PELDADOR.Forms
             {
                 // User type 2 is a faculty member, 3 a student, and 5 or 6 an employee. Both
                 // employee codes share one branch.
-                if (userType == 2) //لو طبيب
+                if (userType == (int)UserType.Doctor) //لو طبيب
                 {
                     homeViewModel.Username = DoctorServicesHelper.sharedHelper().docName;
                     // Doctor and employee main views are created once and reused on later
@@ -83,7 +84,7 @@ namespace PELDADOR.Forms
                     XamarinApplication.MDPage.Detail = new NavigationPage(doctortMainView);
                     stdImage.Source = ImageSource.FromFile("defualt_img");
                 }
-                else if (userType == 3) //طالب
+                else if (userType == (int)UserType.Student) //طالب
                 {
                     // A student's name and photo come from a fresh info request. A null result is
                     // treated as an unusable session: the user is warned, logged out and sent to
@@ -127,7 +128,7 @@ namespace PELDADOR.Forms
                     }
 
                 }
-                else if (userType == 5 || userType == 6) //موظف
+                else if (userType == (int)UserType.Employee || userType == (int)UserType.CompanyEmployee) //موظف
                 {
                     homeViewModel.Username = EmployeeServiceHelper.sharedHelper().employeeName;
                     if (employeeMainView == null)
@@ -169,20 +170,20 @@ namespace PELDADOR.Forms
             if (item.ServiceName == CytaRex.Localization.Messages.mainView)
             {
                 int userType = homeViewModel.GetUserType();
-                if (userType == 2) //لو طبيب
+                if (userType == (int)UserType.Doctor) //لو طبيب
                 {
                     if (doctortMainView == null)
                         doctortMainView = new DoctortMainView();
                     XamarinApplication.MDPage.Detail = new NavigationPage(new DoctortMainView());
                 }
-                else if (userType == 3) //طالب
+                else if (userType == (int)UserType.Student) //طالب
                 {
                     if (studentMainView == null)
                         studentMainView = new StudentMainView();
 
                     XamarinApplication.MDPage.Detail = new NavigationPage(new StudentMainView());
                 }
-                else if (userType == 5 || userType == 6) //موظف
+                else if (userType == (int)UserType.Employee || userType == (int)UserType.CompanyEmployee) //موظف
                 {
                     if (employeeMainView == null)
                         employeeMainView = new EmployeeMainView();

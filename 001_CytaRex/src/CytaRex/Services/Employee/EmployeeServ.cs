@@ -6,6 +6,7 @@ using CytaRex.Models.Employee;
 using CytaRex.Services.Academic.Student;
 using CytaRex.Services.Common;
 using Newtonsoft.Json;
+using PELDADOR.Enums;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -193,14 +194,14 @@ namespace CytaRex.Services.Employee
                     // userType 2 picks the live or archive doctor endpoint, and 5 or 6 use the
                     // employee endpoint. Any other type leaves ServiceURL as "", and the request
                     // is made with it anyway.
-                    if (UserServices.sharedHelper().userType == 2)
+                    if (UserServices.sharedHelper().userType == (int)UserType.Doctor)
                     {
                         if (!isArchive)
                             ServiceURL = ServiceUrls.PELDADORGetDoctorMessages;
                         else
                             ServiceURL = ServiceUrls.PELDADORGetDoctorArchiveMessages;
                     }
-                    else if (UserServices.sharedHelper().userType == 5 || UserServices.sharedHelper().userType == 6)
+                    else if (UserServices.sharedHelper().userType == (int)UserType.Employee || UserServices.sharedHelper().userType == (int)UserType.CompanyEmployee)
                     {
                         ServiceURL = ServiceUrls.PELDADORGetEmpMsgs;
                     }
@@ -219,11 +220,11 @@ namespace CytaRex.Services.Employee
                             {
                                 // The label depends on the current user type: 3, 2, or anything
                                 // else. Each branch writes a fixed Arabic label.
-                                if (UserServices.sharedHelper().userType == 3)
+                                if (UserServices.sharedHelper().userType == (int)UserType.Student)
                                 {
                                     item.SENDER_TYPE = "الدكتور:";
                                 }
-                                else if (UserServices.sharedHelper().userType == 2)
+                                else if (UserServices.sharedHelper().userType == (int)UserType.Doctor)
                                 {
                                     item.SENDER_TYPE = "الطالب:";
                                 }
@@ -257,16 +258,16 @@ namespace CytaRex.Services.Employee
                 string ServiceURL = "";
                 var parameters = "DocID=" + employeeID + "&Pass=" + PASS + "&flag=";
                 // This branch replaces the whole parameter string, not only the ID key.
-                if (UserServices.sharedHelper().userType == 3) //gets student msgs
+                if (UserServices.sharedHelper().userType == (int)UserType.Student) //gets student msgs
                 {
                     parameters = "StdID=" + employeeID + "&Pass=" + PASS + "&flag=";
                     ServiceURL = ServiceUrls.PELDADORGetStudentMsgs;
                 }
-                else if (UserServices.sharedHelper().userType == 2)
+                else if (UserServices.sharedHelper().userType == (int)UserType.Doctor)
                 {
                     ServiceURL = ServiceUrls.PELDADORGetDoctorMessages;
                 }
-                else if (UserServices.sharedHelper().userType == 5 || UserServices.sharedHelper().userType == 6)
+                else if (UserServices.sharedHelper().userType == (int)UserType.Employee || UserServices.sharedHelper().userType == (int)UserType.CompanyEmployee)
                 {
                     ServiceURL = ServiceUrls.PELDADORGetEmpMsgs;
                 }

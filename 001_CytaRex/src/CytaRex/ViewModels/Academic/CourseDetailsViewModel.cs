@@ -5,6 +5,7 @@ using CytaRex.Services.Academic.Doctor;
 using CytaRex.Services.Common;
 using CytaRex.ViewModels.Common;
 using CytaRex.Views.Academic;
+using PELDADOR.Enums;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -402,7 +403,7 @@ namespace CytaRex.ViewModels.Academic
         {
             try
             {
-                if (UserServices.sharedHelper().userType == 2)
+                if (UserServices.sharedHelper().userType == (int)UserType.Doctor)
                 {
                     Stu = await Schedulevm.getStudentsForSchedule(schedule, true);
                     // Only a null list counts as "no students"; an empty list still goes on to

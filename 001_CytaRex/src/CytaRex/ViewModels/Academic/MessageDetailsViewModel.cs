@@ -10,6 +10,7 @@ using CytaRex.Services.Employee;
 using CytaRex.ViewModels.Common;
 using CytaRex.Views;
 using CytaRex.Views.Employee;
+using PELDADOR.Enums;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -215,11 +216,11 @@ namespace CytaRex.ViewModels.Academic
                 string print;
                 // The role code sent with the request: type 3 is "S", type 2 is "D", and any other
                 // type is "E".
-                if (UserServices.sharedHelper().userType == 3)
+                if (UserServices.sharedHelper().userType == (int)UserType.Student)
                 {
                     print = "S";
                 }
-                else if (UserServices.sharedHelper().userType == 2)
+                else if (UserServices.sharedHelper().userType == (int)UserType.Doctor)
                 {
                     print = "D";
                 }

@@ -5,6 +5,7 @@ using CytaRex.Services.Academic.Doctor;
 using CytaRex.Services.Academic.Student;
 using CytaRex.Services.Common;
 using CytaRex.Views.Academic;
+using PELDADOR.Enums;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -207,7 +208,7 @@ namespace CytaRex.ViewModels.Academic
                     case "Inbox":
                         // A userType of 3 takes the student service; every other value takes the
                         // doctor service.
-                        if (UserServices.sharedHelper().userType == 3)
+                        if (UserServices.sharedHelper().userType == (int)UserType.Student)
                         {
                             List<InboxModel> inbox = await StudentServ.sharedHelper().GetInbox("all", false);
                             InboxItems = new ObservableCollection<InboxModel>(inbox.ToList());
@@ -229,7 +230,7 @@ namespace CytaRex.ViewModels.Academic
 
                     #region Sent
                     case "Sent":
-                        if (UserServices.sharedHelper().userType == 3)
+                        if (UserServices.sharedHelper().userType == (int)UserType.Student)
                         {
                             List<InboxModel> sentInbox = await StudentServ.sharedHelper().GetSentInbox("all", false);
                             InboxItems = new ObservableCollection<InboxModel>(sentInbox.ToList());
@@ -249,7 +250,7 @@ namespace CytaRex.ViewModels.Academic
                     case "arch":
                         List<InboxModel> archive = null;
 
-                        if (UserServices.sharedHelper().userType == 3)
+                        if (UserServices.sharedHelper().userType == (int)UserType.Student)
                         {
                             // The archive reuses GetInbox with its second argument set to true
                             // rather than calling a separate endpoint.
@@ -289,7 +290,7 @@ namespace CytaRex.ViewModels.Academic
             try
             {
                 LoadingFrameVisable = true;
-                if (UserServices.sharedHelper().userType == 3)
+                if (UserServices.sharedHelper().userType == (int)UserType.Student)
                 {
                     await StudentServ.sharedHelper().StdArchvieMsg(msgid, msgtype);
                 }

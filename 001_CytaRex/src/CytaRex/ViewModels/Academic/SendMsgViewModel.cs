@@ -5,6 +5,7 @@ using CytaRex.Models.Common;
 using CytaRex.Services.Academic.Student;
 using CytaRex.Services.Common;
 using CytaRex.Services.Employee;
+using PELDADOR.Enums;
 using Xamarin.Forms;
 using System;
 using System.ComponentModel;
@@ -105,7 +106,7 @@ namespace CytaRex.ViewModels.Academic
 				else if(isReply)
 				{
 					// userType 2 routes through EmployeeServ; every other value uses StudentServ.
-					if(UserServices.sharedHelper().userType == 2)
+					if(UserServices.sharedHelper().userType == (int)UserType.Doctor)
 					{
 						IsLoading = true;
 						PropertyChanged(this, new PropertyChangedEventArgs(nameof(IsLoading)));
@@ -125,7 +126,7 @@ namespace CytaRex.ViewModels.Academic
 				}
 				else
 				{
-					if (UserServices.sharedHelper().userType == 2)
+					if (UserServices.sharedHelper().userType == (int)UserType.Doctor)
 					{
 						IsLoading = true;
 						PropertyChanged(this, new PropertyChangedEventArgs(nameof(IsLoading)));

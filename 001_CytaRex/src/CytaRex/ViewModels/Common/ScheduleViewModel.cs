@@ -8,6 +8,7 @@ using CytaRex.Services.Common;
 using CytaRex.Services.Employee;
 using CytaRex.Views.Academic;
 using Microsoft.AppCenter.Analytics;
+using PELDADOR.Enums;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -107,7 +108,7 @@ namespace CytaRex.ViewModels.Common
             {
                 // User type 3 opens the student course view. Every other type opens the lecturer
                 // view.
-                if (UserServices.sharedHelper().userType == 3)
+                if (UserServices.sharedHelper().userType == (int)UserType.Student)
                     await Shell.Current.Navigation.PushAsync(new CourseDetailsView(obj));
                 else
                     await Shell.Current.Navigation.PushAsync(new CourseDetailsDoctorView(obj));

@@ -8,6 +8,7 @@ using Microsoft.AppCenter.Analytics;
 using CytaRex.Services.Academic.Doctor;
 using CytaRex.Services.Academic.Student;
 using CytaRex.Services.Employee;
+using PELDADOR.Enums;
 
 namespace CytaRex.ViewModels.Common
 {
@@ -97,7 +98,7 @@ namespace CytaRex.ViewModels.Common
                 string result;
                 // User type 2 sends as the staff member, to one student or to the whole section;
                 // every other type sends to the doctor of the section.
-                if (UserServices.sharedHelper().userType == 2)
+                if (UserServices.sharedHelper().userType == (int)UserType.Doctor)
                 {
                     if (onestu)
                     {
@@ -193,7 +194,7 @@ namespace CytaRex.ViewModels.Common
                 {
                     // A reply by user type 2 goes through EmployeeServ using only msgId and
                     // msgType; other users go through StudentServ.
-                    if (UserServices.sharedHelper().userType == 2)
+                    if (UserServices.sharedHelper().userType == (int)UserType.Doctor)
                     {
                         IsLoading = true;
                         Analytics.TrackEvent("SendReplyMsgToStudent-Action", null);
@@ -212,7 +213,7 @@ namespace CytaRex.ViewModels.Common
                         IsLoading = false;
                     }
                 }
-                else if (UserServices.sharedHelper().userType == 2)
+                else if (UserServices.sharedHelper().userType == (int)UserType.Doctor)
                 {
 
                     IsLoading = true;

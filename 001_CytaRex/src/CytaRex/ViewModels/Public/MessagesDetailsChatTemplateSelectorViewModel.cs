@@ -7,6 +7,7 @@ using CytaRex.Services.Academic.Doctor;
 using CytaRex.Services.Academic.Student;
 using CytaRex.Services.Common;
 using CytaRex.Views.Academic;
+using PELDADOR.Enums;
 using Xamarin.Forms;
 
 namespace CytaRex.ViewModels.Public
@@ -49,7 +50,7 @@ namespace CytaRex.ViewModels.Public
 
                 // User type 3 compares against the student ID. Every other type uses the doctor
                 // ID.
-                if (UserServices.sharedHelper().userType == 3)
+                if (UserServices.sharedHelper().userType == (int)UserType.Student)
                 {
                     logedin_ID = Regex.Replace(StudentServ.sharedHelper().stdID.Trim(), @"\s+", " ").Trim();
                 }

@@ -8,6 +8,7 @@ using CytaRex.Models.Common;
 using CytaRex.Services.Common;
 using CytaRex.Services.Employee;
 using Newtonsoft.Json;
+using PELDADOR.Enums;
 using PELDADOR.Helpers;
 
 namespace CytaRex.Services.Academic.Doctor
@@ -62,7 +63,7 @@ namespace CytaRex.Services.Academic.Doctor
             try
             {
                 var inbox = new List<InboxModel>();
-                var serviceUrl = UserServices.sharedHelper().userType == 2 ? doctorUrl : ServiceUrls.PELDADORGetEmpMsgs;
+                var serviceUrl = UserServices.sharedHelper().userType == (int)UserType.Doctor ? doctorUrl : ServiceUrls.PELDADORGetEmpMsgs;
                 var parms = "DocID=" + WebUtility.UrlEncode(docID) + "&Pass=" + PublicServicesHelper.PASS + "&flag=" + WebUtility.UrlEncode(Flag);
                 var json = getJSON(await NetworkService.sharedService().POST2(serviceUrl, parms));
                 if (json.StartsWith("{\"Table\":"))
@@ -74,7 +75,7 @@ namespace CytaRex.Services.Academic.Doctor
                 {
                     foreach (var item in inbox)
                     {
-                        item.SENDER_TYPE = UserServices.sharedHelper().userType == 2 ? "الطالب:" : "المرسل:";
+                        item.SENDER_TYPE = UserServices.sharedHelper().userType == (int)UserType.Doctor ? "الطالب:" : "المرسل:";
                     }
                 }
                 return inbox;

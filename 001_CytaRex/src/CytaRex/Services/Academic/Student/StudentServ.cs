@@ -11,6 +11,7 @@ using static CytaRex.Models.Academic.Student.CalculateGpaModel;
 using CytaRex.Models.Common;
 using CytaRex.Services.Common;
 using Newtonsoft.Json;
+using PELDADOR.Enums;
 using DataSet = PELDADOR.Models.DataSet;
 using NewDataSetTable = PELDADOR.Models.NewDataSetTable;
 
@@ -214,11 +215,11 @@ namespace CytaRex.Services.Academic.Student
                     {
                         foreach (var item in studentInbox)
                         {
-                            if (UserServices.sharedHelper().userType == 3)
+                            if (UserServices.sharedHelper().userType == (int)UserType.Student)
                             {
                                 item.SENDER_TYPE = "الدكتور:";
                             }
-                            else if (UserServices.sharedHelper().userType == 2)
+                            else if (UserServices.sharedHelper().userType == (int)UserType.Doctor)
                             {
                                 item.SENDER_TYPE = "الطالب:";
                             }
@@ -290,11 +291,11 @@ namespace CytaRex.Services.Academic.Student
                     {
                         foreach (var item in studentInbox)
                         {
-                            if (UserServices.sharedHelper().userType == 3)
+                            if (UserServices.sharedHelper().userType == (int)UserType.Student)
                             {
                                 item.SENDER_TYPE = "الدكتور:";
                             }
-                            else if (UserServices.sharedHelper().userType == 2)
+                            else if (UserServices.sharedHelper().userType == (int)UserType.Doctor)
                             {
                                 item.SENDER_TYPE = "الطالب:";
                             }
