@@ -51,9 +51,9 @@ namespace CytaRex.Forms
         {
             base.OnBindingContextChanged();
 
-            if (((ViewCell)sender).BindingContext == null)
-                return;
             var viewCell = (ViewCell)sender;
+            if (viewCell.BindingContext == null)
+                return;
             // Only the "Inbox" type gets an Archive context action.
             if (inboxType == "Inbox")
             {

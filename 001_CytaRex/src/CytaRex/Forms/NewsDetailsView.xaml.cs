@@ -25,8 +25,8 @@ namespace CytaRex.Forms
         /// </summary>
         public void SetModel(NewsListViewModel.ListItem listItem)
         {
-            // A null or relative imgURL leaves the image empty, so the view model is still created.
-            this.Img.Source = Uri.TryCreate(listItem.imgURL, UriKind.Absolute, out var imgUri) ? ImageSource.FromUri(imgUri) : null;
+            // imgURI is null for a null or relative imgURL, which leaves the image empty.
+            this.Img.Source = listItem.imgURI == null ? null : ImageSource.FromUri(listItem.imgURI);
             
             viewModel = new NewsDetailsViewModel(listItem.url);
             viewModel.dataChangedEvent += (String text) => 

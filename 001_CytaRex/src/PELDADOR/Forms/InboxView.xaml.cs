@@ -111,10 +111,10 @@ namespace PELDADOR.Forms
         void OnBindingContextChanged(object sender, EventArgs e)
         {
             base.OnBindingContextChanged();
-            if (((ViewCell)sender).BindingContext == null)
+            var cell = (ViewCell)sender;
+            if (cell.BindingContext == null)
             { return; }
             
-            var cell = (ViewCell)sender;
             if (!isArchive)
             {
                 var archive = new MenuItem { Text = "Archive" };

@@ -110,13 +110,12 @@ namespace PELDADOR.Forms
         {
             base.OnBindingContextChanged();
 
-            if (((ViewCell)sender).BindingContext == null)
-                return;
-
-
             // Sender is the ViewCell whose context changed; the handler assumes it is only
             // attached to cells.
             var viewCell = (ViewCell)sender;
+            if (viewCell.BindingContext == null)
+                return;
+
             // The page itself never sets isArchive, so every sent message gets the Archive action.
             if(!isArchive)
             {

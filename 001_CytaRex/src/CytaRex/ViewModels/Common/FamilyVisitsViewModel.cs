@@ -41,7 +41,6 @@ namespace CytaRex.ViewModels.Common
             {
                 LoadingFrameVisable = true;
                 Data = await UserServices.sharedHelper().GetPatientVisits(Pateintid.PatientID, true);
-                LoadingFrameVisable = false;
             }
             catch (Exception ex)
             {
