@@ -35,6 +35,14 @@ namespace Xamarin.Essentials
             Save(values);
         }
 
+        public bool Remove(string key)
+        {
+            var values = Load();
+            var removed = values.Remove(key);
+            Save(values);
+            return removed;
+        }
+
         public void Clear() => Save(new Dictionary<string, JToken>());
     }
 
@@ -66,6 +74,8 @@ namespace Xamarin.Essentials
             store.Set(key, value);
             return Task.CompletedTask;
         }
+
+        public static bool Remove(string key) => store.Remove(key);
 
         public static void RemoveAll() => store.Clear();
     }

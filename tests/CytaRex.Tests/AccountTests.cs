@@ -102,7 +102,8 @@ namespace CytaRex.Tests
             LogIn("1900002", "sara123", remember: true);
 
             Assert.Equal("1900002", Saved("UserName"));
-            Assert.Equal("sara123", Saved("Password"));
+            Assert.Equal("", Saved("Password"));
+            Assert.Equal("sara123", Run(Xamarin.Essentials.SecureStorage.GetAsync("Password")));
             Assert.True(DeviceTrusted("1900002"));
         }
 
@@ -170,7 +171,7 @@ namespace CytaRex.Tests
 
             Assert.IsType<MainView>(phone.Activity.CurrentPage);
             Assert.Equal(-1, UserHelper.sharedHelper().userType);
-            Assert.Equal("", Saved("Password"));
+            Assert.Null(Run(Xamarin.Essentials.SecureStorage.GetAsync("Password")));
             Assert.False(DeviceTrusted("1900001"));
             Assert.DoesNotContain(Messages.Logout, phone.Menu());
         }

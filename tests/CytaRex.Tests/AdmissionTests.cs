@@ -9,24 +9,27 @@ namespace CytaRex.Tests
     {
         static string Text(string key) => PublicTests.Text("LocalAdmissionConfirmation", key);
 
-        static PhoneDriver Login(string id, string password)
+        static PhoneDriver Login(string id, string password, bool remember = false)
         {
             var phone = new PhoneDriver();
             phone.Do(PublicTests.Tile(Messages.AdmissionLogin));
             var page = (ContentPage)phone.Activity.CurrentPage;
             page.FindByName<Entry>("id_NUMBER").Text = id;
             page.FindByName<Entry>("Password").Text = password;
+            if (remember) phone.Do("unchked.png");
             phone.Do(PublicTests.Text("LocalAdmissionLogin", "BTNSend"));
             phone.Look(300);
             return phone;
         }
 
         [Fact]
-        public void ApplicantLogsInToTheAdmissionServices()
+        public void ApplicantLogsInToTheAdmissionServicesAndIsRememberedWithoutAPlainPassword()
         {
-            var phone = Login("1087654321", "omar2025");
+            var phone = Login("1087654321", "omar2025", remember: true);
 
             Assert.IsType<AdmServiceView>(phone.Activity.CurrentPage);
+            Assert.False(Application.Current.Properties.ContainsKey("password"));
+            Assert.Equal("omar2025", new AdmissionLoginView().FindByName<Entry>("Password").Text);
         }
 
         [Theory]

@@ -21,7 +21,7 @@ namespace CytaRex
                 if (Application.Current.Properties["ischecked"] as string == "chked.png")
                 {
                     id_NUMBER.Text = Application.Current.Properties["id"] as string;
-                    Password.Text = Application.Current.Properties["password"] as string;
+                    Password.Text = Xamarin.Essentials.SecureStorage.GetAsync("AdmissionPassword").Result;
 
                     AdmLoginVM.img = "chked.png";
                     AdmLoginVM.isChecked = true;
@@ -44,7 +44,7 @@ namespace CytaRex
             else
                 AdmLoginVM.SetAdmissionlogin();
         }
-        private void TapGestureRecognizer_OnTapped(object sender, EventArgs e)
+        private async void TapGestureRecognizer_OnTapped(object sender, EventArgs e)
         {
             if (!AdmLoginVM.isChecked)
             {
@@ -52,7 +52,7 @@ namespace CytaRex
                 AdmLoginVM.isChecked = true;
 
                 Application.Current.Properties["id"] = AdmLoginVM.ID_NUMBER;
-                Application.Current.Properties["password"] = AdmLoginVM.Password;
+                await Xamarin.Essentials.SecureStorage.SetAsync("AdmissionPassword", AdmLoginVM.Password ?? "");
                 Application.Current.Properties["ischecked"] = "chked.png";
             }
             else
@@ -60,7 +60,7 @@ namespace CytaRex
                 AdmLoginVM.img = "unchked.png";
                 AdmLoginVM.isChecked = false;
                 Application.Current.Properties["id"] = "";
-                Application.Current.Properties["password"] = "";
+                Xamarin.Essentials.SecureStorage.Remove("AdmissionPassword");
                 Application.Current.Properties["ischecked"] = "unchked.png";
             }
 

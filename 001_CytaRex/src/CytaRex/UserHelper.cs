@@ -581,7 +581,7 @@ namespace CytaRex
         public async Task<bool> configureApplicationUser(IDefaultsInterface DefaultsInterface)
         {
             var username = (string) DefaultsInterface.GetValueForKey("UserName");
-            var password = (string) DefaultsInterface.GetValueForKey("Password");
+            var password = await Xamarin.Essentials.SecureStorage.GetAsync("Password") ?? "";
             var deviceid = (string) DefaultsInterface.GetValueForKey("deviceID");
             var deviceName =  (string) DefaultsInterface.GetValueForKey("deviceName");
 

@@ -54,7 +54,7 @@ namespace CytaRex
         public async void LayoutInit(Interfaces.IDefaultsInterface defaultsInterface) 
             {
             var username = (string)defaultsInterface.GetValueForKey("UserName");
-            var password = (string)defaultsInterface.GetValueForKey("Password");
+            var password = await SecureStorage.GetAsync("Password");
 
             //Check for Session
             if (!(string.IsNullOrEmpty(username) || string.IsNullOrEmpty(password)))

@@ -132,7 +132,7 @@ namespace PELDADOR
         async public void addTrustedDevice(string x, string img)
         {
             this.defaultsInterface.SetValueForKey(this.username, "UserName");
-            this.defaultsInterface.SetValueForKey(this.password, "Password");
+            await Xamarin.Essentials.SecureStorage.SetAsync("Password", this.password);
             this.defaultsInterface.SetValueForKey(x, "x");
             this.defaultsInterface.SetValueForKey(img, "img");
 
@@ -149,7 +149,7 @@ namespace PELDADOR
         async public void addTrustedDevice()
         {
             this.defaultsInterface.SetValueForKey(this.username, "UserName");
-            this.defaultsInterface.SetValueForKey(this.password, "Password");
+            await Xamarin.Essentials.SecureStorage.SetAsync("Password", this.password);
             
             try
             {
@@ -168,7 +168,7 @@ namespace PELDADOR
         public void clearDefaults()
         {
             this.defaultsInterface.removeValueForKey("UserName");
-            this.defaultsInterface.removeValueForKey("Password");
+            Xamarin.Essentials.SecureStorage.Remove("Password");
             this.defaultsInterface.removeValueForKey("deviceName");
             this.defaultsInterface.removeValueForKey("deviceID");
             this.defaultsInterface.removeValueForKey("ScheduleSwitch");

@@ -529,7 +529,7 @@ namespace CytaRex.ViewModels
                 StudentServicesHelper.sharedHelper().studentTerms = null;
                 EmployeeServiceHelper.sharedHelper().doctorSchedule = null;
                 UserHelper.sharedHelper().userID=null;
-                DefaultsInterface.removeValueForKey("Password");
+                Xamarin.Essentials.SecureStorage.Remove("Password");
 
                 // The schedule settings are removed only when both keys exist. If just one is
                 // present, both are kept.
