@@ -84,6 +84,7 @@ namespace CytaRex.Tests
 
             Assert.Contains("990", shown);
             Assert.Contains("رسوم السكن الجامعي", shown);
+            Assert.Contains("-1250.50", shown);
         }
 
         [Fact]

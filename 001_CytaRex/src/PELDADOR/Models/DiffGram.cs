@@ -39,8 +39,8 @@ namespace PELDADOR.Models {
 		public string tBRACCD_DETAIL_CODEField;
 		public string tBRACCD_DESCField;
 		public uint tBRACCD_TERM_CODEField;
-		public short tBRACCD_AMOUNTField;
-		public short tBRACCD_BALANCEField;
+		public decimal tBRACCD_AMOUNTField;
+		public decimal tBRACCD_BALANCEField;
 		public string tBRACCD_ENTRY_DATEField;
 		public string idField;
 		public byte rowOrderField;
@@ -81,7 +81,7 @@ namespace PELDADOR.Models {
 			}
 		}
 
-		public short TBRACCD_AMOUNT {
+		public decimal TBRACCD_AMOUNT {
 			get {
 				return tBRACCD_AMOUNTField;
 			}
@@ -90,7 +90,7 @@ namespace PELDADOR.Models {
 			}
 		}
 
-		public short TBRACCD_BALANCE {
+		public decimal TBRACCD_BALANCE {
 			get {
 				return tBRACCD_BALANCEField;
 			}
