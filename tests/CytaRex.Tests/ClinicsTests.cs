@@ -131,7 +131,7 @@ namespace CytaRex.Tests
         }
 
         [Fact]
-        public void BookingWithNothingChosenAsksForTheClinicAndWithNoTimeForTheTime()
+        public void BookingWithNothingChosenAsksForTheClinicWithNoTimeForTheTimeAndAfterANewDoctorForTheDate()
         {
             OpenClinics("1900001", "ahmad123");
             phone.Do(Text("LocalQlessView", "LBLReservation"));
@@ -142,6 +142,12 @@ namespace CytaRex.Tests
             Choose("0", "0", "2");
             phone.Do(Booking("LBLPatientSelTitle"), "0");
             Assert.Contains(Booking("AlertNoTime"), phone.Do(Booking("BTNBook")));
+            phone.Answer("1");
+
+            phone.Do(Booking("LBLSelectTimeTitle"), "0");
+            Assert.Contains(Booking("LBLNoClinicToday"), phone.Do(Booking("LBLDoctorTitle"), "2"));
+            phone.Answer("1");
+            Assert.Contains(Booking("AlertNoDate"), phone.Do(Booking("BTNBook")));
             phone.Answer("1");
         }
 

@@ -163,7 +163,7 @@ namespace CytaRex
         {
             DeptID_picker = 0;
             // Setting the index to -1 raises DoctorPicker_SelectedIndexChanged, which in turn
-            // clears the patient picker.
+            // clears the date and patient pickers.
             DoctorPicker.SelectedIndex = -1;
            
             if (ClinicDeptPicker.SelectedIndex > -1)
@@ -179,6 +179,7 @@ namespace CytaRex
         {
            
             DocId_picker = 0;
+            ReservationDatePicker.SelectedIndex = -1;
             PatientPicker.SelectedIndex = -1;
             var doc = (CDoctors)DoctorPicker.SelectedItem;
             if (doc != null)
