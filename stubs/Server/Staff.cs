@@ -215,7 +215,7 @@ public static partial class Server
         r["PDate"] + " " + r["OutTime"] + "-" + r["INTime"] + " " + r["Note"]);
 
     static string Visa(Req r) => EForm(r, "visa", r["IssueOrCancellationOfVisa"] == "2" ? r["VisaNo"] != "" : r["PassportNumber"] != "" && r["DurationOfTheVisa"] != "",
-        r["PassportNumber"] + " " + r["Note"]);
+        r["PassportNumber"] + " " + r["Decisions"] + " " + r["proganjz"] + " " + r["Note"]);
 
     static string EFormHistory(Req r) => S(Table(Staff(r) is { } s ? Own(s, "eforms").Reverse() : [], "Table1"));
     static string EFormDecisions(Req r) => S(Table(Rows("eformDecisions").Where(d => Is(Of(d, "EMP_NO"), Of(U(r.User), "empNo")))));

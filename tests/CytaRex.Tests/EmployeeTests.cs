@@ -266,12 +266,13 @@ namespace CytaRex.Tests
             phone.Do("(رقم الجواز)", "87654321");
             phone.Do("(بيانات طلب أنجز)", "0");
             phone.Do("(رقم الطلب)", "5566");
+            phone.Do("(القرارات)", "0");
             phone.Do("button: إرسال");
             Assert.Contains("لقد تم إضافة الطلب", Alert(phone));
 
             var history = phone.Do("button: متابعة");
             Assert.Contains("طلب استئذان", history);
-            Assert.Contains("87654321", history);
+            Assert.Contains("87654321 3390 1", history);
         }
 
         [Theory]

@@ -522,8 +522,6 @@ namespace CytaRex
         /// <param name="proganjzNum">Proganjz number.</param>
         public async Task<string> RequestVisa(string issueOrCancelIndex, string visaNum, string durationOfVisaIndex, string passportNum, string expiryPassportDate, string paymentOfFeesIndex, string requestedNum, string note, string decision, string proganjzNum)
         {
-            // The Decisions field carries proganjzNum, and proganjz is sent with an empty value.
-            // The decision argument is not included in the request.
             string parameters = "IssueOrCancellationOfVisa=" + issueOrCancelIndex +
                                 "&VisaNo=" + visaNum +
                                 "&DurationOfTheVisa=" + durationOfVisaIndex +
@@ -532,8 +530,8 @@ namespace CytaRex
                                 "&PaymentOfFees=" + paymentOfFeesIndex +
                                 "&RequstedOecordedOromAnjez=" + requestedNum +
                                 "&Note=" + note +
-                                "&Decisions=" + proganjzNum +
-                                "&proganjz=" +
+                                "&Decisions=" + decision +
+                                "&proganjz=" + proganjzNum +
                                 "&Pass=" + PASS;
             var responseString = await NetworkService.sharedService().POST2(ServiceUrls.KAUEFormsRequestVisa, parameters);
             responseString = getJSON(responseString);
