@@ -66,7 +66,7 @@ namespace CytaRex {
 		}
 
 		public ImageSource userImage {
-			get { return Application.Current.Properties.TryGetValue ("UserImage", out object image) ? (ImageSource)image : null; }
+			get { return Application.Current.Resources.TryGetValue ("UserImage", out object image) ? (ImageSource)image : null; }
 		}
 
 		public async Task getDoctorIboxCounter ()

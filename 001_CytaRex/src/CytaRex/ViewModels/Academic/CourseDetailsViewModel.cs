@@ -83,11 +83,11 @@ namespace CytaRex.ViewModels.Academic
             get
             {
 
-                return (ImageSource)Xamarin.Forms.Application.Current.Properties["UserImage"];
+                return (ImageSource)Xamarin.Forms.Application.Current.Resources["UserImage"];
 
             }
             // The setter discards the value and only raises a change, so the bound image is read
-            // again from the application properties.
+            // again from the application resources.
             set
             {
                 OnPropertyChanged("userImage");

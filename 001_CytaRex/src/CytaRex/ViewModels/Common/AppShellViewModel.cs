@@ -155,14 +155,14 @@ namespace CytaRex.ViewModels.Common
                     // without a decoded image, gets the bundled default image.
                     if (GetUserType() == (int)PELDADOR.Enums.UserType.Student && _userImage != null)
                     {
-                        // The getter also writes the image it returns into application properties,
+                        // The getter also writes the image it returns into application resources,
                         // so every binding read refreshes that entry.
-                        Application.Current.Properties["UserImage"] = _userImage;
+                        Application.Current.Resources["UserImage"] = _userImage;
                         return _userImage;
                     }
                     else
                     {
-                        Application.Current.Properties["UserImage"] = ImageSource.FromFile("defualt_img.png");
+                        Application.Current.Resources["UserImage"] = ImageSource.FromFile("defualt_img.png");
                         return ImageSource.FromFile("defualt_img.png");
                     }
                 }

@@ -75,15 +75,15 @@ namespace CytaRex.ViewModels.Employee
             {
                 try
                 {
-                    // The indexer on Properties throws when the key is absent, so the key is
+                    // The indexer on Resources throws when the key is absent, so the key is
                     // checked first. The default image is stored when the key is absent or
                     // holds a null value.
-                    if (Application.Current.Properties.ContainsKey("UserImage") && Application.Current.Properties["UserImage"] != null)
-                        return (ImageSource)Application.Current.Properties["UserImage"];
+                    if (Application.Current.Resources.ContainsKey("UserImage") && Application.Current.Resources["UserImage"] != null)
+                        return (ImageSource)Application.Current.Resources["UserImage"];
                     else
                     {
-                        Application.Current.Properties["UserImage"] = ImageSource.FromFile("defualt_img.png");
-                        return (ImageSource)Application.Current.Properties["UserImage"];
+                        Application.Current.Resources["UserImage"] = ImageSource.FromFile("defualt_img.png");
+                        return (ImageSource)Application.Current.Resources["UserImage"];
                     }
                 }
                 catch (Exception ex)

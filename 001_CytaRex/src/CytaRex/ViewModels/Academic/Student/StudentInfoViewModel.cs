@@ -55,10 +55,10 @@ namespace CytaRex.ViewModels.Academic.Student
         }
         public ImageSource userImage
         {
-            // Reads the image stored under "UserImage" in the application properties and casts it.
+            // Reads the image stored under "UserImage" in the application resources and casts it.
             // The setter ignores the value and only raises a change notification, so assigning
             // null makes the view read the image again.
-            get { return (ImageSource)Application.Current.Properties["UserImage"]; }
+            get { return (ImageSource)Application.Current.Resources["UserImage"]; }
             set { OnPropertyChanged(nameof(userImage)); }
         }
 

@@ -44,7 +44,7 @@ namespace CytaRex.ViewModels.Academic.Student
         }
         public ImageSource userImage
         {
-            get { return (ImageSource)Application.Current.Properties["UserImage"]; }
+            get { return (ImageSource)Application.Current.Resources["UserImage"]; }
             set { OnPropertyChanged(nameof(userImage)); }
         }
         public ObservableCollection<UnReadcount> unread { get { return _unread; } set { _unread = value; OnPropertyChanged(nameof(unread)); } }
